@@ -1,0 +1,69 @@
+using System;
+using System.Net;
+using ixvatro.component;
+using ixvatro.torvenex.domain.model.dto;
+using System.Drawing;
+namespace ixvatro.torvenex.domain.service
+{
+    public class PubInterfaceService : ServiceBase
+    {
+
+        public SkincolorModel GetSkincolor()
+        {
+            SkincolorModel result = null;
+            try
+            {
+                var request = RequestBuilder.CreateGetRequest(PublicInterfaceUrl.GetSkincolor);
+                // Throws into the catch if the response has no body, so callers get null on every
+                // failure.
+                result = ExecuteTo40<BaseDTO<SkincolorModel>>(request,DomainCache.AppBaseUrl).data;
+            }
+            catch (Exception ex)
+            {
+                LogHelper.WriterLog(LogHelper.LogType.ERROR, "PubInterfaceService_GetSkincolor", "获取系统肤色出错:" + ex.Message);
+            }
+            return result;
+        }
+        
+        public Image GetEntLogo(string type, string thumb)
+        {
+            Image result = null;
+            try
+            {
+                // The template puts thumb before type, so the path is ent/logo/{thumb}/{type}, the
+                // reverse of the parameter order.
+                HttpWebRequest request = WebRequest.Create(DomainCache.WebBaseUrl + string.Format(PublicInterfaceUrl.GetEntLogo, thumb, type)) as HttpWebRequest;
+                request.Method = "GET";
+                request.ProtocolVersion = HttpVersion.Version11;
+                var stream = (request.GetResponse() as HttpWebResponse).GetResponseStream();
+                // Any failure, including bytes that are not an image, is logged and yields null.
+                result = Image.FromStream(stream);
+                // Closed only on success; an exception before this leaves the stream open.
+                stream.Close();
+            }
+            catch (Exception ex)
+            {
+                LogHelper.WriterLog(LogHelper.LogType.ERROR, "PubInterfaceService_GetEntLogo", "获取自定义logo出错:" + ex.Message);
+            }
+            return result;
+        
+        }
+
+        /// <summary>
+        /// Paths relative to the base URL each call passes.
+        /// </summary>
+        private class PublicInterfaceUrl
+        {
+            /// <summary>
+            /// 获取肤色信息(返回：SkincolorModel)
+            /// </summary>
+            public static readonly string GetSkincolor = "pub/skincolor";
+
+            /// <summary>
+            /// 获取企业logo
+            /// </summary>
+            public static readonly string GetEntLogo = "ent/logo/{0}/{1}";
+            
+        }
+    }
+}
