@@ -47,7 +47,7 @@ namespace ixvatro.autoupdate.update
                     // The two-second wait runs before the kill, giving the client time to exit on
                     // its own.
                     System.Threading.Thread.Sleep(2000);
-                    KillAppExe("pelrafen.exe");
+                    KillAppExe("torvenex.exe");
                     string updateSetting = ConfigurationManager.AppSettings["UpDateDll"];
                     // Entries are split on commas only and are not trimmed, so a space after a
                     // comma becomes part of the file name.
