@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ixvatro.torvenex.domain.model.result;
 using ixvatro.torvenex.domain.model.param;
 using RestSharp;
 using ixvatro.torvenex.domain.model;

@@ -2,12 +2,9 @@ using System;
 using RestSharp;
 using ixvatro.torvenex.domain.model.param;
 using ixvatro.component;
-using ixvatro.component.extend;
-using Config = ixvatro.torvenex.domain.config.Config;
 using NLog;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json;
-using ixvatro.torvenex.domain.model.enums;
 
 namespace ixvatro.torvenex.domain.service
 {

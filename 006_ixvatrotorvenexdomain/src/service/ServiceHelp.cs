@@ -1,6 +1,5 @@
 using RestSharp;
 using ixvatro.torvenex.domain.model.param;
-using Config = ixvatro.torvenex.domain.config.Config;
 using ixvatro.component;
 
 namespace ixvatro.torvenex.domain.service

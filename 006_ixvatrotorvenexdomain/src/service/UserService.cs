@@ -7,7 +7,6 @@ using ixvatro.component;
 using System.Net;
 using System.IO;
 using System.Drawing;
-using ixvatro.torvenex.domain.model.file;
 
 namespace ixvatro.torvenex.domain.service
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ixvatro.torvenex.domain.model.param;
 using ixvatro.torvenex.domain.model.status;
 using System.Drawing;
-using ixvatro.torvenex.domain.model.caching;
 
 namespace ixvatro.torvenex.domain.model.dto
 {

@@ -1,0 +1,68 @@
+namespace ixvatro.torvenex.domain.model.param
+{
+    /// <summary>
+    /// 共享权限（JSON 中为整数）
+    /// </summary>
+    public enum ShareOperationType
+    {
+        PREVIEW,
+        EDIT,
+        CAN_PREVIEW_DOWNLOAD_EDIT
+    }
+
+    /// <summary>
+    /// 文件查询/显示模式，名称即服务端的 mode 值
+    /// </summary>
+    public enum FileModeType
+    {
+        Normal, All, Folders, My, Owner, Manager, ManagerFolders, Link, Share, share, SHARE, ShareToMe, SHARETOME,
+        Remind, Picture, Sync, SyncFolders, Updated, Publish, BOSS_SHARE, Lock, Approval, History, Create, Edit,
+        ShareEdit, ShareFileOrFolder, UPLOAD, INFO, @in, @out
+    }
+
+    /// <summary>
+    /// 审批列表模式：待我审批、我发起的、已审批、审批结果通知
+    /// </summary>
+    public enum FlowMode
+    {
+        Todo, WaitingApproval, Others, MyApproval
+    }
+
+    public enum SearchDocType
+    {
+        all, Name
+    }
+
+    public enum SysFolderType
+    {
+        document
+    }
+
+    public enum OrderBy
+    {
+        name, size, updateTime
+    }
+
+    public enum Lang
+    {
+        zh, tw, en
+    }
+
+    /// <summary>
+    /// 验证码用途
+    /// </summary>
+    public enum ValidationType
+    {
+        Register
+    }
+
+    /// <summary>
+    /// 服务器上已有的上传数据块
+    /// </summary>
+    public class BlockInfo
+    {
+        public string blockMd5 { get; set; }
+        public long blockSize { get; set; }
+        public long startPosition { get; set; }
+    }
+}
