@@ -7,6 +7,7 @@ using Xunit;
 namespace ixvatro.tests
 {
     /// <summary>autostartupdate.exe run as a mono process with its own HOME (Mono keeps HKCU under $HOME/.mono/registry).</summary>
+    [Collection("processes")]
     public class AutoStartUpdateTests
     {
         private const string Folder = "004_ixvatroautostartupdate";

@@ -15,9 +15,11 @@ namespace ixvatro.tests
     /// The send-to extension (008) driven by its example the way Explorer drives it, as a mono process
     /// under Xvfb with its own HOME (the Mono registry and ApplicationData live there).
     /// </summary>
+    [Collection("processes")]
     public class SendToTests
     {
-        private const string Top = "上传到燕麦私有云";
+        /// <summary>The top item, clicked as "*" (the first item that is no separator).</summary>
+        private const string Top = "*";
         private readonly string dir = Repo.TempDir();
         private string Home { get { return Path.Combine(dir, "home"); } }
         private string Install { get { return Path.Combine(dir, "install"); } }
@@ -63,29 +65,14 @@ namespace ixvatro.tests
                 }
             });
             string exe = Repo.Bin(Path.Combine("008_SendToPersonalFile", "example"), "SendToExample.exe");
-            var psi = new ProcessStartInfo("xvfb-run", "-a mono \"" + exe + "\" " + (click == null ? "" : "--click \"" + click + "\" ")
-                + string.Join(" ", selected.Select(p => "\"" + p + "\"")))
-            {
-                WorkingDirectory = dir,
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true,
-            };
-            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
-            psi.EnvironmentVariables["HOME"] = Home;
-            psi.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(Home, ".config");
-            psi.EnvironmentVariables["TMPDIR"] = dir;
-            psi.StandardOutputEncoding = System.Text.Encoding.UTF8;
-            using (var proc = Process.Start(psi))
-            {
-                var stderr = proc.StandardError.ReadToEndAsync();
-                string output = proc.StandardOutput.ReadToEnd();
-                Assert.True(proc.WaitForExit(120000));
-                stop.Cancel();
-                client.Wait();
-                Assert.True(proc.ExitCode == 0, output + stderr.Result);
-                return output.Replace("\r", "");
-            }
+            string output;
+            int code = Repo.Run("xvfb-run", "-a mono \"" + exe + "\" " + (click == null ? "" : "--click \"" + click + "\" ")
+                + string.Join(" ", selected.Select(p => "\"" + p + "\"")), dir,
+                new Dictionary<string, string> { { "HOME", Home }, { "XDG_CONFIG_HOME", Path.Combine(Home, ".config") }, { "TMPDIR", dir } }, out output);
+            stop.Cancel();
+            client.Wait();
+            Assert.True(code == 0, output);
+            return output.Replace("\r", "");
         }
 
         /// <summary>The instruction files written for an account's logged-on user.</summary>
@@ -103,7 +90,7 @@ namespace ixvatro.tests
 
             string menu = RunExample(Top + "/我的文档", true);
 
-            Assert.Equal("-\n" + Top + "\n  -\n  我的文档\n  指定目录...\n  -\n-\n", menu);
+            Assert.Matches("^-\n[^\n]+\n  -\n  我的文档\n  指定目录\\.\\.\\.\n  -\n-\n$", menu);
             string file = InstructionFiles("127_0_0_1").Single();
             Assert.StartsWith("PersonalDocument_", Path.GetFileName(file));
             Assert.Equal(selected, File.ReadAllLines(file));

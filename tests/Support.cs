@@ -36,12 +36,22 @@ namespace ixvatro.tests
         /// <summary>Runs an exe under mono and returns its exit code; stdout and stderr go to output.</summary>
         public static int RunMono(string exe, string args, string workDir, IDictionary<string, string> env, out string output)
         {
-            var psi = new ProcessStartInfo("mono", "\"" + exe + "\" " + args)
+            return Run("mono", "\"" + exe + "\" " + args, workDir, env, out output);
+        }
+
+        /// <summary>
+        /// Runs a command in a session of its own (setsid), so that on a time-out the whole group,
+        /// children included, is killed and the test fails instead of hanging.
+        /// </summary>
+        public static int Run(string file, string args, string workDir, IDictionary<string, string> env, out string output)
+        {
+            var psi = new ProcessStartInfo("setsid", file + " " + args)
             {
                 WorkingDirectory = workDir,
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
                 RedirectStandardError = true,
+                StandardOutputEncoding = System.Text.Encoding.UTF8,
             };
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
             if (env != null)
@@ -51,16 +61,21 @@ namespace ixvatro.tests
                     psi.EnvironmentVariables[pair.Key] = pair.Value;
                 }
             }
-            using (var proc = Process.Start(psi))
+            var text = new System.Text.StringBuilder();
+            using (var proc = new Process { StartInfo = psi })
             {
-                var stderr = proc.StandardError.ReadToEndAsync();
-                string stdout = proc.StandardOutput.ReadToEnd();
-                if (!proc.WaitForExit(120000))
+                proc.OutputDataReceived += (s, e) => { if (e.Data != null) lock (text) text.AppendLine(e.Data); };
+                proc.ErrorDataReceived += (s, e) => { if (e.Data != null) lock (text) text.AppendLine(e.Data); };
+                proc.Start();
+                proc.BeginOutputReadLine();
+                proc.BeginErrorReadLine();
+                if (!proc.WaitForExit(90000))
                 {
-                    proc.Kill();
-                    throw new TimeoutException(exe + " " + args);
+                    Process.Start("kill", "-KILL -- -" + proc.Id).WaitForExit();
+                    throw new TimeoutException(file + " " + args + "\n" + text);
                 }
-                output = stdout + stderr.Result;
+                proc.WaitForExit();
+                lock (text) output = text.ToString();
                 return proc.ExitCode;
             }
         }

@@ -6,6 +6,7 @@ using Xunit;
 namespace ixvatro.tests
 {
     /// <summary>update.exe and uninstall_cleanup.exe, each run as a mono process the way the installer runs them.</summary>
+    [Collection("processes")]
     public class UpdateAndUninstallTests
     {
         private static string CopyProgram(string folder, string exe, string into)

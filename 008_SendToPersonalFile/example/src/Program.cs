@@ -9,8 +9,8 @@ namespace SendToExample
     /// <summary>
     /// Explorer's part: hands the extension the selected paths, asks for its context menu, prints
     /// the menu (one item a line, indented by level, "-" for a separator) and clicks the item given
-    /// by --click as its texts from the top joined by '/'.
-    /// Usage: SendToExample.exe [--click "上传到燕麦私有云/我的文档"] path...
+    /// by --click as its texts from the top joined by '/'; "*" stands for the first item that is no
+    /// separator. Usage: SendToExample.exe [--click "*/我的文档"] path...
     /// </summary>
     static class Program
     {
@@ -34,7 +34,7 @@ namespace SendToExample
                 ToolStripItemCollection items = menu.Items;
                 foreach (string text in click.Split('/'))
                 {
-                    item = items.Cast<ToolStripItem>().First(i => i.Text == text);
+                    item = items.Cast<ToolStripItem>().First(i => text == "*" ? !(i is ToolStripSeparator) : i.Text == text);
                     items = item is ToolStripMenuItem ? ((ToolStripMenuItem)item).DropDownItems : null;
                 }
                 item.PerformClick();
