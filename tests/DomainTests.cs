@@ -14,6 +14,10 @@ using ixvatro.torvenex.domain.service;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
+// DomainCache (server address, session) is process-wide: test classes that point it at their own
+// local answerer must not run at the same time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace ixvatro.tests
 {
     /// <summary>The domain's login, its error envelope and error texts, against a local HTTP answerer.</summary>

@@ -42,7 +42,7 @@ namespace ixvatro.torvenex.winform
             if (IsFirstInstance())
             {
                 Application.ApplicationExit += OnExit;
-                Application.Run(new Frm.FrmLoginEx());
+                Application.Run(new FrmLogin());
             }
             else
             {

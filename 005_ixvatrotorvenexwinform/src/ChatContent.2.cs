@@ -4,18 +4,13 @@ using System.Drawing;
 using System.IO;
 using Telerik.WinControls.UI;
 using System.Windows.Forms;
-using ixvatro.torvenex.core.model;
-using ixvatro.torvenex.core;
 using ixvatro.torvenex.repository.model;
-using ixvatro.torvenex.domain.reqmodel;
 using ixvatro.torvenex.domain.model.dto;
 using ixvatro.torvenex.winform.core;
 using ixvatro.torvenex.winform.component;
 using ixvatro.torvenex.winform.component.skin;
-using ixvatro.torvenex.winform.module;
 using ixvatro.torvenex.winform.component.Contorl.UserContorl;
 using ixvatro.component;
-using ixvatro.torvenex.winform.component.contorl;
 
 namespace ixvatro.torvenex.winform
 {
@@ -117,9 +112,9 @@ namespace ixvatro.torvenex.winform
             Panel0.Controls.Add(laProgSize);
             Panel0.Controls.Add(laEndTransmission);            
             // The dictionary key is the task id, so calling this twice for the same task throws on
-            // Add after the row has been fully built. The row is only recorded here and is not
-            // added to rightMenu inside this method.
+            // Add after the row has been fully built.
             rightFileListDic.Add(task.TaskId, Panel0);
+            rightMenu.Controls.Add(Panel0);
  
             rightMenu.ResumeLayout();
             this.ResumeLayout();

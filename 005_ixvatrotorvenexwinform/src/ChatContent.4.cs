@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.IO;
 using ixvatro.torvenex.winform.component;
-using ixvatro.torvenex.winform.component.chat.control;
 using Telerik.WinControls.UI;
 using ixvatro.torvenex.winform.Frm;
 using ixvatro.torvenex.domain;
@@ -12,12 +11,10 @@ using ixvatro.torvenex.domain.model;
 using System.Drawing;
 using ixvatro.torvenex.winform.core;
 using ixvatro.component;
-using ixvatro.torvenex.repository.common;
 using ixvatro.torvenex.winform.component.skin;
 using ixvatro.torvenex.winform.Res;
 using ixvatro.torvenex.domain.model.param;
 using ixvatro.torvenex.repository.model;
-using ixvatro.torvenex.repository.util;
 using Telerik.WinControls;
 
 namespace ixvatro.torvenex.winform

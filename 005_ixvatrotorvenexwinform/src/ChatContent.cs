@@ -12,8 +12,6 @@ using ixvatro.torvenex.domain.model;
 using ixvatro.torvenex.domain.service;
 using ixvatro.torvenex.repository.model;
 using ixvatro.torvenex.winform.component;
-using ixvatro.torvenex.winform.component.contorl;
-using ixvatro.torvenex.winform.component.notice;
 using ixvatro.torvenex.winform.component.skin;
 using ixvatro.torvenex.winform.core;
 using DomainCache = ixvatro.torvenex.domain.DomainCache;
@@ -23,12 +21,9 @@ using Telerik.WinControls.UI;
 using DomainFileHelper = ixvatro.torvenex.winform.component.FileHelper;
 using LogHelper = ixvatro.component.LogHelper;
 using MsgContentDTO = ixvatro.torvenex.domain.model.dto.MsgContentDTO;
-using ImageHelper = ixvatro.torvenex.winform.component.ImageHelper;
 using ixvatro.torvenex.domain;
 using ixvatro.torvenex.domain.model.dto;
-using DownloadUploadTaskManage = ixvatro.torvenex.winform.component.DownloadUploadTaskManage;
 using FormHelper = ixvatro.torvenex.winform.component.FormHelper;
-using JsonUtil = ixvatro.torvenex.winform.component.json.JsonUtil;
 
 namespace ixvatro.torvenex.winform
 {

@@ -11,7 +11,6 @@ using ixvatro.torvenex.winform.component;
 using ixvatro.torvenex.winform.component.skin;
 using ixvatro.torvenex.winform;
 using ixvatro.component;
-using ixvatro.torvenex.winform.component.envent;
 using ixvatro.component.crypto;
 using ixvatro.torvenex.domain.model.dto;
 using Telerik.WinControls.UI;

@@ -9,7 +9,6 @@ using System.Data;
 using System.IO;
 using ixvatro.torvenex.winform.core;
 using ixvatro.component;
-using ixvatro.torvenex.repository.service;
 using ixvatro.torvenex.repository.model;
 
 

@@ -664,7 +664,7 @@ namespace ixvatro.torvenex.winform
                 work.RunWorkerAsync();
                 // The completion handler finds this task by BackId, so BackId must be set and the
                 // task added to the list before completion runs.
-                work.BackId = TaskIdGen.NextId();
+                work.BackId = TaskEntity.TaskIdGen.NextId();
                 backgroundClass.BackgroundWorker = work;
                 MyCache.backTaskList.Add(backgroundClass);
                 // The dialog closes at once. The worker still uses this form's fields and reports

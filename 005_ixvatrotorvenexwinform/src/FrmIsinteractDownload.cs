@@ -1,6 +1,5 @@
 using ixvatro.component;
 using ixvatro.torvenex.repository.model;
-using ixvatro.torvenex.repository.service;
 using ixvatro.torvenex.winform.component;
 using ixvatro.torvenex.winform.core;
 using System;

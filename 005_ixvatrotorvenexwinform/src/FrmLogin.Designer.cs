@@ -269,7 +269,7 @@ namespace ixvatro.torvenex.winform {
             // 
             // panel1
             // 
-            this.tableLoginMan.SetColumnSpan(this.panel1, 3);
+            this.tableLoginMan.SetColumnSpan(this.panel1, 2);
             this.panel1.Controls.Add(this.picLoding);
             this.panel1.Controls.Add(this.btnLogin);
             this.panel1.Dock = System.Windows.Forms.DockStyle.Fill;

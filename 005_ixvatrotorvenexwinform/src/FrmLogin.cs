@@ -411,7 +411,7 @@ namespace ixvatro.torvenex.winform {
                 long lastTime = DateHelper.LocaTimeTojavaDate(lastLoginTime);
                 if ((curTime - lastTime) > MySetting.GetupdateUserListTime()) {
                     List<DeptDTO> listAll = new List<DeptDTO>();
-                    listAll = dts.GetDptsList();
+                    listAll = dts.GetDptsList().departments;
                     DeptListDto deptListInfo = new DeptListDto();
                     MyCache.GetDeptRecord().ClearDept();
                     MyCache.GetUserContactRecord().ClearUser();
@@ -774,6 +774,8 @@ namespace ixvatro.torvenex.winform {
                             MessageBox.Show(CultureHelper.GetValue("EmptyCacheOK"), CultureHelper.GetValue("Information"));
                             break;
                     }
+                } else {
+                    new FrmSetupIP(true).ShowDialog(this);
                 }
                 mFrm.Close();
             } catch (Exception) {

@@ -23,8 +23,13 @@ namespace ixvatro.torvenex.winform
         private PelrafenOpreationButton pelrafenOpreationButton1;
         private TextBox textBox1;
 
-        public FrmLoginMenu()
+        public FrmLoginMenu(int x, int y, Form owner)
         {
+            locationX = x;
+            locationY = y;
+            Owner = owner;
+            InitializeComponent();
+            Inwork();
         }
 
         private void Inwork()

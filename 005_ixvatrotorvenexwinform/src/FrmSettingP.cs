@@ -11,7 +11,6 @@ using ixvatro.torvenex.repository.model;
 using Telerik.WinControls.Themes;
 using System.Threading;
 using ixvatro.torvenex.domain.model.param;
-using ixvatro.torvenex.winform.util;
 using NLog;
 using ixvatro.component;
 using System.ComponentModel;

@@ -6,15 +6,12 @@ using System.Drawing;
 using ixvatro.torvenex.winform.component;
 using ixvatro.torvenex.winform.component.skin;
 using ixvatro.torvenex.domain.service;
-using ixvatro.lib.rundebug;
 using ixvatro.torvenex.domain;
 using ixvatro.torvenex.domain.model.dto;
 using NLog;
 using ixvatro.torvenex.repository.model;
-using ixvatro.torvenex.winform.common;
 using ixvatro.torvenex.winform.core;
 using System.Collections.Generic;
-using ixvatro.torvenex.winform.page.controls;
 using ixvatro.component.crypto;
 
 namespace ixvatro.torvenex.winform

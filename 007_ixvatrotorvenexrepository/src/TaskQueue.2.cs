@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ixvatro.torvenex.domain;
-using ixvatro.torvenex.domain.Message;
-using ixvatro.torvenex.domain.Tool;
 using ixvatro.torvenex.repository.model;
-using ixvatro.torvenex.domain.Config;
 using STSdb4.Database;
 
 namespace ixvatro.torvenex.repository

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Timers;
 using STSdb4.Database;
-using STSdb4.WaterfallTree;
 using ixvatro.torvenex.repository.model;
 
 namespace ixvatro.torvenex.repository

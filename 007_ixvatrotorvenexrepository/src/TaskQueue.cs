@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using STSdb4.Database;
 using ixvatro.torvenex.repository.model;
-using STSdb4.Storage;
 
 namespace ixvatro.torvenex.repository
 {

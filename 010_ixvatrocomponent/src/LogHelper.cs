@@ -18,7 +18,7 @@ namespace ixvatro.component
 
         private static readonly object Sync = new object();
 
-        public static string LogFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Logs");
+        private static readonly string LogFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Logs");
 
         public static void WriterLog(LogType logType, string module, string msg, int level = 3, DateTime? start = null, DateTime? end = null)
         {

@@ -1,9 +1,5 @@
 using ixvatro.component;
 using ixvatro.torvenex.domain.model.dto;
-using ixvatro.torvenex.domain.model.entity;
-using ixvatro.torvenex.domain.model.query;
-using ixvatro.torvenex.domain.model.request;
-using ixvatro.torvenex.domain.model.vo;
 using ixvatro.torvenex.presentation;
 using ixvatro.torvenex.repository;
 using ixvatro.torvenex.repository.model;
@@ -11,7 +7,6 @@ using ixvatro.torvenex.winform.component;
 using ixvatro.torvenex.winform.component.Contorl.CustomControl;
 using ixvatro.torvenex.winform.component.Contorl.UserContorl;
 using ixvatro.torvenex.winform.component.skin;
-using ixvatro.torvenex.winform.component.util;
 using ixvatro.torvenex.winform.core;
 using System;
 using System.Collections.Generic;

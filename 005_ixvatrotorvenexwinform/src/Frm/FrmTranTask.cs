@@ -14,7 +14,6 @@ using ixvatro.torvenex.domain;
 using Telerik.WinControls.Data;
 using ixvatro.torvenex.repository;
 using System.IO;
-using ixvatro.torvenex.winform.util;
 using System.Threading;
 using ixvatro.torvenex.winform.component;
 using ixvatro.torvenex.winform.component.skin;
@@ -25,7 +24,6 @@ using ixvatro.torvenex.winform.Res.status;
 using ixvatro.torvenex.winform.Res.button;
 using ixvatro.torvenex.winform.usercontorl;
 using ixvatro.torvenex.winform.component.Contorl;
-using ixvatro.torvenex.util;
 using Telerik.WinControls.Primitives;
 using ixvatro.torvenex.domain.model.status;
 

@@ -2,12 +2,10 @@ using System;
 using System.Windows.Forms;
 using ixvatro.component;
 using ixvatro.torvenex.domain;
-using ixvatro.torvenex.domain.exception;
 using ixvatro.torvenex.domain.model.status;
 using ixvatro.torvenex.winform;
 using ixvatro.torvenex.winform.core;
 using ixvatro.torvenex.winform.Frm;
-using ixvatro.torvenex.winform.winUtils;
 using Telerik.WinControls.UI;
 
 namespace ixvatro.torvenex.winform.component

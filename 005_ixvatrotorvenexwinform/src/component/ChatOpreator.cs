@@ -5,7 +5,6 @@ using ixvatro.torvenex.domain.model.dto;
 using Newtonsoft.Json;
 using ixvatro.torvenex.winform.component;
 using ixvatro.torvenex.domain.model.param;
-using ixvatro.torvenex.domain.model.view;
 
 namespace ixvatro.torvenex.winform.component
 {

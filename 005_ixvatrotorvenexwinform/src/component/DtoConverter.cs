@@ -7,13 +7,13 @@ using System.Collections.Generic;
 
 namespace ixvatro.torvenex.winform.component
 {
-    public class DtoConverter
+    public static class DtoConverter
     {
         /// <summary>
         /// Returns the enum member name as a string, and "" for any value not listed.
         /// ToFileEntryType reads the same strings back.
         /// </summary>
-        public static string ToFileType(FileEntityType entryType)
+        public static string ToFileType(this FileEntityType entryType)
         {
             string type = "";
             switch (entryType)
@@ -237,7 +237,7 @@ namespace ixvatro.torvenex.winform.component
         /// <summary>
         /// Copies a link record field by field into the FileEntity link form. Passing null throws.
         /// </summary>
-        public static FileEntity.LinkNewDTO ToLinkEntry(LinkNewDTO link)
+        public static FileEntity.LinkNewDTO ToLinkEntry(this LinkNewDTO link)
         {
             return new FileEntity.LinkNewDTO()
             {

@@ -55,9 +55,9 @@ namespace ixvatro.torvenex.winform.component
         public static string GetIxvatroRoot()
         {
             string pelrafenRoot = AppDomain.CurrentDomain.SetupInformation.ApplicationBase;
-            // ApplicationBase ends with a backslash, so this only strips the trailing separator
+            // ApplicationBase ends with a directory separator, so this only strips the trailing separator
             // and returns the base folder itself, not its parent.
-            pelrafenRoot = pelrafenRoot.Substring(0, pelrafenRoot.LastIndexOf(@"\"));
+            pelrafenRoot = pelrafenRoot.Substring(0, pelrafenRoot.LastIndexOf(Path.DirectorySeparatorChar));
             return pelrafenRoot;
         }
         /// <summary>

@@ -63,7 +63,7 @@ namespace ixvatro.torvenex.winform.component
                 }
                 else
                 {
-                    Backbmp = user.icon.man;
+                    Backbmp = Res.user.icon.man;
                     Backbmp = new Bitmap(Backbmp, picWidth, picHeight);
                     //是否置灰
                     Backbmp = IsToGray(isOnline, Backbmp);

@@ -38,10 +38,10 @@ namespace ixvatro.torvenex.winform.component
 
             var updateParser = new FileIniDataParser();
             string rootPath = FormHelper.GetIxvatroRoot();
-            // Cuts the root back to its parent folder and keeps the trailing backslash, so
+            // Cuts the root back to its parent folder and keeps the trailing separator, so
             // "C:\a\b" becomes "C:\a\". The update, user and setting files live there, not under
             // the root itself.
-            rootPath = rootPath.Substring(0, rootPath.LastIndexOf("\\") + 1);
+            rootPath = rootPath.Substring(0, rootPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
             UpdateIniData = updateParser.ReadFile(rootPath + UpdateConfigFile, Utf8);
             // The same parser object is reused, so these three files share its default
             // configuration.
@@ -61,7 +61,7 @@ namespace ixvatro.torvenex.winform.component
             IniData = parser.ReadFile(FormHelper.GetIxvatroRoot() + "\\" + ConfigFile, Utf8);
             var updateParser = new FileIniDataParser();
             string rootPath = FormHelper.GetIxvatroRoot();
-            rootPath = rootPath.Substring(0, rootPath.LastIndexOf("\\") + 1);
+            rootPath = rootPath.Substring(0, rootPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
             UpdateIniData = updateParser.ReadFile(rootPath + UpdateConfigFile, Utf8);
             ClientIniData = updateParser.ReadFile(rootPath + ClientUserFile, Utf8);
             ClientSettingIniData = updateParser.ReadFile(rootPath + ClientSetting, Utf8);
@@ -76,7 +76,7 @@ namespace ixvatro.torvenex.winform.component
             try
             {
                 string path = FormHelper.GetIxvatroRoot();
-                path = path.Substring(0, path.LastIndexOf("\\") + 1);
+                path = path.Substring(0, path.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                 string filePath = path + AccountInfo;
                 // Creates an empty account file on first run so that ReadFile has something to
                 // open.
@@ -212,7 +212,7 @@ namespace ixvatro.torvenex.winform.component
             parser.WriteFile(FormHelper.GetIxvatroRoot() + "\\" + ConfigFile, IniData, Utf8);
             var updateParser = new FileIniDataParser();
             string rootPath = FormHelper.GetIxvatroRoot();
-            rootPath = rootPath.Substring(0, rootPath.LastIndexOf("\\") + 1);
+            rootPath = rootPath.Substring(0, rootPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 
             // These writes run in sequence with no rollback, so if one fails, the files before it
             // are already written and the ones after it are not.
@@ -225,7 +225,7 @@ namespace ixvatro.torvenex.winform.component
         {
             var updateParser = new FileIniDataParser();
             string rootPath = FormHelper.GetIxvatroRoot();
-            rootPath = rootPath.Substring(0, rootPath.LastIndexOf("\\") + 1);
+            rootPath = rootPath.Substring(0, rootPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
             // Written apart from Save, so account data is persisted only when this is called.
             updateParser.WriteFile(rootPath + AccountInfo, AccountInfoIniData, Utf8);
         }

@@ -50,7 +50,7 @@ namespace ixvatro.torvenex.winform.component
         public static bool isServiceLogin { get; set; }
 
         public static FrmHome manHome = null;  //首页，单例实现
-        public static FrmLoginEx login = null;
+        public static FrmLogin login = null;
         public static bool IsResh = false;
 
         public static string appStartRoot = string.Empty;   //App启动的根目录。

@@ -12,10 +12,9 @@ using ixvatro.torvenex.winform.core;
 using ixvatro.torvenex.domain.service;
 using System.Net;
 using ixvatro.torvenex.repository.model;
+using ixvatro.torvenex.repository;
 using SocketIOClient;
 using WebSocket4Net;
-using ixvatro.torvenex.domain.dao;
-using ixvatro.torvenex.repository.dao;
 using System.Timers;
 
 namespace ixvatro.torvenex.winform.component

@@ -1,8 +1,6 @@
 using ixvatro.torvenex.domain;
-using ixvatro.torvenex.domain.dao;
 using ixvatro.torvenex.domain.model.dto;
 using ixvatro.torvenex.domain.service;
-using ixvatro.torvenex.repository.dao;
 using ixvatro.torvenex.winform.component.Contorl.UserContorl.PelrafenHome.PelrafenMainArea;
 using System.Collections.Generic;
 using ixvatro.torvenex.repository.model;

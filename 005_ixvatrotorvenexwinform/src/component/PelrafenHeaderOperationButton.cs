@@ -2,7 +2,6 @@ using Telerik.WinControls;
 using Telerik.WinControls.UI;
 using System.Windows.Forms;
 using System.Drawing;
-using ixvatro.torvenex.winform.CustomForm;
 using System;
 using ixvatro.component;
 

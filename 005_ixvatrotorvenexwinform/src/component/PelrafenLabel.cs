@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using ixvatro.torvenex.winform.CustomForm;
 
 namespace ixvatro.torvenex.winform.component
 {

@@ -1,5 +1,4 @@
 using ixvatro.torvenex.domain;
-using ixvatro.torvenex.domain.model.enums;
 using System.Drawing;
 using Telerik.WinControls.UI;
 using Telerik.WinControls;

@@ -10,22 +10,14 @@ using NLog;
 using ixvatro.component;
 using ixvatro.component.crypto;
 using ixvatro.torvenex.domain;
-using ixvatro.torvenex.domain.infrastructure.http;
 using ixvatro.torvenex.domain.model.dto;
 using ixvatro.torvenex.domain.model.param;
-using ixvatro.torvenex.domain.model.param.addparam;
 using ixvatro.torvenex.domain.model.status;
-using ixvatro.torvenex.domain.remote;
-using ixvatro.torvenex.domain.repository;
 using ixvatro.torvenex.domain.service;
 using ixvatro.torvenex.repository.model;
 using NLog.Internal;
 using ixvatro.torvenex.winform.component;
-using ixvatro.torvenex.winform.presentation.controls;
 using System.Linq;
-using ixvatro.torvenex.winform.DTO;
-using ixvatro.torvenex.winform.parma;
-using ixvatro.torvenex.winform.parma.addparma;
 using RestSharp;
 using TaskStatus = ixvatro.torvenex.repository.model.TaskStatus;
 using Telerik.WinControls.UI;
@@ -1139,7 +1131,7 @@ namespace ixvatro.torvenex.winform.core
             this.InteractEvent();
         }
 
-        public FileNewDTO ChunkedUpload(TaskEntity taskEntity, FileInfo localFileInfo, bool ignoreSame, long offset, long fileId, long fileVersion, bool repaire, long receiverId, string receiverName, long senderId, string senderName, long groupId)
+        public FileNewDTO ChunkedUpload(TaskEntity taskEntity, FileInfo localFileInfo, bool ignoreSame, long offset, long fileId, long fileVersion, bool repaire, long receiverId = 0, string receiverName = "", long senderId = 0, string senderName = "", long groupId = 0)
         {
             // The seed value falls in CalSpeed's 1000–1200 ms band, where halving then doubling
             // leaves the block size unchanged. The first appended block after a resume is
@@ -1830,7 +1822,7 @@ namespace ixvatro.torvenex.winform.core
             return uploadDto;
         }
 
-        public FileNewDTO UploadSingle(FileInfo localFileInfo, long parentFolderId, FileEntityType fileType, bool ignoreSame, string fileName, string fileMd5, long fileId, long fileVersion, bool repaire, long shareId, bool isTiny)
+        public FileNewDTO UploadSingle(FileInfo localFileInfo, long parentFolderId, FileEntityType fileType, bool ignoreSame, string fileName, string fileMd5, long fileId, long fileVersion, bool repaire, long shareId, bool isTiny = false)
         {
             return this.fileService.UploadFile(localFileInfo, parentFolderId, DtoConverter.ToFileType(fileType), ignoreSame, fileName, fileMd5, fileId, fileVersion, shareId, isTiny);
         }

@@ -13,7 +13,6 @@ using ixvatro.torvenex.domain;
 using ixvatro.torvenex.domain.service;
 using ixvatro.torvenex.repository.model;
 using ixvatro.torvenex.domain.model.dto;
-using ixvatro.torvenex.repository.repository;
 using Telerik.WinControls.UI;
 using ixvatro.torvenex.winform.component;
 using ixvatro.torvenex.winform.Frm;

@@ -6,22 +6,14 @@ using System.Drawing;
 using System.Windows.Forms;
 using ixvatro.torvenex.domain;
 using ixvatro.torvenex.repository.model;
-using ixvatro.torvenex.service;
 using ixvatro.torvenex.winform.component;
-using ixvatro.torvenex.winform.presentation;
-using ixvatro.torvenex.winform.Res.icons;
 using Telerik.WinControls.Data;
 using Telerik.WinControls.Primitives;
 using Telerik.WinControls.UI;
-using ixvatro.lib.WebSocket4Net;
+using WebSocket4Net;
 using System.Threading;
 using System.Collections.Concurrent;
-using ixvatro.torvenex.service.Interface;
 using ixvatro.component;
-using ixvatro.torvenex.winform.Res.icons.extandIco;
-using ixvatro.torvenex.winform.dialog;
-using ixvatro.torvenex.winform.interfaces;
-using ixvatro.torvenex.domain.model.table;
 using ixvatro.torvenex.domain.model.dto;
 
 namespace ixvatro.torvenex.winform.usercontorl
@@ -580,7 +572,7 @@ namespace ixvatro.torvenex.winform.usercontorl
                     
                         // Each call makes one upload task id for the whole set of paths, so one
                         // drop is one task in the queue.
-                        long tmpTaskId = TaskIdGen.GuidToLongID();
+                        long tmpTaskId = TaskEntity.TaskIdGen.GuidToLongID();
                         _opreatorDoc.AddUploadTask(pathList, folderId, "", fileType, isRepaire, batch, tmpTaskId,_shareId);
                 // The upload task list is committed before the queue is told new work exists, so
                 // the queue never reads uncommitted tasks.

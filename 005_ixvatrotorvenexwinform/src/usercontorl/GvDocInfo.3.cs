@@ -5,41 +5,22 @@ using System.Drawing;
 using System.Data;
 using System.IO;
 using ixvatro.torvenex.repository.model;
-using ixvatro.torvenex.customexceptions;
-using ixvatro.torvenex.repository.common;
-using ixvatro.torvenex.repository.module;
 using ixvatro.torvenex.winform.component;
-using ixvatro.torvenex.utils;
-using ixvatro.torvenex.winform.component.Log;
-using ixvatro.torvenex.domain.model.file;
 using System.ComponentModel;
 using Telerik.WinControls.UI;
 using Telerik.WinControls.UI.Data;
-using Telerik.WinControls.UI.Theming;
 using Telerik.WinControls;
 using ixvatro.component;
 using ixvatro.torvenex.winform.component.Contorl.CustomControl;
 using System.Threading;
-using System.Windows.Threading;
-using ixvatro.torvenex.presentation.events.store;
-using ixvatro.torvenex.winform.component.events.model;
 using ixvatro.torvenex.winform.Frm;
-using ixvatro.torvenex.utils.Log;
-using ixvatro.torvenex.winform.component.file;
-using ixvatro.torvenex.winform.component.file.download;
-using ixvatro.torvenex.winform.component.file.upload;
-using ixvatro.downloader;
 using ixvatro.torvenex.winform.core;
 using System.Collections.Concurrent;
 using ixvatro.torvenex.domain.model.param;
-using ixvatro.torvenex.repository.model.task;
 using System.Linq;
 using ixvatro.torvenex.domain.model.dto;
 using ixvatro.torvenex.domain;
-using ixvatro.torvenex.winform.component.file.upload.chunk;
 using ixvatro.torvenex.domain.model.status;
-using ixvatro.torvenex.winform.kpi;
-using ixvatro.torvenex.domain.utils;
 using ixvatro.torvenex.winform.usercontorl;
 namespace ixvatro.torvenex.winform.usercontorl
 {
@@ -560,7 +541,7 @@ namespace ixvatro.torvenex.winform.usercontorl
                                 // The id is assigned right after RunWorkerAsync. The task is
                                 // registered in MyCache.backTaskList so it can be tracked and
                                 // cancelled.
-                                PasterWork.BackId = TaskIdGen.NextId();
+                                PasterWork.BackId = TaskEntity.TaskIdGen.NextId();
                                 backTask.BackgroundWorker = PasterWork;
                                 MyCache.backTaskList.Add(backTask);
                             }

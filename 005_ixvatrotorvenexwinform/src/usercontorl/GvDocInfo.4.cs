@@ -5,12 +5,9 @@ using ixvatro.component;
 using ixvatro.torvenex.domain;
 using ixvatro.torvenex.domain.model.dto;
 using ixvatro.torvenex.domain.model.param;
-using ixvatro.torvenex.logic.share;
 using ixvatro.torvenex.repository.model;
 using ixvatro.torvenex.winform.component;
 using ixvatro.torvenex.winform.core;
-using ixvatro.torvenex.winform.resource;
-using ixvatro.torvenex.winform.usercontorl.WorkTask;
 using Telerik.WinControls.Primitives;
 using Telerik.WinControls.UI;
 
@@ -45,7 +42,7 @@ namespace ixvatro.torvenex.winform.usercontorl
                     backgroundWorker.DoWork += DeleteFileWork_DoWork;
                     backgroundWorker.RunWorkerCompleted += PasterWork_RunWorkerCompleted;
                     backgroundWorker.RunWorkerAsync();
-                    backgroundWorker.BackId = TaskIdGen.NextId();
+                    backgroundWorker.BackId = TaskEntity.TaskIdGen.NextId();
                     backClass.BackgroundWorker = backgroundWorker;
                     MyCache.backTaskList.Add(backClass);
                 }

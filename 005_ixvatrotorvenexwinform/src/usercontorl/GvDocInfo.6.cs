@@ -9,7 +9,6 @@ using ixvatro.torvenex.winform.component;
 using ixvatro.torvenex.winform.component.Contorl.CustomControl;
 using ixvatro.torvenex.winform.core;
 using ixvatro.torvenex.winform.Frm;
-using ixvatro.torvenex.winform.Form;
 using RestSharp;
 using System;
 using System.Collections.Generic;
@@ -731,7 +730,7 @@ namespace ixvatro.torvenex.winform.usercontorl
                             // check after the loop covers pages with no subfolders.
                             if (folderForDown.files.Exists(p => !p.folder) && !foldeId)
                             {
-                                this.NotifyAddDownloadTranQueenEvent.Invoke(true);
+                                NotifyAddDownloadTranQueenEvent.Invoke(true);
                                 foldeId = true;
                             }
                         }
@@ -750,7 +749,7 @@ namespace ixvatro.torvenex.winform.usercontorl
                 {
                     if (folderForDown.files.Exists(p => !p.folder) && !foldeId)
                     {
-                        this.NotifyAddDownloadTranQueenEvent.Invoke(true);
+                        NotifyAddDownloadTranQueenEvent.Invoke(true);
                     }
                 }
                 //判断是否加载完

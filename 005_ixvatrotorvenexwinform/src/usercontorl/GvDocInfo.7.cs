@@ -400,7 +400,7 @@ namespace ixvatro.torvenex.winform.usercontorl {
                                     backWk.DoWork += new DoWorkEventHandler(FileConvWork_DoWork);
                                     backWk.RunWorkerCompleted += new RunWorkerCompletedEventHandler(PasterWork_RunWorkerCompleted);
                                     backWk.RunWorkerAsync(file);
-                                    backWk.BackId = SOAP.TaskIdGen.NextId();
+                                    backWk.BackId = TaskEntity.TaskIdGen.NextId();
                                     backCls.BackgroundWorker = backWk;
                                     MyCache.backTaskList.Add(backCls);
                                     return;
@@ -678,7 +678,6 @@ namespace ixvatro.torvenex.winform.usercontorl {
         }
         #endregion-----------------------FilterItem-------------
 
-        private delegate void AsyncExcuteThreadExceptionHandler(Exception ex);
         #region Designer
 
         public override RadGridView GridView {

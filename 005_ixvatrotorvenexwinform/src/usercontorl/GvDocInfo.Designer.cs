@@ -6,23 +6,16 @@ using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Windows.Forms;
 using Telerik.WinControls;
-using Telerik.WinControls.RichTextEditor.UI.Export;
 using Telerik.WinControls.UI;
 using ixvatro.torvenex.winform.component;
 using ixvatro.torvenex.winform.component.Contorl.CustomControl;
 using ixvatro.torvenex.winform.component.Contorl.UserContorl;
-using ixvatro.torvenex.winform.core.Enum;
-using ixvatro.torvenex.winform.form;
 using ixvatro.component;
-using ixvatro.lib.RestSharp.Extensions;
+using RestSharp.Extensions;
 using ixvatro.torvenex.domain;
 using ixvatro.torvenex.domain.model;
-using ixvatro.torvenex.repository.api;
-using ixvatro.torvenex.repository.api.impl;
-using ixvatro.torvenex.repository.dto;
 using ixvatro.torvenex.repository.model;
 using ixvatro.torvenex.winform.core;
-using ixvatro.torvenex.winform.Core.Security;
 
 namespace ixvatro.torvenex.winform.usercontorl
 {

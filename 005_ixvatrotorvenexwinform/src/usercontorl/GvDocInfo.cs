@@ -2,9 +2,7 @@ using System;
 using Telerik.WinControls.UI;
 using System.Windows.Forms;
 using ixvatro.torvenex.winform.component;
-using ixvatro.torvenex.winform.component.Contorl.Menu;
-using ixvatro.torvenex.winform.component.Contorl.Button;
-using ixvatro.torvenex.winform.component.PelrafenDelegate;
+using static ixvatro.torvenex.winform.component.PelrafenDelegate;
 using ixvatro.torvenex.winform.component.Contorl.UserContorl;
 using ixvatro.torvenex.repository.model;
 using System.Collections.Generic;
@@ -12,7 +10,6 @@ using System.Threading;
 using System.Drawing;
 using ixvatro.torvenex.domain;
 using ixvatro.torvenex.winform.Res;
-using ixvatro.torvenex.winform.Res.color;
 using ixvatro.component;
 
 namespace ixvatro.torvenex.winform.usercontorl
@@ -141,19 +138,19 @@ namespace ixvatro.torvenex.winform.usercontorl
             this.btnMoreOpreation = new RadDropDownButton();
 
             btnUpload.Tag = "upload";
-            btnUpload.Image = button.normal.upload_d;
+            btnUpload.Image = Res.button.normal.upload_d;
             btnUpload.Location = new System.Drawing.Point(btnLocationX, btnLocationY);
             btnUpload.Name = "btnUplod";
             btnLocationX += btnUpload.Width + PelrafenHeaderOperationButton.space; ;
 
             btnCreateFolder.Tag = "createFolder";
-            btnCreateFolder.Image = button.normal.add_d;
+            btnCreateFolder.Image = Res.button.normal.add_d;
             btnCreateFolder.Location = new System.Drawing.Point(btnLocationX, btnLocationY);
             btnCreateFolder.Name = "btnCreateFolder";
             btnLocationX += btnCreateFolder.Width + PelrafenHeaderOperationButton.space;
 
             btnDownLoad.Tag = "download";
-            btnDownLoad.Image = button.normal.download_d;
+            btnDownLoad.Image = Res.button.normal.download_d;
             btnDownLoad.Location = new System.Drawing.Point(btnLocationX, btnLocationY);
             btnDownLoad.Name = "btnDownLoad";
             btnLocationX += btnDownLoad.Width + PelrafenHeaderOperationButton.space;
@@ -168,7 +165,7 @@ namespace ixvatro.torvenex.winform.usercontorl
             {
                 btnShare.Visible = false;
                 btnRemind.Tag = "Remind";
-                btnRemind.Image = button.normal.collect_d;
+                btnRemind.Image = Res.button.normal.collect_d;
                 btnRemind.Location = new System.Drawing.Point(btnLocationX, btnLocationY);
                 btnRemind.Name = "remind";
                 btnLocationX += btnRemind.Width + PelrafenHeaderOperationButton.space;
@@ -185,7 +182,7 @@ namespace ixvatro.torvenex.winform.usercontorl
                 {
                     btnShare.Tag = "Share";
                     btnShare.Location = new System.Drawing.Point(btnLocationX, btnLocationY);
-                    btnShare.Image = button.normal.share_d;
+                    btnShare.Image = Res.button.normal.share_d;
                     btnShare.Name = "btnShare";
                     btnLocationX += btnShare.Width + PelrafenHeaderOperationButton.space;
                 }
@@ -193,12 +190,12 @@ namespace ixvatro.torvenex.winform.usercontorl
 
             btnLinks.Tag = "Links";
             btnLinks.Location = new System.Drawing.Point(btnLocationX, btnLocationY);
-            btnLinks.Image = button.normal.link_d;
+            btnLinks.Image = Res.button.normal.link_d;
             btnLinks.Name = "btnLinks";
             btnLocationX += btnLinks.Width + PelrafenHeaderOperationButton.space;
 
             btnSmash.Tag = "Smash";
-            btnSmash.Image = button.normal.smash_b;
+            btnSmash.Image = Res.button.normal.smash_b;
             btnSmash.Location = new System.Drawing.Point(btnLocationX, btnLocationY);
             btnSmash.Name = "btnSmash";
             btnSmash.BackColor = Color.Red;
@@ -208,7 +205,7 @@ namespace ixvatro.torvenex.winform.usercontorl
             // to exist by this point.
             InitDropDownBtnItem(btnLocationY);
 
-            btnMoreOpreationWhite.Image = button.normal.more_d;
+            btnMoreOpreationWhite.Image = Res.button.normal.more_d;
             btnMoreOpreationWhite.Tag = "more";
             btnMoreOpreationWhite.Click += btnMoreOpreationWhite_Click;
             btnMoreOpreationWhite.Name = "btnMoreOpreationWhite";
@@ -284,7 +281,7 @@ namespace ixvatro.torvenex.winform.usercontorl
             //右键刷新
             this.MouseRefresh.Text = CultureHelper.GetValue("Refresh");
             this.MouseRefresh.IsEnable = true;
-            this.MouseRefresh.Image = button.normal.navrefresh;
+            this.MouseRefresh.Image = Res.button.normal.navrefresh;
             this.MouseRefresh.ShortcutKeys = System.Windows.Forms.Keys.F5;
             this.MouseRefresh.Click += CMSItem_Click;
             this.MouseRefresh.Padding = new Padding(2, 1, 2, 1);
@@ -292,14 +289,14 @@ namespace ixvatro.torvenex.winform.usercontorl
 
             //右键上传文件
             this.MouseUploadFile.Text = CultureHelper.GetValue("Upload");
-            this.MouseUploadFile.Image = button.cms.upload_d;
+            this.MouseUploadFile.Image = Res.button.cms.upload_d;
             this.MouseUploadFile.Tag = "UploadFile";
             this.MouseUploadFile.Padding = new Padding(2, 1, 2, 1);
             this.MouseUploadFile.ShortcutKeys = System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.U;
 
             // 右键下载文件
             this.MouseDownLoadFile.Text = CultureHelper.GetValue("Download");
-            this.MouseDownLoadFile.Image = button.cms.download_d;
+            this.MouseDownLoadFile.Image = Res.button.cms.download_d;
             this.MouseDownLoadFile.Tag = "DownLoadFile";
             this.MouseDownLoadFile.Padding = new Padding(2, 1, 2, 1);
             this.MouseDownLoadFile.ShortcutKeys = System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.D;
@@ -311,14 +308,14 @@ namespace ixvatro.torvenex.winform.usercontorl
                 MouseShare.Visible = false;
                 //右键标记
                 this.MouseTag.Text = CultureHelper.GetValue("Tag");
-                this.MouseTag.Image = button.cms.tag_d;
+                this.MouseTag.Image = Res.button.cms.tag_d;
                 this.MouseTag.Tag = "Tag";
                 MouseTag.Padding = new Padding(2, 1, 2, 1);
                 MouseTag.ShortcutKeys = Keys.Control | Keys.T;
 
                 //右键收藏
                 this.MouseRemind.Text = CultureHelper.GetValue("Remind");
-                this.MouseRemind.Image = button.cms.collect_d;
+                this.MouseRemind.Image = Res.button.cms.collect_d;
                 this.MouseRemind.Tag = "Remind";
                 MouseRemind.Padding = new Padding(2, 1, 2, 1);
                 MouseRemind.ShortcutKeys = Keys.Control | Keys.Alt | Keys.D;
@@ -332,7 +329,7 @@ namespace ixvatro.torvenex.winform.usercontorl
 
                 //右键分享
                 this.MouseShare.Text = CultureHelper.GetValue("Share");
-                this.MouseShare.Image = button.cms.share_d;
+                this.MouseShare.Image = Res.button.cms.share_d;
                 this.MouseShare.Tag = "Share";
                 MouseShare.Padding = new Padding(2, 1, 2, 1);
                 this.MouseShare.ShortcutKeys = Keys.Control | Keys.S;
@@ -345,7 +342,7 @@ namespace ixvatro.torvenex.winform.usercontorl
          
             //右键文档签发
             this.MouseApprove.Text = CultureHelper.GetValue("Approve");
-            this.MouseApprove.Image = button.normal.approve_b;
+            this.MouseApprove.Image = Res.button.normal.approve_b;
             this.MouseApprove.ShortcutKeys = Keys.F8;
             this.MouseApprove.Tag = "Approve";
             this.MouseApprove.Padding = new Padding(2, 1, 2, 1);
@@ -357,12 +354,12 @@ namespace ixvatro.torvenex.winform.usercontorl
             this.MouseCancelIsinteractTask.Click += CMSItem_Click;
             this.MouseCancelIsinteractTask.Visible = false;
             this.MouseCancelIsinteractTask.IsEnable = true;
-            this.MouseCancelIsinteractTask.Image = button.normal.delete_d;
+            this.MouseCancelIsinteractTask.Image = Res.button.normal.delete_d;
 
             //右键文档粉碎
             this.MouseSmash.Text = CultureHelper.GetValue("Smash");
             this.MouseSmash.ForeColor = System.Drawing.Color.FromArgb(255, 255, 255);
-            this.MouseSmash.Image = button.normal.smash_b;
+            this.MouseSmash.Image = Res.button.normal.smash_b;
             this.MouseSmash.BackColor = Color.Red;
             this.MouseSmash.ShortcutKeys = Keys.F4;
             this.MouseSmash.Tag = "Smash";
@@ -370,7 +367,7 @@ namespace ixvatro.torvenex.winform.usercontorl
 
             //右键发送链接
             this.MouseFileLinks.Text = CultureHelper.GetValue("Links");
-            this.MouseFileLinks.Image = button.cms.link_d;
+            this.MouseFileLinks.Image = Res.button.cms.link_d;
             this.MouseFileLinks.Tag = "Links";
             MouseFileLinks.Padding = new Padding(2, 1, 2, 1);
             MouseFileLinks.ShortcutKeys = Keys.Control | Keys.Q;
@@ -378,14 +375,14 @@ namespace ixvatro.torvenex.winform.usercontorl
             //右键锁定文件
             this.MouseFileLock.Text = CultureHelper.GetValue("Lock");
             this.MouseFileLock.ShortcutKeys = Keys.Control | Keys.L;
-            this.MouseFileLock.Image = button.cms.lock_d;
+            this.MouseFileLock.Image = Res.button.cms.lock_d;
             this.MouseFileLock.Tag = "Lock";
             MouseFileLock.Padding = new Padding(2, 1, 2, 1);
 
             //右键解锁文件
             this.MouseFileUnLock.Text = CultureHelper.GetValue("Unlock");
             this.MouseFileUnLock.ShortcutKeys = Keys.Control | Keys.Alt | Keys.U;
-            this.MouseFileUnLock.Image = button.cms.unlock_d;
+            this.MouseFileUnLock.Image = Res.button.cms.unlock_d;
             this.MouseFileUnLock.Tag = "UnLock";
             MouseFileUnLock.Padding = new Padding(2, 1, 2, 1);
 
@@ -400,21 +397,21 @@ namespace ixvatro.torvenex.winform.usercontorl
 
             //右键创建文件夹
             this.MouseCreatFolder.Text = CultureHelper.GetValue("Create");
-            this.MouseCreatFolder.Image = button.cms.add_d;
+            this.MouseCreatFolder.Image = Res.button.cms.add_d;
             this.MouseCreatFolder.Tag = "CreatFolder";
             MouseCreatFolder.Padding = new Padding(2, 1, 2, 1);
             MouseCreatFolder.ShortcutKeys = Keys.Control | Keys.N;
 
             //右键复制
             this.MouseCopyFile.Text = CultureHelper.GetValue("Copy");
-            this.MouseCopyFile.Image = button.cms.copy_d;
+            this.MouseCopyFile.Image = Res.button.cms.copy_d;
             this.MouseCopyFile.Tag = "CopyFile";
             this.MouseCopyFile.Padding = new Padding(2, 1, 2, 1);
             this.MouseCopyFile.ShortcutKeys = Keys.Control | Keys.C;
 
             //右键剪切
             this.MouseShearFile.Text = CultureHelper.GetValue("Shear");
-            this.MouseShearFile.Image = button.cms.tran_d;
+            this.MouseShearFile.Image = Res.button.cms.tran_d;
             this.MouseShearFile.Tag = "ShearFile";
             this.MouseShearFile.Padding = new Padding(2, 1, 2, 1);
             MouseShearFile.ShortcutKeys = Keys.Control | Keys.X;
@@ -430,49 +427,49 @@ namespace ixvatro.torvenex.winform.usercontorl
             //右键粘贴
             this.MousePaster.Text = CultureHelper.GetValue("Paster");
             this.MousePaster.Tag = "Paster";
-            this.MousePaster.Image = button.cms.copy_d;
+            this.MousePaster.Image = Res.button.cms.copy_d;
             this.MousePaster.IsEnable = true;
             this.MousePaster.Padding = new Padding(2, 1, 2, 1);
             this.MousePaster.ShortcutKeys = Keys.Control | Keys.V;
 
             //右键重命名
             this.MouseFileReName.Text = CultureHelper.GetValue("Rename");
-            this.MouseFileReName.Image = button.cms.edit_d;
+            this.MouseFileReName.Image = Res.button.cms.edit_d;
             this.MouseFileReName.Tag = "FileReName";
             MouseFileReName.Padding = new Padding(2, 1, 2, 1);
             this.MouseFileReName.ShortcutKeys = Keys.F2;
 
             //右键删除
             this.MouseDeleteFile.Text = CultureHelper.GetValue("Delete");
-            this.MouseDeleteFile.Image = button.cms.rec_d;
+            this.MouseDeleteFile.Image = Res.button.cms.rec_d;
             this.MouseDeleteFile.Tag = "DeleteFile";
             this.MouseDeleteFile.Padding = new Padding(2, 1, 2, 1);
             this.MouseDeleteFile.ShortcutKeys = System.Windows.Forms.Keys.Delete;
 
             //右键离线编辑
             this.MouseOfflineEditFile.Text = CultureHelper.GetValue("OfflineEdit");
-            this.MouseOfflineEditFile.Image = button.cms.offlined_d;
+            this.MouseOfflineEditFile.Image = Res.button.cms.offlined_d;
             this.MouseOfflineEditFile.ShortcutKeys = Keys.Control | Keys.O;
             this.MouseOfflineEditFile.Tag = "OfflineEditFile";
             this.MouseOfflineEditFile.Padding = new Padding(2, 1, 2, 1);
 
             //右键复制到local
             this.MouseCopyFileTo.Text = CultureHelper.GetValue("CopyTo");
-            this.MouseCopyFileTo.Image = button.cms.copy_d;
+            this.MouseCopyFileTo.Image = Res.button.cms.copy_d;
             this.MouseCopyFileTo.Tag = "CopyTo";
             this.MouseCopyFileTo.Visible = false;
             this.MouseCopyFileTo.ShortcutKeys = Keys.Control | Keys.Alt | Keys.C;
 
             //右键移动
             this.MouseMoveTo.Text = CultureHelper.GetValue("Move");
-            this.MouseMoveTo.Image = button.cms.tran_d;
+            this.MouseMoveTo.Image = Res.button.cms.tran_d;
             this.MouseMoveTo.Tag = "Move";
             this.MouseMoveTo.Visible = false;
             this.MouseMoveTo.ShortcutKeys = Keys.Control | Keys.Alt | Keys.X;
 
             //右键属性
             this.MouseFileAttribute.Text = CultureHelper.GetValue("Attribute") + "           ";
-            this.MouseFileAttribute.Image = button.cms.att_d;
+            this.MouseFileAttribute.Image = Res.button.cms.att_d;
             this.MouseFileAttribute.Tag = "FileAttribute";
             this.MouseFileAttribute.ShortcutKeys = Keys.Control | Keys.Alt | Keys.R;
 

@@ -53,7 +53,7 @@ namespace ixvatro.torvenex.winform.usercontorl
         /// <summary>
         /// 文件操作类
         /// </summary>
-        private static winform.core.BaseOpreator _opreatorDoc = winform.core.BaseOpreator.CIOpreatorFLogic();
+        private winform.core.BaseOpreator _opreatorDoc = winform.core.BaseOpreator.CIOpreatorFLogic();
         /// <summary>
         /// 文件传输类
         /// </summary>

@@ -15,8 +15,6 @@ using ixvatro.torvenex.winform.usercontorl;
 using ixvatro.torvenex.domain.model.param;
 using ixvatro.torvenex.winform.component.Contorl;
 using ixvatro.torvenex.winform.core;
-using ixvatro.synclient.dto;
-using ixvatro.torvenex.repository.dao;
 using ixvatro.torvenex.winform.component.Contorl.CustomControl;
 
 namespace ixvatro.torvenex.winform.usercontorl

@@ -12,7 +12,12 @@ namespace ixvatro.torvenex.repository.model {
         /// <summary>
         /// 首页Logo
         /// </summary>
-        HomeLogo = 1
+        HomeLogo = 1,
+
+        /// <summary>
+        /// 企业Logo（服务端类型名 qy）
+        /// </summary>
+        qy = 2
     }
 
 }

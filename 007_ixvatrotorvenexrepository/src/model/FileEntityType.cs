@@ -42,6 +42,16 @@ namespace ixvatro.torvenex.repository.model {
         /// <summary>
         /// 讨论组文件传输
         /// </summary>
-        GroupSendFile=9
+        GroupSendFile=9,
+        // 客户端使用的其他名称
+        sharedisk = EnterpriseFile, Enterprise = EnterpriseFile, ENTERPRISE = EnterpriseFile, enterprise = EnterpriseFile, enterpriseFile = EnterpriseFile, EnterpriseDisk = EnterpriseFile, Folder = EnterpriseFile, FOLDER = EnterpriseFile, folder = EnterpriseFile,
+        onlinedisk = PersonalFile, Personal = PersonalFile, PERSONAL = PersonalFile, personal = PersonalFile, personalFile = PersonalFile, PERSONAL_FILE = PersonalFile, PersonalDoc = PersonalFile, FILE = PersonalFile, File = PersonalFile,
+        conferenceDoc = ConferenceDoc, icon = UserIcon, User = UserIcon, EntLogo = EnterpriseLogo, sendfile = SendFile, SINGLE_CHAT = SendFile, sendvoice = SendVoice, backup_ent_file = BackupEntFile,
+        groupfile = GroupFile, GROUP_FILE = GroupFile, ENTGROUP = GroupFile, discussionGroup = GroupFile, SHARED_FILE = GroupFile, PATH = GroupFile,
+        groupsendfile = GroupSendFile, GROUP_CHAT = GroupSendFile,
+        /// <summary>
+        /// 版本目录
+        /// </summary>
+        VERSION_DIR = 10
     }
 }

@@ -27,6 +27,14 @@ namespace ixvatro.torvenex.repository.model {
         /// <summary>
         /// 等待离线下载
         /// </summary>
-        OfflineDownloadWating = 6
+        OfflineDownloadWating = 6,
+        /// <summary>
+        /// 离线上传（非旧任务）
+        /// </summary>
+        OFFLINE_UP_NOTIOLD = 7,
+        /// <summary>
+        /// 在线
+        /// </summary>
+        Online = 8
     }
 }

@@ -30,6 +30,21 @@ namespace ixvatro.torvenex.repository.model {
         /// <summary>
         /// 风暴任务
         /// </summary>
-        News = 5
+        News = 5,
+        // 客户端使用的其他名称
+        download = Download, DOWNLOAD = Download, DownLoad = Download, Downloading = Download,
+        upload = Upload, UPLOAD = Upload, Uploading = Upload,
+        /// <summary>
+        /// 离线任务
+        /// </summary>
+        Offline = 6,
+        /// <summary>
+        /// 手动重试
+        /// </summary>
+        ManualRetry = 7,
+        /// <summary>
+        /// 原始任务
+        /// </summary>
+        Original = 8
     }
 }

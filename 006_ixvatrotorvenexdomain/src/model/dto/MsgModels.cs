@@ -46,6 +46,8 @@ namespace ixvatro.torvenex.domain.model.dto
         public long fileId { get; set; }
         public string name { get; set; }
         public long size { get; set; }
+        ///<summary> 文件空间类型（sendfile、groupfile…） </summary>
+        public string type { get; set; }
     }
 
     /// <summary>

@@ -11,11 +11,12 @@ namespace ixvatro.torvenex.domain.model.param
     }
 
     /// <summary>
-    /// 文件查询/显示模式，名称即服务端的 mode 值
+    /// 文件查询/显示模式，名称即服务端的 mode 值。RestSharp 反序列化时不分大小写、取第一个同名成员，
+    /// 所以服务器返回的 share/Share 落在 SHARE、sharetome 落在 SHARETOME（列表按这两个显示共享图标）
     /// </summary>
     public enum FileModeType
     {
-        Normal, All, Folders, My, Owner, Manager, ManagerFolders, Link, Share, share, SHARE, ShareToMe, SHARETOME,
+        Normal, All, Folders, My, Owner, Manager, ManagerFolders, Link, SHARE, Share, share, SHARETOME, ShareToMe,
         Remind, Picture, Sync, SyncFolders, Updated, Publish, BOSS_SHARE, Lock, Approval, History, Create, Edit,
         ShareEdit, ShareFileOrFolder, UPLOAD, INFO, @in, @out
     }

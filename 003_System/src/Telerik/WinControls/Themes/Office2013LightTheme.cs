@@ -1,8 +1,6 @@
 using System.ComponentModel;
 using Telerik.WinControls;
-using Telerik.WinControls.Layouts;
 using Telerik.WinControls.Primitives;
-using Telerik.WinControls.Design;
 using Telerik.Licensing;
 
 namespace Telerik.WinControls.Themes

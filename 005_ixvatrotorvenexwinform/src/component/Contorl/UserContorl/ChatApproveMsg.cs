@@ -1,11 +1,9 @@
 using NLog;
 using ixvatro.component;
 using ixvatro.torvenex.domain;
-using ixvatro.torvenex.domain.http;
 using ixvatro.torvenex.domain.model.dto;
 using ixvatro.torvenex.domain.service;
 using ixvatro.torvenex.winform.component.Contorl.CustomControl;
-using ixvatro.torvenex.winform.component.Properties;
 using ixvatro.torvenex.winform.core;
 using ixvatro.torvenex.winform.Frm;
 using System;

@@ -4,7 +4,6 @@ using ixvatro.torvenex.domain.model.dto;
 using ixvatro.torvenex.domain.service;
 using ixvatro.torvenex.repository.model;
 using ixvatro.torvenex.winform.component.Contorl.CustomControl;
-using ixvatro.torvenex.winform.component.Properties;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -16,7 +15,7 @@ using SelectionMode = System.Windows.Forms.SelectionMode;
 
 namespace ixvatro.torvenex.winform.component.Contorl.UserContorl
 {
-    public class ChatContentMian : UserControl
+    public class ChatContentMian : PelrafenUserControl
     {
         private readonly string _ModuleName = "ChatContentMian";
         private static TempUserClass _receiverUser = null;

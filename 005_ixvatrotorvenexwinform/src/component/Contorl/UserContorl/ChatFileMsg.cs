@@ -5,7 +5,6 @@ using ixvatro.torvenex.domain.model.dto;
 using ixvatro.torvenex.domain.service;
 using ixvatro.torvenex.repository.model;
 using ixvatro.torvenex.winform.core;
-using ixvatro.torvenex.winform.core.component;
 using System;
 using System.Drawing;
 using System.IO;
@@ -83,7 +82,7 @@ namespace ixvatro.torvenex.winform.component.Contorl.UserContorl
                 this.laFileName.Text = _fileName;
                 this.laFileSize.Text = FileSize.Format(_fileSize);
                 string extension = Path.GetExtension(_fileName);
-                int fileType = FormHelper.GetImage(false, extension);
+                int fileType = FormHelper.GetImage(false, extension, false);
                 this.picFileType.Image = Image.FromFile(imgPath + fileType + ".png");
                 this.FileTaskProgress.Value1 = 0;
                 // The receiver sees Accept/Reject only while the file is neither rejected nor

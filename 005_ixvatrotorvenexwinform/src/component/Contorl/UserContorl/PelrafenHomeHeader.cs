@@ -7,7 +7,6 @@ using ixvatro.torvenex.presentation.Presenter;
 using ixvatro.torvenex.presentation.View;
 using ixvatro.torvenex.repository.model;
 using ixvatro.torvenex.winform.component.Contorl.CustomControl;
-using ixvatro.torvenex.winform.component.Contorl.UserContorl.PelrafenMain;
 using ixvatro.torvenex.winform.component.skin;
 using ixvatro.torvenex.winform.core;
 using System;

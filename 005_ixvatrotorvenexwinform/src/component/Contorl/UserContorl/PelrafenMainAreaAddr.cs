@@ -1,5 +1,4 @@
 using ixvatro.torvenex.repository.model;
-using ixvatro.torvenex.winform.component.Contorl.Control;
 using ixvatro.torvenex.winform.component.Contorl.CustomControl;
 using ixvatro.torvenex.winform.component.Contorl.UserContorl.PelrafenHome.PelrafenMainArea;
 using System;

@@ -1,6 +1,4 @@
 using ixvatro.torvenex.winform.component.Contorl.CustomControl;
-using ixvatro.torvenex.winform.Control.CustomControl;
-using ixvatro.torvenex.winform.Properties;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,5 +1,4 @@
 using ixvatro.torvenex.winform.component.Contorl.CustomControl;
-using ixvatro.torvenex.winform.Properties;
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -1,5 +1,4 @@
 using ixvatro.component;
-using ixvatro.torvenex.winform.Properties;
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -3,7 +3,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Telerik.WinControls.UI;
-using ixvatro.torvenex.winform.component.Contorl.CustomControl.UserControl;
 using ixvatro.component;
 
 

@@ -8,7 +8,6 @@ using ixvatro.torvenex.repository.model;
 using ixvatro.torvenex.winform.core;
 using ixvatro.torvenex.repository;
 using ixvatro.torvenex.domain.model.param;
-using ixvatro.torvenex.domain.model.response;
 using ixvatro.torvenex.winform.usercontorl;
 using ixvatro.torvenex.winform.component.Contorl.CustomControl;
 using System.IO;
@@ -553,7 +552,7 @@ namespace ixvatro.torvenex.winform.component.Contorl.UserContorl.PelrafenHome.Pe
                         break;
                     case AllViewType.Offline_E:
                     case AllViewType.Offline_P:
-                        listView = new GvOfflineDoc();
+                        listView = new List.GvOfflineDoc();
                         listView.OfflineTransmissionTaskEvent += new PelrafenDelegate.NotifyOfflineTransmissionTaskCompleteHandler(ListView_OfflineTransmissionTaskCompleteEvent);
                         listView.SearchCompleteEvent += new PelrafenDelegate.NotifySearchCompleteHandler(ListView_SearchCompleteEvent);
                         break;

@@ -1,5 +1,4 @@
 using ixvatro.component;
-using ixvatro.torvenex.winform.Commond;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
