@@ -126,17 +126,13 @@ namespace ixvatro.tests
         [Fact]
         public void ErrInfo_MapsServerCodesToTextOfTheChosenLanguage()
         {
-            string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "resource", "language");
-            Directory.CreateDirectory(dir);
-            File.WriteAllText(Path.Combine(dir, "zhLanguage.ini"),
-                "# test\nErrorWrongPWD = 密码错误\nErrorDefault = 操作失败\nerrorParentDeleted = 上级已删除\nErrorCopyToSubFolderFFSP = 不能复制到子目录\n");
-            File.WriteAllText(Path.Combine(dir, "enLanguage.ini"), "ErrorWrongPWD = Wrong password\n");
+            // 读取随客户端发布的语言文件（resource\language，构建时复制到程序目录）
             try
             {
                 CultureHelper.lang = CultureHelper.langzhch;
                 Assert.Equal("密码错误", ErrInfo.GetErrInfo("errorWrongPWD"));
-                Assert.Equal("上级已删除", ErrInfo.GetErrInfo("errorParentDeleted"));
-                Assert.Equal("不能复制到子目录", ErrInfo.GetErrInfo("errorCopyToSubFolder"));
+                Assert.Equal("上级文件夹已被删除", ErrInfo.GetErrInfo("errorParentDeleted"));
+                Assert.Equal("不能复制到自身的子文件夹", ErrInfo.GetErrInfo("errorCopyToSubFolder"));
                 Assert.Equal("操作失败", ErrInfo.GetErrInfo("errorNobodyKnows"));
 
                 CultureHelper.lang = CultureHelper.langenus;
