@@ -16,23 +16,28 @@ namespace ixvatro.tests
     /// Use as IClassFixture&lt;ServerFixture&gt;; call Point() at the start of each test (other test
     /// classes point DomainCache elsewhere). Restart() keeps the data folder (a server that was down).
     /// </summary>
-    public sealed class ServerFixture : IDisposable
+    public class ServerFixture : IDisposable
     {
         public static readonly string ServerDll = Path.Combine(Repo.Root, "stubs", "server", "bin", "Debug", "net10.0", "server.dll");
         public readonly string DataDir = Repo.TempDir();
         public int Port { get; private set; }
         public string Address => "127.0.0.1:" + Port;
         private Process _proc;
+        private readonly string _extraArgs;
 
-        public ServerFixture()
+        public ServerFixture() : this("") { }
+
+        /// <summary>A server started with more command-line options (e.g. "--taskdelay 1500").</summary>
+        protected ServerFixture(string extraArgs)
         {
+            _extraArgs = extraArgs;
             Port = FreePort();
             Start();
         }
 
         public void Start()
         {
-            var psi = new ProcessStartInfo("dotnet", "\"" + ServerDll + "\" --urls http://" + Address + " --data \"" + DataDir + "\"")
+            var psi = new ProcessStartInfo("dotnet", "\"" + ServerDll + "\" --urls http://" + Address + " --data \"" + DataDir + "\" " + _extraArgs)
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,

@@ -107,8 +107,21 @@ namespace ixvatro.torvenex.winform
             _mutex = new Mutex(false, appName);
             // Zero timeout makes this a non-blocking test: true only when no other process holds a
             // mutex of this name, so one copy runs per server.
-            return _mutex.WaitOne(TimeSpan.Zero, false);
+            bool isFirst = _mutex.WaitOne(TimeSpan.Zero, false);
+            // Mono：命名 Mutex 只在本进程内可见，另用同名文件的独占锁（进程结束时释放）做同样的判断
+            if (isFirst && Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                string dir = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+                Directory.CreateDirectory(dir);
+                _lockFile = new FileStream(Path.Combine(dir, appName + ".lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+                isFirst = flock((int)_lockFile.SafeFileHandle.DangerousGetHandle(), 6) == 0; // LOCK_EX | LOCK_NB
+            }
+            return isFirst;
         }
+
+        static FileStream _lockFile;
+        [System.Runtime.InteropServices.DllImport("libc")]
+        static extern int flock(int fd, int operation);
 
         private static string GetAppName(string appName)
         {

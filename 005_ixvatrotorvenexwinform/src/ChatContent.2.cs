@@ -261,11 +261,12 @@ namespace ixvatro.torvenex.winform
             //放到面板上
             msgPan.Controls.Add(webDocument);
             msgPan.Controls.Add(panelButtomArea);
+            // The right area sits in msgPan, where FindRightMenu and the progress timer look for it.
+            msgPan.Controls.Add(panelRightArea);
 
             panel.Controls.Add(msgPan);
             // Docked controls are laid out in reverse order of adding, so later Top-docked bars
             // (menu, then title) sit above the Fill areas added earlier.
-            panel.Controls.Add(panelRightArea);
             //主题讨论//群组文件
             if (user.IsGroup)
             {

@@ -206,19 +206,19 @@ namespace ixvatro.torvenex.winform
                     {
                         string _filePath = FormHelper.GetIxvatroRoot();
                         long _senderId = Convert.ToInt64(e.Row.Tag);
-                        if (!File.Exists(_filePath + "\\resource\\images\\userimg\\" + _senderId + ".png"))
+                        if (!File.Exists(Path.Combine(_filePath, "resource", "images", "userimg", _senderId + ".png")))
                         {
-                            _filePath = _filePath + "\\resource\\images\\userimg\\" + GetDefultIcon(e.Row.Cells["userImage"].Tag.ToString(), true);
+                            _filePath = Path.Combine(_filePath, "resource", "images", "userimg", GetDefultIcon(e.Row.Cells["userImage"].Tag.ToString(), true));
                         }
                         else
                         {
-                            _filePath = _filePath + "\\resource\\images\\userimg\\" + _senderId + ".png";
+                            _filePath = Path.Combine(_filePath, "resource", "images", "userimg", _senderId + ".png");
                             FileInfo _info = new FileInfo(_filePath);
                             // A zero-length file exists but cannot be loaded as an image, so it is
                             // treated like a missing one.
                             if (_info.Length <= 0)
                             {
-                                _filePath = FormHelper.GetIxvatroRoot() + "\\resource\\images\\userimg\\" + GetDefultIcon(e.Row.Cells["userImage"].Tag.ToString(), true);
+                                _filePath = Path.Combine(FormHelper.GetIxvatroRoot(), "resource", "images", "userimg", GetDefultIcon(e.Row.Cells["userImage"].Tag.ToString(), true));
                             }
                         }
                         // CellFormatting runs on every redraw, so a new 28x28 bitmap is built on

@@ -480,6 +480,7 @@ namespace ixvatro.torvenex.winform
                     task.IsGroup = true;
                     task.GroupId = user.UserId;
                     task.FileType = FileEntityType.groupsendfile;
+                    task.ParentFolderId = user.UserId;
                 }
                 else
                 {

@@ -101,7 +101,7 @@ namespace ixvatro.torvenex.winform
 		private System.Windows.Forms.PictureBox picSearchBtn = new System.Windows.Forms.PictureBox();
         private ixvatro.torvenex.winform.core.FileServiceLogic _fileService = ixvatro.torvenex.winform.core.FileServiceLogic.CIFileServiceLogic();
         private FrmSettingP frmsettingp = FrmSettingP.CIFrmSettingP();
-		private string userIconFile = ixvatro.torvenex.winform.component.FormHelper.GetIxvatroRoot() + "\\resource\\images\\userimg\\man.png";
+		private string userIconFile = System.IO.Path.Combine(ixvatro.torvenex.winform.component.FormHelper.GetIxvatroRoot(), "resource", "images", "userimg", "man.png");
 		private System.Windows.Forms.Form _mainForm;
 		private int loadType = 0;//初始化列表类型
         private System.Windows.Forms.ToolTip toolTip1;

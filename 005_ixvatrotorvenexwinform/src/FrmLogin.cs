@@ -288,6 +288,12 @@ namespace ixvatro.torvenex.winform {
         #region 后台线程
         private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) {
             try {
+                if (this.Authenticated && MyCache.isServiceLogin && DomainCache.LogonDTO.dynamicPwd) {
+                    //需动态密码的用户：验证通过才继续登录
+                    FrmDynamicPassword frmDynamic = new FrmDynamicPassword(DomainCache.LogonDTO.userId, DomainCache.LogonDTO.bindAuth);
+                    frmDynamic.ShowDialog(this);
+                    this.Authenticated = frmDynamic._IsCkClose;
+                }
                 if (this.Authenticated) {
                     this.Hide();
                     bool isUpVersion = false;
@@ -352,7 +358,10 @@ namespace ixvatro.torvenex.winform {
                     th1.Start();
                     MySetting.SetAutoLogin(true);
                     MySetting.Save();
-                    MyCache.CurrentServiceTime = Convert.ToDateTime(service.GetServiceTime());
+                    if (MyCache.isServiceLogin) {
+                        //离线登录时服务器不可达，服务器时间待重新连上（GetServiceTestTime_Tick）后再取
+                        MyCache.CurrentServiceTime = Convert.ToDateTime(service.GetServiceTime());
+                    }
                     StartGetServiceTime();
                     if (isShowMain) {
                         LogHelper.WriterLog(LogHelper.LogType.Info, "FrmLogin", "登录初始化成功，打开主窗体！");
@@ -647,6 +656,15 @@ namespace ixvatro.torvenex.winform {
         public void LoadLoaclUserInfo() {
             try {
                 FormateLocaDb();
+                //版本变化后，每个账号下次登录时显示一次新功能介绍
+                if (MySetting.GetAVersion() != MySetting.GetVersion()) {
+                    foreach (UserEntity u in MyCache.GetUserLoginRecord().GetAllUser() ?? new UserEntity[0]) {
+                        u.IsActivateNewVersionTip = true;
+                        MyCache.GetUserLoginRecord().UpUserLoca(u);
+                    }
+                    MySetting.SetAVersion(MySetting.GetVersion());
+                    MySetting.Save();
+                }
                 UserEntity[] entityArray = MyCache.GetUserLoginRecord().GetAllUser();
                 if (ckQuick.Visible) {
                     ckQuick.Checked = entityArray[0].IsDomain;
@@ -671,7 +689,7 @@ namespace ixvatro.torvenex.winform {
             try {
                 if (MySetting.GetUpLocaDB()) {
                     var databasePath = Path.Combine(
-                        Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Oatoslient" + MySetting.GetServerPort().Replace('.', '_'));
+                        Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "TorveNex" + MySetting.GetServerPort().Replace('.', '_'));
                     //强制删除封装状态中的文
                     if (Directory.Exists(databasePath))
                         Directory.Delete(databasePath, true);

@@ -19,7 +19,7 @@ namespace ixvatro.torvenex.winform
         /// shown.
         /// </summary>
         private int index;
-        private string imgPath = FormHelper.GetIxvatroRoot() + "\\resource\\images\\newversiontip\\";
+        private string imgPath = System.IO.Path.Combine(FormHelper.GetIxvatroRoot(), "resource", "images", "newversiontip") + System.IO.Path.DirectorySeparatorChar;
         /// <summary>
         /// The images are shown in this order from imgPath. btnNextStep_Click closes at index 2,
         /// which equals steps.Length, so both must change together.

@@ -109,7 +109,7 @@ namespace ixvatro.torvenex.winform
 
         private void LoadData()
         {
-            string resourcesDicPath = FormHelper.GetIxvatroRoot() + @"\resource\images\filetype\48x48\";
+            string resourcesDicPath = Path.Combine(FormHelper.GetIxvatroRoot(), "resource", "images", "filetype", "48x48") + Path.DirectorySeparatorChar;
             int fileIconIndex = FormHelper.GetImage(_file.IsFolder, System.IO.Path.GetExtension(_file.FileName), _file.FileLock, _file.FileType != FileEntityType.personal, _file.mode == FileModeType.@in, _file.mode == FileModeType.@out);
             // A locked file (but not a folder) uses the next icon index after the one FormHelper
             // returns.
@@ -336,7 +336,7 @@ namespace ixvatro.torvenex.winform
                             {
                                 // The new tag carries only a name.
                                 _file.labels.Add(new LabelDTO() { name = this.txtNewTagName.Text });
-                                AsyncExcuteHelper.AsyncExcuteWithWaitingBar(this, () => { _baseOpreator.SetFileLabels(_file.FileId, FileEntityType.personal.ToFileType(), _fileLabels); }, true);
+                                AsyncExcuteHelper.AsyncExcuteWithWaitingBar(this, () => { _baseOpreator.SetFileLabels(_file.FileId, FileEntityType.personal.ToFileType(), _file.labels); }, true);
                                 QueryTagLibraryByEId(false);
                                 LoadFileTag();
                             }

@@ -895,7 +895,7 @@ namespace ixvatro.torvenex.winform
                         }
 
                         var img = new Bitmap(Image.FromFile(fi.FullName));
-                        string path = FormHelper.GetIxvatroRoot() + "\\resource\\images\\userimg\\" + DomainCache.UserInfo.userId + ".png";
+                        string path = Path.Combine(FormHelper.GetIxvatroRoot(), "resource", "images", "userimg", DomainCache.UserInfo.userId + ".png");
 
                         // 80x80 matches the panelPic avatar box.
                         img = ImgHelper.GetThumbnail(img, 80, 80);//等比缩放

@@ -790,6 +790,12 @@ namespace ixvatro.torvenex.winform
                                     string tmpOCID = new VersionService().GetOCID();
                                     LogonReaultDTO userLogon = userService.Logon(DomainCache.LogonDTO.account, txtNewpassword.Text.Trim(), false, tmpOCID, MyCache.IsPublic);
                                     DomainCache.Password = des.Encrypt(txtNewpassword.Text.Trim());
+                                    if (user != null)
+                                    {
+                                        //登录记录（记住的密码、自动登录）改为新密码
+                                        user.Password = DomainCache.Password;
+                                        MyCache.GetUserLoginRecord().UpUserLoca(user);
+                                    }
                                     userLogon.account = DomainCache.LogonDTO.account;
                                     userLogon.ocid = tmpOCID;
                                     DomainCache.LogonDTO = userLogon;//后续更新上传ocid

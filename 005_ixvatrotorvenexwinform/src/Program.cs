@@ -19,6 +19,15 @@ namespace ixvatro.torvenex.winform
             Application.SetCompatibleTextRenderingDefault(false);
             // 各窗口和托盘图标读取的程序图标
             MyCache.sysIconPath = Path.Combine(FormHelper.GetIxvatroRoot(), "resource", "images", "logo", "logo.ico");
+            // 上月的日志打包到 Logs\BackLogsFolder（LogHelper 按天写在程序目录的 Logs 下）
+            try
+            {
+                ApplocationLogsBack.IsChckeDateBack(DateTime.Now, Path.Combine(FormHelper.GetIxvatroRoot(), "Logs"));
+            }
+            catch (Exception ex)
+            {
+                ixvatro.component.LogHelper.WriterLog(ixvatro.component.LogHelper.LogType.Error, "Program", "备份上月日志失败：" + ex.Message);
+            }
             if (args != null && args.Length > 0)
             {
                 string[] fileList = string.Join(" ", args).Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries)

@@ -222,7 +222,7 @@ namespace ixvatro.torvenex.domain
         {
             get
             {
-                return _serverHomeURL;
+                return _serverHomeURL ?? EnableHTTPS + "://" + ServerName;
             }
             set
             {

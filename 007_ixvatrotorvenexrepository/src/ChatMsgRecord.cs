@@ -602,12 +602,10 @@ namespace ixvatro.torvenex.repository
         public MsgContentDTO GetmsgByFileId(long fileId)
         {
             MsgContentDTO msg = null;
-            // The query is lazy and reads msgFileBody.fileDTO on each row. Any exception raised
-            // while enumerating, such as from a message without a file body, ends the search and
-            // returns null, the same as no match.
+            // Only messages with a file body are compared (text messages have none).
             var resultEntry = (from i in UserMsgTable
                                let t = new { KV = i, V = i.Value }
-                               where t.V.msgFileBody.fileDTO.fileId == fileId
+                               where t.V.msgFileBody != null && t.V.msgFileBody.fileDTO != null && t.V.msgFileBody.fileDTO.fileId == fileId
                                select t.V);
             try
             {

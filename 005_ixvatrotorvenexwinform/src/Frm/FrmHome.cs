@@ -84,6 +84,23 @@ namespace ixvatro.torvenex.winform.Frm
             FrmTranTaskChild.NotifySearchFileEvent += SearchFile;
             FrmTranTaskChild.TransmissionTaskCompleteEvent += TransmissionTaskComplete;
             FileServiceLogic.CIFileServiceLogic().InteracPaseEvent += FileService_InteracPaseEvent;
+            FileServiceLogic.CIFileServiceLogic().TransmissionTaskCompleteEvent += TransmissionTaskComplete;
+            FileServiceLogic.CIFileServiceLogic().OfflineTransmissionTaskCompleteEvent += OfflineTransmissionTaskComplete;
+            FileServiceLogic.NotifyListViewRefreshEvent += ListViewRefresh;
+        }
+
+        /// <summary>
+        /// 上传完成到当前文件夹时刷新列表
+        /// </summary>
+        private void ListViewRefresh()
+        {
+            InvokeUI(() =>
+            {
+                if (mainPanel.ListView != null)
+                {
+                    mainPanel.ListView.IsRefresh = true;
+                }
+            });
         }
 
         /// <summary>
@@ -113,15 +130,26 @@ namespace ixvatro.torvenex.winform.Frm
                 LogHelper.WriterLog(LogHelper.LogType.Exception, _ModuleName, "写入账号信息失败：" + ex.Message);
             }
             listenTimer.Start();
+            // 上次留下的传输任务
+            DownloadUploadTaskManage.StartTask(TaskMode.Upload);
+            DownloadUploadTaskManage.StartTask(TaskMode.Download);
         }
 
         private void FrmHome_Shown(object sender, EventArgs e)
         {
             if (_isUpVersion)
             {
-                FrmNewVersionTip tip = new FrmNewVersionTip();
-                tip.StartPosition = FormStartPosition.CenterScreen;
-                tip.ShowDialog(this);
+                try
+                {
+                    FrmNewVersionTip tip = new FrmNewVersionTip();
+                    tip.StartPosition = FormStartPosition.CenterScreen;
+                    tip.ShowDialog(this);
+                }
+                catch (Exception ex)
+                {
+                    // 新功能介绍打不开不影响进入主窗口
+                    LogHelper.WriterLog(LogHelper.LogType.Exception, _ModuleName, "新功能介绍加载失败：" + ex.Message);
+                }
             }
         }
 
@@ -306,6 +334,8 @@ namespace ixvatro.torvenex.winform.Frm
         /// </summary>
         private void TransmissionTaskComplete(int transmissionType, bool isAddNewTask = false)
         {
+            // 有任务加入或空出并发位：开始等待中的任务
+            DownloadUploadTaskManage.StartTask(transmissionType == 2 ? TaskMode.Download : TaskMode.Upload);
             if (!isAddNewTask)
             {
                 return;
@@ -323,6 +353,7 @@ namespace ixvatro.torvenex.winform.Frm
         /// </summary>
         private void OfflineTransmissionTaskComplete(int transmissionType, bool isAddNewTask = false)
         {
+            DownloadUploadTaskManage.StartTask(transmissionType == 2 ? TaskMode.Download : TaskMode.Upload);
             InvokeUI(() =>
             {
                 if (mainPanel.ListView != null && (mainPanel.CurrentAllViewType == AllViewType.Offline_E || mainPanel.CurrentAllViewType == AllViewType.Offline_P))
@@ -461,14 +492,6 @@ namespace ixvatro.torvenex.winform.Frm
         private void FrmHome_FormClosed(object sender, FormClosedEventArgs e)
         {
             listenTimer.Stop();
-            PelrafenMainPanel.MainTransmissionTaskCompleteEvent -= TransmissionTaskComplete;
-            PelrafenMainPanel.MainOfflineTransmissionTaskCompleteEvent -= OfflineTransmissionTaskComplete;
-            DomainCache.pelrafenDomainEvent -= DomainCache_pelrafenDomainEvent;
-            FileServiceLogic.CIFileServiceLogic().InteracPaseEvent -= FileService_InteracPaseEvent;
-            PelrafenMainSpaceTab.AddMainSpaceEvent -= MainSpaceTab_AddMainSpace;
-            PelrafenMainSpaceTab.CopyAddMainSpaceEvent -= MainSpaceTab_CopyAddMainSpace;
-            PelrafenMainSpaceTab.ChangedCurrentMainSpaceEvent -= MainSpaceTab_ChangedCurrentMainSpace;
-            PelrafenMainSpaceTab.RemoveMainSpaceEvent -= MainSpaceTab_RemoveMainSpace;
             try
             {
                 IniHelper.SetAccountInfoValue(MyConstants.KeyIsLogOn, "False");
@@ -487,9 +510,34 @@ namespace ixvatro.torvenex.winform.Frm
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (components != null))
+            if (disposing)
             {
-                components.Dispose();
+                // 静态事件不再指向已释放的主窗口
+                PelrafenMainPanel.MainTransmissionTaskCompleteEvent -= TransmissionTaskComplete;
+                PelrafenMainPanel.MainOfflineTransmissionTaskCompleteEvent -= OfflineTransmissionTaskComplete;
+                PelrafenMainSpaceTab.AddMainSpaceEvent -= MainSpaceTab_AddMainSpace;
+                PelrafenMainSpaceTab.CopyAddMainSpaceEvent -= MainSpaceTab_CopyAddMainSpace;
+                PelrafenMainSpaceTab.ChangedCurrentMainSpaceEvent -= MainSpaceTab_ChangedCurrentMainSpace;
+                PelrafenMainSpaceTab.RemoveMainSpaceEvent -= MainSpaceTab_RemoveMainSpace;
+                DomainCache.pelrafenDomainEvent -= DomainCache_pelrafenDomainEvent;
+                FileServiceLogic.CIFileServiceLogic().InteracPaseEvent -= FileService_InteracPaseEvent;
+            FileServiceLogic.CIFileServiceLogic().TransmissionTaskCompleteEvent -= TransmissionTaskComplete;
+            FileServiceLogic.CIFileServiceLogic().OfflineTransmissionTaskCompleteEvent -= OfflineTransmissionTaskComplete;
+            FileServiceLogic.NotifyListViewRefreshEvent -= ListViewRefresh;
+                FileServiceLogic.CIFileServiceLogic().TransmissionTaskCompleteEvent -= TransmissionTaskComplete;
+                FileServiceLogic.CIFileServiceLogic().OfflineTransmissionTaskCompleteEvent -= OfflineTransmissionTaskComplete;
+                FrmTranTask.NotifySearchFileEvent -= SearchFile;
+                FrmTranTaskChild.NotifySearchFileEvent -= SearchFile;
+                FrmTranTaskChild.TransmissionTaskCompleteEvent -= TransmissionTaskComplete;
+                if (_tranTask != null)
+                {
+                    _tranTask.TransmissionTaskCompleteEvent -= TransmissionTaskComplete;
+                    _tranTask.NotifyAddQueenCompleteEvent -= TranTask_NotifyAddQueenComplete;
+                }
+                if (components != null)
+                {
+                    components.Dispose();
+                }
             }
             base.Dispose(disposing);
         }

@@ -76,7 +76,7 @@ namespace ixvatro.torvenex.winform.Frm
                 FilesDTO files;
                 do
                 {
-                    files = _fileService.GetFiles(folder.fileId, DtoConverter.ToFileType(_fileType), MySetting.GetFrmPageSize(), counter, 0, 0, FileModeType.Normal.ToString(), folder.shareId, SearchDocType.Name, 0);
+                    files = _fileService.GetFiles(folder.fileId, DtoConverter.ToFileType(_fileType), MySetting.GetFrmPageSize(), counter, 0, 0, FileModeType.Normal.ToString(), folder.shareId, SearchDocType.all, 0);
                     if (files == null || files.files == null || files.files.Count == 0)
                     {
                         break;

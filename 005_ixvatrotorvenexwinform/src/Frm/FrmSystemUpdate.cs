@@ -1,19 +1,26 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
+using System.IO;
+using System.Net;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using ixvatro.component;
+using ixvatro.torvenex.domain;
 using ixvatro.torvenex.winform.component;
 
 namespace ixvatro.torvenex.winform.Frm
 {
     /// <summary>
-    /// 软件更新：pelrafen.ini 的 NewVersion 高于 Version 且新版本目录已在程序目录下时，
-    /// 启动 update.exe（参数：程序目录 新版本号）替换文件后退出客户端
+    /// 软件更新：向服务器要升级清单（VersionCheckUrl + AutoUpdateInfo.xml：Version 与各文件 Name/Size/Md5），
+    /// 版本高于 pelrafen.ini 的 Version 时可更新：把文件下载到 程序目录\新版本号\，记下 NewVersion，
+    /// 再启动 update.exe（参数：程序目录 新版本号）替换文件后退出客户端
     /// </summary>
     public class FrmSystemUpdate : component.skin.RadSkinMain
     {
         private string _root = FormHelper.GetIxvatroRoot();
-        private string _newVersion = MySetting.GetNewVersion();
+        private string _newVersion;
+        private XElement _manifest;
 
         public FrmSystemUpdate()
         {
@@ -24,11 +31,23 @@ namespace ixvatro.torvenex.winform.Frm
             this.Text = laTitle.Text = CultureHelper.GetValue("SoftwareUpdate");
             laName.Text = "V " + MySetting.GetVersion();
             btnOk.Text = CultureHelper.GetValue("SoftwareUpdate");
-            bool canUpdate = !string.IsNullOrEmpty(_newVersion) && _newVersion != MySetting.GetVersion()
-                && System.IO.Directory.Exists(System.IO.Path.Combine(_root, _newVersion));
+            btnCancel.Text = CultureHelper.GetValue("Cancel");
+            try
+            {
+                using (WebClient web = new WebClient())
+                {
+                    _manifest = XElement.Parse(web.DownloadString(DomainCache.VersionCheckUrl + MyConstants.ManifestFile));
+                }
+                _newVersion = (string)_manifest.Element("Version");
+            }
+            catch (Exception ex)
+            {
+                LogHelper.WriterLog(LogHelper.LogType.Exception, "FrmSystemUpdate", "获取升级清单失败：" + ex.Message);
+            }
+            Version newVersion, version;
+            bool canUpdate = Version.TryParse(_newVersion, out newVersion) && Version.TryParse(MySetting.GetVersion(), out version) && newVersion > version;
             laVersion.Text = canUpdate ? "V " + _newVersion : string.Empty;
             btnOk.Enabled = canUpdate;
-            btnCancel.Text = CultureHelper.GetValue("Cancel");
         }
 
         private void btnCancel_Click(object sender, EventArgs e)
@@ -40,12 +59,34 @@ namespace ixvatro.torvenex.winform.Frm
         {
             try
             {
-                System.Diagnostics.Process.Start(System.IO.Path.Combine(_root, "update.exe"), "\"" + _root + "\" " + _newVersion);
+                Cursor = Cursors.WaitCursor;
+                string folder = Path.Combine(_root, _newVersion);
+                Directory.CreateDirectory(folder);
+                using (WebClient web = new WebClient())
+                {
+                    foreach (XElement file in _manifest.Element("Files").Elements("File"))
+                    {
+                        string name = Path.GetFileName((string)file.Attribute("Name"));
+                        string local = Path.Combine(folder, name);
+                        web.DownloadFile(DomainCache.VersionCheckUrl + _newVersion + "/" + name, local);
+                        if (!string.Equals(FileHelper.GetMD5(local), (string)file.Attribute("Md5"), StringComparison.OrdinalIgnoreCase))
+                        {
+                            throw new IOException(name + " md5");
+                        }
+                    }
+                }
+                IniHelper.SetUpdateValue("NewVersion", _newVersion);
+                MySetting.Save();
+                Process.Start(Path.Combine(_root, "update.exe"), "\"" + _root + "\" " + _newVersion);
+                // 更新程序替换文件后即为新版本（下次启动显示新功能介绍）
+                IniHelper.SetUpdateValue("Version", _newVersion);
+                MySetting.Save();
                 Application.Exit();
             }
             catch (Exception ex)
             {
-                LogHelper.WriterLog(LogHelper.LogType.Exception, "FrmSystemUpdate", "启动更新程序失败：" + ex.Message);
+                Cursor = Cursors.Default;
+                LogHelper.WriterLog(LogHelper.LogType.Exception, "FrmSystemUpdate", "更新失败：" + ex.Message);
                 MessageBox.Show(ex.Message, CultureHelper.GetValue("Information"));
             }
         }

@@ -145,9 +145,9 @@ namespace ixvatro.torvenex.winform.component
         /// <param name="registerPath">路径</param>
         public static void SetRegister(string keyName, string keyValue, string registerPath)
         {
-            // OpenSubKey returns null for a missing path, so the key must already exist or
-            // SetValue throws NullReferenceException.
-            Microsoft.Win32.RegistryKey subreg = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(registerPath, true);
+            // CreateSubKey opens the key for writing, creating it where it does not exist yet
+            // (e.g. the Run key in a fresh Mono registry), as autostartupdate.exe does.
+            Microsoft.Win32.RegistryKey subreg = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(registerPath);
             subreg.SetValue(keyName, keyValue);
         }
         /// <summary>
@@ -190,9 +190,9 @@ namespace ixvatro.torvenex.winform.component
                 #region 清除本地旧的注册表
                 //项目部署位置
                 string cachePath = AppDomain.CurrentDomain.SetupInformation.ApplicationBase;
-                cachePath = cachePath.Substring(0, cachePath.LastIndexOf(@"\"));
+                cachePath = cachePath.Substring(0, cachePath.LastIndexOf(Path.DirectorySeparatorChar));
                 //上次pc请求地址文件
-                string lastServerAddress = Path.Combine(cachePath.Substring(0, cachePath.LastIndexOf(@"\")), LastServerAddress);
+                string lastServerAddress = Path.Combine(cachePath.Substring(0, cachePath.LastIndexOf(Path.DirectorySeparatorChar)), LastServerAddress);
                 if (File.Exists(lastServerAddress))
                 {
                     LogHelper.WriterLog(LogHelper.LogType.一般日志, "FormHelper_SetApplocationPath", "windows发送文件至云盘写注册表：获取到本地配置旧IP文件,路径" + lastServerAddress);

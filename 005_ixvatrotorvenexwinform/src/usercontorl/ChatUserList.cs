@@ -729,7 +729,7 @@ namespace ixvatro.torvenex.winform.usercontorl
                 cell.DrawBorder = false;
                 if (cell.ColumnInfo.Name.Equals("Name"))
                 {
-                    string path = FormHelper.GetIxvatroRoot() + @"\resource\images\userimg\groupIcon_db.png";
+                    string path = Path.Combine(FormHelper.GetIxvatroRoot(), "resource", "images", "userimg", "groupIcon_db.png");
                     cell.ImageAlignment = System.Drawing.ContentAlignment.MiddleLeft;
                     cell.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
                     cell.Image = Image.FromFile(path);
@@ -939,7 +939,7 @@ namespace ixvatro.torvenex.winform.usercontorl
                     string imgPath = string.Empty;
                     bool flag = row.Cells["OnlineStatus"].Value.ToString().Equals("online") ? true : false;
                     imgName = Convert.ToInt64(row.Cells["ID"].Value.ToString().Split(new char[] { '-' })[0]) + ".png";
-                    imgPath = FormHelper.GetIxvatroRoot() + @"\resource\images\userimg\" + imgName;
+                    imgPath = Path.Combine(FormHelper.GetIxvatroRoot(), "resource", "images", "userimg", imgName);
                     if (File.Exists(imgPath))
                     {
                         // When CreateImg returns null, the default "m" avatar is drawn instead.
@@ -956,7 +956,7 @@ namespace ixvatro.torvenex.winform.usercontorl
                     {
                         // No avatar file: a 31 px gender default from GetDefultIcon is used.
                         string sex = row.Cells["Sex"].Value.ToString();
-                        imgPath = FormHelper.GetIxvatroRoot() + @"\resource\images\userimg\" + GetDefultIcon(sex);
+                        imgPath = Path.Combine(FormHelper.GetIxvatroRoot(), "resource", "images", "userimg", GetDefultIcon(sex));
                         cell.Image = ImgHelper.CreateImg(isOnline, imgPath, backColor, 31, 31);
                     }
                 }
@@ -1170,7 +1170,7 @@ namespace ixvatro.torvenex.winform.usercontorl
                                 }
                             }
 
-                            imgPath = FormHelper.GetIxvatroRoot() + @"\resource\images\userimg\" + imgName;
+                            imgPath = Path.Combine(FormHelper.GetIxvatroRoot(), "resource", "images", "userimg", imgName);
 
                             if (File.Exists(imgPath))
                             {
@@ -1201,12 +1201,12 @@ namespace ixvatro.torvenex.winform.usercontorl
                                 // userimg, and users fall back to the gender default.
                                 if (dataType.Equals("GROUP"))
                                 {
-                                    imgPath = FormHelper.GetIxvatroRoot() + @"\resource\images\userimg\" + rowInfo.Cells["imgPath"].Value.ToString();
+                                    imgPath = Path.Combine(FormHelper.GetIxvatroRoot(), "resource", "images", "userimg", rowInfo.Cells["imgPath"].Value.ToString());
                                 }
                                 else
                                 {
                                     string sex = rowInfo.Cells["Sex"].Value.ToString();
-                                    imgPath = FormHelper.GetIxvatroRoot() + @"\resource\images\userimg\" + GetDefultIcon(sex);
+                                    imgPath = Path.Combine(FormHelper.GetIxvatroRoot(), "resource", "images", "userimg", GetDefultIcon(sex));
                                 }
                                 cell.Image = ImgHelper.CreateImg(flag, imgPath, backColor, 31, 31);
 

@@ -43,7 +43,7 @@ namespace ixvatro.torvenex.winform.usercontorl
         /// This is the folder of the file-type icons, named by the number FormHelper.GetImage
         /// returns.
         /// </summary>
-        private static readonly string imgPath = FormHelper.GetIxvatroRoot() + @"\resource\images\filetype\48x48\";
+        private static readonly string imgPath = Path.Combine(FormHelper.GetIxvatroRoot(), "resource", "images", "filetype", "48x48") + Path.DirectorySeparatorChar;
         private static BaseOpreator _opreatorDoc = BaseOpreator.CIOpreatorFLogic();
         private static FileTransmissionTask _fileTsTask = FileTransmissionTask.CIFileTransmissionTask();
         private static Utitlty _utitlty = Utitlty.CIUtitlty();

@@ -79,7 +79,7 @@ namespace ixvatro.torvenex.winform.usercontorl
         private bool isLoading = false;
         private bool isLoadShow = false;
         private bool isScroll = false;
-        private bool isComplate = false;
+        private bool isComplate = true;
         private bool isBossModel = false;
         private Exception asyncException;
         private int btnLocationXEx;

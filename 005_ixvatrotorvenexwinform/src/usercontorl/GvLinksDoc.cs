@@ -63,7 +63,7 @@ namespace ixvatro.torvenex.winform.usercontorl
         /// <summary>
         /// 媒体图片获取路径
         /// </summary>
-        private static readonly string imgPath = winform.component.FormHelper.GetIxvatroRoot() + "\\resource\\images\\filetype\\48x48\\";
+        private static readonly string imgPath = Path.Combine(winform.component.FormHelper.GetIxvatroRoot(), "resource", "images", "filetype", "48x48") + Path.DirectorySeparatorChar;
         
         #endregion
         
@@ -1433,7 +1433,7 @@ namespace ixvatro.torvenex.winform.usercontorl
 
                         // The call updates _pageIndex, _isLastPage and searchCount through ref.
                         // Assigning TmpDocs starts the grid fill at once through the setter.
-                        TmpDocs = this._opreatorDoc.GetLinkFiles(DtoConverter.ToFileType(this.fileType), DtoConverter.ToModeType(FileModeType.My), shareId, this._searchKey, this.sortType, this.sortValue, ref this._pageIndex, ref this._isLastPage, ref searchCount);
+                        TmpDocs = this._opreatorDoc.GetLinkFiles(DtoConverter.ToFileType(this.fileType), DtoConverter.ToModeType(FileModeType.Link), shareId, this._searchKey, this.sortType, this.sortValue, ref this._pageIndex, ref this._isLastPage, ref searchCount);
                         if (!string.IsNullOrEmpty(this._searchKey))
                         {
                             // Raised only when a search key is set, with the count returned by the

@@ -33,7 +33,7 @@ namespace ixvatro.torvenex.winform.usercontorl
         private static BaseOpreator _opreatorDoc = BaseOpreator.CIOpreatorFLogic();
         private static FileTransmissionTask _fileTsTask = FileTransmissionTask.CIFileTransmissionTask();
         private static Utitlty _utitlty = Utitlty.CIUtitlty();
-        private static readonly string imgPath = FormHelper.GetIxvatroRoot() + "\\resource\\images\\filetype\\48x48\\";
+        private static readonly string imgPath = Path.Combine(FormHelper.GetIxvatroRoot(), "resource", "images", "filetype", "48x48") + Path.DirectorySeparatorChar;
         private static ixvatro.torvenex.winform.Frm.FrmLoding frmloding;
         private readonly Color blueColor = MyCache.SystemThemeColor;
 

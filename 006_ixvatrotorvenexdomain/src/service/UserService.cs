@@ -357,9 +357,8 @@ namespace ixvatro.torvenex.domain.service
             RestRequest req = RequestBuilder.CreateGetRequest(UserUrl.GetEnterpriseInfo);
             LogonParam param = new LogonParam();
             param.clientTime = clientTime;
-            // A GET request carries a JSON body with the client time here. Whether it is sent
-            // depends on RestSharp and the server.
-            req.AddBody(param);
+            // RestSharp 106 refuses a body on GET ("HTTP verb GET does not support body"), so the
+            // client time is not sent; the server does not need it.
             var resp = this.Execute<BaseDTO<SimpleEntDTO>>(req, DomainCache.AppBaseUrl);
             return resp.data;
         }

@@ -44,8 +44,8 @@ namespace ixvatro.torvenex.repository.model {
         /// </summary>
         GroupSendFile=9,
         // 客户端使用的其他名称
-        sharedisk = EnterpriseFile, Enterprise = EnterpriseFile, ENTERPRISE = EnterpriseFile, enterprise = EnterpriseFile, enterpriseFile = EnterpriseFile, EnterpriseDisk = EnterpriseFile, Folder = EnterpriseFile, FOLDER = EnterpriseFile, folder = EnterpriseFile,
-        onlinedisk = PersonalFile, Personal = PersonalFile, PERSONAL = PersonalFile, personal = PersonalFile, personalFile = PersonalFile, PERSONAL_FILE = PersonalFile, PersonalDoc = PersonalFile, FILE = PersonalFile, File = PersonalFile,
+        sharedisk = EnterpriseFile, Enterprise = EnterpriseFile, ENTERPRISE = EnterpriseFile, enterprise = EnterpriseFile, enterpriseFile = EnterpriseFile, EnterpriseDisk = EnterpriseFile, FOLDER = EnterpriseFile, folder = EnterpriseFile,
+        onlinedisk = PersonalFile, Personal = PersonalFile, PERSONAL = PersonalFile, personal = PersonalFile, personalFile = PersonalFile, PERSONAL_FILE = PersonalFile, PersonalDoc = PersonalFile, FILE = PersonalFile, Folder = PersonalFile, File = PersonalFile,
         conferenceDoc = ConferenceDoc, icon = UserIcon, User = UserIcon, EntLogo = EnterpriseLogo, sendfile = SendFile, SINGLE_CHAT = SendFile, sendvoice = SendVoice, backup_ent_file = BackupEntFile,
         groupfile = GroupFile, GROUP_FILE = GroupFile, ENTGROUP = GroupFile, discussionGroup = GroupFile, SHARED_FILE = GroupFile, PATH = GroupFile,
         groupsendfile = GroupSendFile, GROUP_CHAT = GroupSendFile,

@@ -3,8 +3,10 @@
 // STSdb.FromFile, IStorageEngine.OpenXTable/Commit/Close/Dispose and, on ITable, enumeration as
 // key/value pairs in ascending key order, the indexer, Replace, Delete, Exists and Clear.
 // All tables of an engine live in the one file given to FromFile (JSON, written by Newtonsoft.Json).
-// Records are kept as copies: each value is serialized field by field on write and read back as a
-// new object, so no setter, getter or constructor of a record runs inside the store.
+// Records are kept as live objects, as the store's in-memory cache keeps them: a read gives the
+// object last written (or, once, the one read back from the file), so a change made to a fetched
+// record is seen by later reads and written by the next Commit. Values are serialized field by field
+// on Commit and read back without running a constructor.
 // Changes are held in memory until Commit writes the whole file; Close without Commit drops them.
 // Reading a missing key gives default (null for records). Enumeration walks a snapshot, so rows may
 // be deleted while the same table is enumerated; every call takes the engine's lock, so a timer
@@ -130,15 +132,18 @@ namespace STSdb4.Database
     internal class Table<TKey, TRecord> : ITable<TKey, TRecord>, IStoredTable
     {
         private readonly StorageEngine _engine;
-        private readonly SortedDictionary<TKey, string> _rows;
+        private class Raw { public string Json; }
+
+        // a value is the record's JSON (Raw) until first read, then the live record
+        private readonly SortedDictionary<TKey, object> _rows;
 
         public Table(StorageEngine engine, List<string[]> rows)
         {
             _engine = engine;
-            _rows = new SortedDictionary<TKey, string>(typeof(TKey) == typeof(string) ? (IComparer<TKey>)StringComparer.Ordinal : Comparer<TKey>.Default);
+            _rows = new SortedDictionary<TKey, object>(typeof(TKey) == typeof(string) ? (IComparer<TKey>)StringComparer.Ordinal : Comparer<TKey>.Default);
             if (rows != null)
                 foreach (var row in rows)
-                    _rows[JsonConvert.DeserializeObject<TKey>(row[0], StorageEngine.Settings)] = row[1];
+                    _rows[JsonConvert.DeserializeObject<TKey>(row[0], StorageEngine.Settings)] = new Raw { Json = row[1] };
         }
 
         private static string Save(object value)
@@ -155,18 +160,29 @@ namespace STSdb4.Database
         {
             get
             {
-                string json;
                 lock (_engine.Sync)
-                    if (!_rows.TryGetValue(key, out json))
+                {
+                    object value;
+                    if (!_rows.TryGetValue(key, out value))
                         return default(TRecord);
-                return Load(json);
+                    return Live(key, value);
+                }
             }
             set
             {
-                var json = Save(value);
                 lock (_engine.Sync)
-                    _rows[key] = json;
+                    _rows[key] = value;
             }
+        }
+
+        private TRecord Live(TKey key, object value)
+        {
+            var raw = value as Raw;
+            if (raw == null)
+                return (TRecord)value;
+            var record = Load(raw.Json);
+            _rows[key] = record;
+            return record;
         }
 
         public void Replace(TKey key, TRecord record)
@@ -194,11 +210,11 @@ namespace STSdb4.Database
 
         public IEnumerator<KeyValuePair<TKey, TRecord>> GetEnumerator()
         {
-            KeyValuePair<TKey, string>[] snapshot;
+            KeyValuePair<TKey, TRecord>[] snapshot;
             lock (_engine.Sync)
-                snapshot = _rows.ToArray();
+                snapshot = _rows.ToArray().Select(r => new KeyValuePair<TKey, TRecord>(r.Key, Live(r.Key, r.Value))).ToArray();
             foreach (var row in snapshot)
-                yield return new KeyValuePair<TKey, TRecord>(row.Key, Load(row.Value));
+                yield return row;
         }
 
         IEnumerator IEnumerable.GetEnumerator()
@@ -208,7 +224,7 @@ namespace STSdb4.Database
 
         public List<string[]> Rows()
         {
-            return _rows.Select(r => new[] { Save(r.Key), r.Value }).ToList();
+            return _rows.Select(r => new[] { Save(r.Key), (r.Value as Raw)?.Json ?? Save(r.Value) }).ToList();
         }
     }
 

@@ -26,6 +26,7 @@ namespace Server
             PropertyNamingPolicy = null,
             NumberHandling = System.Text.Json.Serialization.JsonNumberHandling.AllowReadingFromString,
             PropertyNameCaseInsensitive = true,
+            Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping,
         };
 
         public static void Get(WebApplication app, string bas, string path, Func<Req, object> h, bool anon = false)
@@ -104,7 +105,7 @@ namespace Server
 
         /// <summary>BaseParam.boss / async / lang</summary>
         public bool Boss => J.Bool(Body, "boss") || J.Bool(Q("boss"));
-        public bool Async => J.Bool(Body, "async");
+        public bool Async => J.Bool(Body, "async") || J.Bool(Data, "async");
         public string Lang => J.Str(Body, "lang") ?? Q("lang") ?? "zh";
 
         /// <summary>查询串参数，名字不分大小写；没有时为 null</summary>

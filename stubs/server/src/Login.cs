@@ -38,8 +38,7 @@ namespace Server
             Api.Post(app, Api.W, "verifydynamicpwd", VerifyDynamic, anon: true);
             Api.Post(app, Api.W, "logout", r => { Auth.Sessions.RemoveAll(s => s.ut == r.Token); return null; }, anon: true);
             Api.Post(app, Api.W, "multiusers/icon", r => J.Longs(r.Data as System.Text.Json.Nodes.JsonArray ?? new System.Text.Json.Nodes.JsonArray())
-                .Select(Auth.UserById).Where(u => u != null && !string.IsNullOrEmpty(u.icon))
-                .Select(u => new { u.userId, iconUrl = "/usericon/" + u.userId + Path.GetExtension(u.icon) }).ToList());
+                .Select(Auth.UserById).Where(u => !string.IsNullOrEmpty(u?.icon)).Select(u => new { u.userId, iconUrl = IconUrl(u) }).ToList());
             Api.Get(app, Api.U, "usericon/{file}", r => Icon(Auth.UserById(J.Long(Path.GetFileNameWithoutExtension(r.Ctx.Request.RouteValues["file"]?.ToString())))), anon: true);
             Api.Get(app, Api.W, "user/icon", r => Icon(r.User));
             Api.Get(app, Api.A, "sc/user/depts", r => new
@@ -84,6 +83,7 @@ namespace Server
                 || (!string.IsNullOrEmpty(u.mail) && u.mail == account) || (!string.IsNullOrEmpty(u.mobile) && u.mobile == account));
             if (user == null) throw new ApiError("errorWrongAccount");
             if (user.locked) throw new ApiError("errorUserLocked");
+            if (user.password == null && (user.password = Settings.PasswordFrom(user, nonce, r.Str("passwordV3"))) == null) throw new ApiError("errorWrongPWD");
             string hashKey = r.Str("hashKey"), v3 = r.Str("passwordV3"), enc = r.Str("password");
             bool ok = hashKey != null || v3 != null || enc != null;
             if (hashKey != null) ok &= string.Equals(hashKey, Sha256(account + user.password + nonce), StringComparison.OrdinalIgnoreCase);
@@ -113,7 +113,7 @@ namespace Server
             return data;
         }
 
-        private static string Decrypt(string base64)
+        public static string Decrypt(string base64)
         {
             try { return Encoding.UTF8.GetString(Rsa.Decrypt(Convert.FromBase64String(base64), RSAEncryptionPadding.Pkcs1)); }
             catch (Exception e) when (e is FormatException || e is CryptographicException) { return null; }
@@ -165,7 +165,7 @@ namespace Server
                 depts = dept == null ? new List<Dept>() : new List<Dept> { dept },
                 u.empNum, u.gender, u.jobTitle, u.signature, u.mail, mailAuthed = !string.IsNullOrEmpty(u.mail), u.mobile,
                 u.userType, userStatus = "act", onlineStatus = Socket.IsOnline(u.userId) ? "online" : "logout",
-                u.boss, u.diskSize, diskUsed = used, diskEnabled = true, icon = u.icon == null ? null : "/usericon/" + u.userId + Path.GetExtension(u.icon),
+                u.boss, u.diskSize, diskUsed = used, diskEnabled = true, icon = string.IsNullOrEmpty(u.icon) ? null : IconUrl(u), iconUrl = IconUrl(u),
             };
         }
 
@@ -208,10 +208,14 @@ namespace Server
             return new { msgs = msgs.Select(m => new { m.type, m.title, m.content, m.link, m.sendTime, status = "0" }).ToList() };
         }
 
+        /// <summary>头像地址；没上传过头像的用户为服务器的默认头像（usericon.png）</summary>
+        public static string IconUrl(User u) => "/usericon/" + u.userId + (string.IsNullOrEmpty(u.icon) ? ".png" : Path.GetExtension(u.icon));
+
         private static IResult Icon(User u)
         {
-            string path = u?.icon == null ? null : Path.Combine(Store.FilesDir, u.icon);
-            return path != null && File.Exists(path) ? Results.File(File.ReadAllBytes(path), "image/" + Path.GetExtension(path).TrimStart('.')) : Results.NotFound();
+            if (u == null) return Results.NotFound();
+            string path = string.IsNullOrEmpty(u.icon) ? Path.Combine(AppContext.BaseDirectory, "usericon.png") : Path.Combine(Store.FilesDir, u.icon);
+            return Results.File(File.ReadAllBytes(path), "image/" + Path.GetExtension(path).TrimStart('.'));
         }
 
         #endregion

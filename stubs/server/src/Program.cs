@@ -20,5 +20,14 @@ app.UseWebSockets();
 // 各组接口：每组一个文件一个 Map，在此各登记一行
 Socket.Map(app);
 Login.Map(app);
+Files.Map(app);
+Transfer.Map(app);
+Chat.Map(app); Groups.Map(app);
+Share.Map(app);
+Links.Map(app);
+Tags.Map(app);
+Approvals.Map(app);
+Preview.Map(app);
+Settings.Map(app);
 
 app.Run();

@@ -19,13 +19,15 @@ namespace Server
         /// <summary>收到客户端的事件：(发送人, 事件名, 事件数据)</summary>
         public static event Action<User, string, JsonNode> Received;
 
+        /// <summary>一个连接刚连上（在 Store.Sync 内；如补发离线时的消息）</summary>
+        public static event Action<User> Connected;
+
         /// <summary>已连上的用户</summary>
         public static bool IsOnline(long userId) => _open.Values.Contains(userId);
 
         public static void Map(WebApplication app)
         {
             app.Map("/socket.io", Accept);
-            app.Map("/socket.io/", Accept);
         }
 
         private static async Task Accept(HttpContext ctx)
@@ -39,6 +41,7 @@ namespace Server
             using var ws = await ctx.WebSockets.AcceptWebSocketAsync();
             _open[ws] = user.userId;
             Presence(user, "UserJoin");
+            lock (Store.Sync) { Connected?.Invoke(user); Store.Save(); }
             var buf = new byte[64 * 1024];
             try
             {

@@ -7,7 +7,8 @@ namespace ixvatro.torvenex.domain.model.dto
     /// </summary>
     public class MsgContentDTO
     {
-        public long LocalMsgId { get; set; }
+        ///<summary> 新建的消息各得一个本地编号（发送、云文件、登录收取的系统消息都直接以此入库） </summary>
+        public long LocalMsgId { get; set; } = MsgIdGen.NextId();
         public long msgId { get; set; }
         ///<summary> 消息类型（GroupChat、GSF、SysMsg…） </summary>
         public string type { get; set; }

@@ -7,8 +7,9 @@ namespace ixvatro.torvenex.domain.model.dto
     /// </summary>
     public class UserNewDTO
     {
-        ///<summary> 本地库主键 </summary>
-        public long locaDbKeyID { get; set; }
+        ///<summary> 本地库主键（未另设时为 userId，各联系人各占一条） </summary>
+        public long locaDbKeyID { get { return _locaDbKeyID != 0 ? _locaDbKeyID : userId; } set { _locaDbKeyID = value; } }
+        private long _locaDbKeyID;
         public long userId { get; set; }
         ///<summary> 账号 </summary>
         public string userName { get; set; }
@@ -68,6 +69,11 @@ namespace ixvatro.torvenex.domain.model.dto
         ///<summary> 登录账号 </summary>
         public string account { get; set; }
         public bool vip { get; set; }
+        public long userId { get; set; }
+        ///<summary> 须再验证动态密码（FrmDynamicPassword） </summary>
+        public bool dynamicPwd { get; set; }
+        ///<summary> 已绑定动态口令 </summary>
+        public bool bindAuth { get; set; }
     }
 
     public class SimpleEntDTO

@@ -354,23 +354,23 @@ namespace ixvatro.torvenex.winform.component.Contorl.UserContorl
                 file = FormHelper.GetIxvatroRoot();
                 if (userDto != null)
                 {
-                    if (!System.IO.File.Exists(file + "\\resource\\images\\userimg\\" + userDto.userId + ".jpg"))
+                    if (!System.IO.File.Exists(System.IO.Path.Combine(file, "resource", "images", "userimg", userDto.userId + ".jpg")))
                     {
-                        file = file + "\\resource\\images\\userimg\\" + GetDefultIcon(userDto.gender, true);
+                        file = System.IO.Path.Combine(file, "resource", "images", "userimg", GetDefultIcon(userDto.gender, true));
                     }
                     else
-                        file = file + "\\resource\\images\\userimg\\" + userDto.userId + ".jpg";
+                        file = System.IO.Path.Combine(file, "resource", "images", "userimg", userDto.userId + ".jpg");
                 }
                 else
                 {
-                    file = file + "\\resource\\images\\userimg\\" + GetDefultIcon("m", true);
+                    file = System.IO.Path.Combine(file, "resource", "images", "userimg", GetDefultIcon("m", true));
                 }
                 bitmap = new Bitmap(file);
             }
             catch (Exception)
             {
                 file = FormHelper.GetIxvatroRoot();
-                file = file + "\\resource\\images\\userimg\\" + GetDefultIcon("m", true);
+                file = System.IO.Path.Combine(file, "resource", "images", "userimg", GetDefultIcon("m", true));
                 bitmap = new Bitmap(file);
             }
             return bitmap;

@@ -28,7 +28,7 @@ namespace ixvatro.torvenex.winform.component.Contorl.UserContorl
         /// The path ends in a backslash so the icon file is prefix + type number + ".png", e.g.
         /// type 3 gives "...\48x48\3.png".
         /// </summary>
-        private string imgPath = FormHelper.GetIxvatroRoot() + "\\resource\\images\\filetype\\48x48\\";
+        private string imgPath = Path.Combine(FormHelper.GetIxvatroRoot(), "resource", "images", "filetype", "48x48") + Path.DirectorySeparatorChar;
 
         private string _fileName = string.Empty;
 
