@@ -13,6 +13,7 @@ using ixvatro.torvenex.domain.model.param;
 using ixvatro.torvenex.domain.service;
 using ixvatro.torvenex.repository.model;
 using ixvatro.torvenex.winform.component;
+using ixvatro.torvenex.winform.core;
 using Newtonsoft.Json;
 using WebSocket4Net;
 using Xunit;
@@ -212,6 +213,51 @@ namespace ixvatro.tests
             Assert.Equal("the plan", Encoding.UTF8.GetString(web.DownloadData(DomainCache.UploadBaseUrl + down.url)));
             // carol was not sent the file
             Assert.ThrowsAny<Exception>(() => As(Logon("carol", "carol123"), () => files.CopyPersonFile(sentId, "sendfile", 102)));
+        }
+
+        [Fact]
+        public void LocalFileSentToAGroupReachesItsFileList()
+        {
+            Who bob = Logon("bob", "bob123");
+            var groups = new DiscussionGroupService();
+            GroupDTO g = groups.GroupEdit(0, "资料", "", new List<long>(), new List<GroupMemberParam> { new GroupMemberParam { userId = 102, type = "member" } });
+            string local = Path.Combine(Repo.TempDir(), "notes.txt");
+            File.WriteAllText(local, new string('n', 20000));
+            using (var peer = new Peer(bob))
+            {
+                // ChatContent.7.SendLocalFiles / UploadFileTh: check, then the chunked upload with sender and group
+                var task = new TaskEntity { TaskId = TaskEntity.TaskIdGen.GuidToLongID(), TaskType = TaskMode.Uploading, LocalPath = local, LocalFileName = string.Empty, FileName = "notes.txt", FileSize = 20000, IgnoreSame = true,
+                    FileSenderId = 101, FileSenderName = "Alice Wang", IsGroup = true, GroupId = g.groupId, ParentFolderId = g.groupId, FileType = FileEntityType.groupsendfile };
+                var logic = FileServiceLogic.CIFileServiceLogic();
+                FileMD5.CIFileMD5().GetFileMd5(task);
+                FileNewDTO dto = logic.UploadFileCheck(task);
+                if (dto.size != 20000)
+                    dto = logic.ChunkedUpload(task, new FileInfo(local), true, dto.uploadedSize, 0, 0, false, task.ReceiverId, task.ReceiverName, task.FileSenderId, task.FileSenderName, task.GroupId);
+                Assert.Equal(20000, dto.size);
+                MsgContentDTO got = peer.Next("GSF");
+                Assert.Equal(g.groupId, got.groupId);
+                Assert.Equal(dto.fileId, JsonConvert.DeserializeObject<MsgFileBodyDTO>(got.body).fileDTO.fileId);
+                // the group's file list as NetSocketMsg/ChatUserList load it, seen by the other member
+                FilesDTO list = As(bob, () => BaseOpreator.CIOpreatorFLogic().GetFiles(g.groupId, DtoConverter.ToFileType(FileEntityType.PATH), 80, 0));
+                Assert.Equal(new[] { "notes.txt" }, list.files.Select(f => f.name));
+            }
+        }
+
+        [Fact]
+        public void ShareDynamicReachesTheOtherUserAndIsStored()
+        {
+            Who bob = Logon("bob", "bob123");
+            var files = new FileService();
+            string local = Path.Combine(Repo.TempDir(), "budget.xlsx");
+            File.WriteAllText(local, "budget");
+            FileNewDTO own = As(bob, () => files.UploadFile(new FileInfo(local), 0, "onlinedisk", false, "budget.xlsx", FileHelper.GetMD5(local), 0, 0, 0, true));
+            As(bob, () => files.EditShareInfo(own.fileId, false, 0, new List<ShareUserParam> { new ShareUserParam { userId = 101 } }, new List<long>()));
+            // NetSocketMsg keeps SDynamic under 32768 in the other-messages record that GvMsgCenter lists
+            ShareDynamicDTO d = null;
+            Until(() => (d = MyCache.GetOtherMsgRecord().GetSDymaincs(32768).FirstOrDefault(x => x.fileId == own.fileId)) != null);
+            Assert.Equal("budget.xlsx", d.name);
+            Assert.Equal("Bob Li", d.updateUserName);
+            Assert.False(d.read);
         }
 
         [Fact]

@@ -64,7 +64,7 @@ public class ClientFormsTests
     /// Runs body on one lasting STA thread with a message loop. Mono's WindowsFormsSynchronizationContext posts
     /// every BackgroundWorker completion to the thread that first used it, so that thread must stay alive.
     /// </summary>
-    private static void OnUiThread(Action body)
+    internal static void OnUiThread(Action body)
     {
         Setup();
         lock (setupLock)
@@ -105,7 +105,7 @@ public class ClientFormsTests
     }
 
     /// <summary>Answers every request with the JSON envelope reply(path, data), recording path and body data.</summary>
-    private static HttpListener Serve(Func<string, JToken, JObject> reply, List<Tuple<string, JToken>> requests)
+    internal static HttpListener Serve(Func<string, JToken, JObject> reply, List<Tuple<string, JToken>> requests)
     {
         var probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
@@ -221,7 +221,7 @@ public class ClientFormsTests
                 DomainCache.EnterpriseInfo = new ixvatro.torvenex.domain.model.dto.SimpleEntDTO { entId = 1 };
                 bool uploadQueued = false;
                 PelrafenDelegate.NotifyAddUploadTranQueenHandler queued = isNew => uploadQueued = isNew;
-                FrmHome.NotifyAddUploadTranQueenEvent += queued;
+                ixvatro.torvenex.winform.core.BaseOpreator.NotifyAddUploadTranQueenEvent += queued;
                 var home = new FrmHome(false);
                 home.Show();
                 try
@@ -250,7 +250,7 @@ public class ClientFormsTests
                 }
                 finally
                 {
-                    FrmHome.NotifyAddUploadTranQueenEvent -= queued;
+                    ixvatro.torvenex.winform.core.BaseOpreator.NotifyAddUploadTranQueenEvent -= queued;
                     // Closing would log out and end the program; disposing only releases it.
                     home.Hide();
                     home.Dispose();
@@ -259,7 +259,7 @@ public class ClientFormsTests
         }
     }
 
-    private static void Pump(Func<bool> until, int times)
+    internal static void Pump(Func<bool> until, int times)
     {
         for (int i = 0; i < times && !until(); i++) { Application.DoEvents(); Thread.Sleep(50); }
     }

@@ -142,6 +142,29 @@ namespace ixvatro.tests
             Assert.Empty(_fs.GetReminds(80, 0, FileEntityType.enterprise.ToFileType(), "", 0, 0, DtoConverter.ToModeType(FileModeType.Remind)).files);
         }
 
+        /// <summary>GvDocInfo.7.PreViewDoc: conversion asked, F5 polled until convStatus &gt; 0, then preview/check gives the converted pdf.</summary>
+        [Fact]
+        public void PreviewConvertsTheDocumentAndServesTheConvertedPdf()
+        {
+            As("alice");
+            string local = Path.Combine(Repo.TempDir(), "plan.docx");
+            using (var zip = new System.IO.Compression.ZipArchive(File.Create(local), System.IO.Compression.ZipArchiveMode.Create))
+            using (var w = new StreamWriter(zip.CreateEntry("word/document.xml").Open()))
+                w.Write("<w:document xmlns:w=\"x\"><w:body><w:p><w:r><w:t>Plan for Q3</w:t></w:r></w:p></w:body></w:document>");
+            FileNewDTO doc = _fs.UploadFile(new FileInfo(local), 0, P, false, "plan.docx", FileHelper.GetMD5(local), 0, 0, 0, false);
+            Assert.Equal("errorProcessing", Assert.ThrowsAny<Exception>(() => _op.PreviewDocCheck(doc.fileId, 0, P, 0)).Message);
+            Assert.True(_op.FileConv(doc.fileId, P, "1"));
+            Assert.True(_op.GetFileInfo(doc.fileId, FileEntityType.personal, 0).convStatus > 0);
+            string url = _op.PreviewDocCheck(doc.fileId, 0, P, 0);
+            using (var web = new WebClient { Encoding = Encoding.GetEncoding("ISO-8859-1") })
+            {
+                string pdf = web.DownloadString("http://" + DomainCache.ServerName + url);
+                Assert.StartsWith("%PDF", pdf);
+                Assert.Contains("(Plan for Q3) Tj", pdf);
+                Assert.Contains(url, web.DownloadString("http://" + DomainCache.ServerName + "/os/pdfviewer.html?fi=" + doc.fileId + "&file=" + url));
+            }
+        }
+
         [Fact]
         public void ApprovalIsStartedThenApprovedOrRejectedAndTheStarterIsTold()
         {

@@ -31,6 +31,7 @@ namespace ixvatro.tests
         private readonly FileTransmissionTask _fts = FileTransmissionTask.CIFileTransmissionTask();
         private readonly BaseOpreator _op = BaseOpreator.CIOpreatorFLogic();
         private readonly string _dir = Repo.TempDir();
+        private static bool _recentDocsListening;
 
         public TransferServerTests(ServerFixture server)
         {
@@ -259,24 +260,34 @@ namespace ixvatro.tests
         }
 
         [Fact]
-        public void LockedFileTakesANewVersionFromItsEditorOnlyAndIsUnlockedAfter()
+        public void OnlineEditLocksDownloadsAndSendsTheSavedCopyAsANewVersionThenUnlocks()
         {
             string src = MakeFile("edit.docx", 40000, 11);
             Upload(src);
-            FileEntity file = Cloud("edit.docx");
+            FileEntity file = _op.GetFileInfo(Cloud("edit.docx").FileId, FileEntityType.personal, 0);
+            // GvDocInfo.DocItemDoubleClick on an editable type: lock (shown to everyone), then open for editing
             Assert.True(_op.LockDocById(file.FileId, "onlinedisk"));
             Assert.Equal("Carol Zhang", _op.GetFileAttribute(file.FileId, FileEntityType.personal).lockByDTO.lockByUser);
+            string cache = Path.Combine(_dir, "cache") + Path.DirectorySeparatorChar;
+            if (!_recentDocsListening)
+            {
+                // the recent-documents window (FrmIsinteractTranTask, made with the main window) listens for edit changes
+                _logic.InteractEvent += () => { };
+                _recentDocsListening = true;
+            }
+            _op.OpenFileClick(file, cache, "edit_" + file.FileId, ".docx", 0, 0);
+            string local = cache + "edit_" + file.FileId + ".docx";
+            WaitFor(() => File.Exists(local));
+            Assert.Equal(File.ReadAllBytes(src), File.ReadAllBytes(local));
 
-            // online edit: the saved local copy goes up as a new version of the locked file, then the lock is released
-            File.AppendAllText(src, "edited");
-            TaskEntity edit = _fts.AddInteractUploadTask(file.FileId, 0, file.Version, file.FileName, FileEntityType.personal, new FileInfo(src), 0, 0, TaskStatus.WaitToTransmit);
-            MyCache.GetOnlineEditTasks().Start(edit);
-            _logic.UploadLocaCheck(edit);
-            Assert.Equal(TaskStatus.Complete, edit.TaskStatus);
-            FileEntity after = _op.GetFileAttribute(file.FileId, FileEntityType.personal);
-            Assert.Equal(file.Version + 1, after.Version);
-            Assert.Equal(40006, after.FileSize);
-            Assert.Null(after.lockByDTO);
+            // the user saves and closes it: a new version goes up, then the lock is released
+            Thread.Sleep(1100);
+            File.AppendAllText(local, "edited");
+            Func<FileEntity> now = () => _op.GetFileAttribute(file.FileId, FileEntityType.personal);
+            WaitFor(() => now().Version == file.Version + 1 && now().lockByDTO == null);
+            Assert.Equal(file.Version + 1, now().Version);
+            Assert.Equal(40006, now().FileSize);
+            Assert.Null(now().lockByDTO);
 
             // an edit of the old version is refused
             string old = MakeFile("edit-old.docx", 50000, 12);

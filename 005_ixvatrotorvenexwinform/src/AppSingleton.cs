@@ -146,6 +146,8 @@ namespace ixvatro.torvenex.winform
         {
             try
             {
+                // Mono：与 Mutex 一同放开 IsFirstInstance 的文件锁
+                if (_lockFile != null) _lockFile.Close();
                 // Throws if this thread does not own the mutex; the catch keeps exit from failing.
                 _mutex.ReleaseMutex();
                 _mutex.Close();

@@ -501,6 +501,7 @@ namespace ixvatro.torvenex.winform
             try
             {
                 FileInfo fileInfo = new FileInfo(task.LocalPath);
+                ixvatro.torvenex.winform.core.FileMD5.CIFileMD5().GetFileMd5(task);
                 FileNewDTO dto = _fileServiceLogic.UploadFileCheck(task);
                 if (dto != null && dto.size != fileInfo.Length)
                 {

@@ -3,6 +3,9 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using ixvatro.component;
+using ixvatro.torvenex.domain;
+using ixvatro.torvenex.domain.model.dto;
+using ixvatro.torvenex.domain.service;
 using ixvatro.torvenex.repository.model;
 using ixvatro.torvenex.winform.component;
 using ixvatro.torvenex.winform.core;
@@ -11,7 +14,7 @@ namespace ixvatro.torvenex.winform
 {
     /// <summary>
     /// 文件属性：第一页为基本属性（从服务端重新获取），第二页为外链状态，可打开外链设置。
-    /// 外链改变后 FileEntity 的 links/LinkDTO 随之更新，IsRefresh 为 true
+    /// 外链改变后 FileEntity 的 links/LinkDTO 随之更新，IsRefresh 为 true；文件的第三页为历史版本，可还原其中一个版本
     /// </summary>
     public class FrmAttribute : component.skin.RadSkinMain
     {
@@ -45,6 +48,13 @@ namespace ixvatro.torvenex.winform
             tabLinks.Text = CultureHelper.GetValue("Links");
             btnLinks.Text = CultureHelper.GetValue("EditLinks");
             btnClose.Text = CultureHelper.GetValue("Confirm");
+            tabHistory.Text = CultureHelper.GetValue("HistoryVersion");
+            btnRestore.Text = CultureHelper.GetValue("Recovery");
+            btnRestore.BackColor = MyCache.SystemThemeColor;
+            if (file.IsFolder)
+            {
+                tabMain.TabPages.Remove(tabHistory);
+            }
             tabMain.SelectedIndex = tabIndex == 1 ? 1 : 0;
             LoadData();
         }
@@ -89,6 +99,52 @@ namespace ixvatro.torvenex.winform
             AddItem("UpdateTime", file.UpdateTime.ToString("yyyy/MM/dd HH:mm"));
             AddItem("FileTag", file.labels == null ? string.Empty : string.Join(", ", file.labels.Select(o => o.name)));
             LoadLinks();
+            LoadHistories();
+        }
+
+        /// <summary>
+        /// 历史版本（服务端 sc/file/info 的 histories）
+        /// </summary>
+        private void LoadHistories()
+        {
+            lvHistory.Items.Clear();
+            if (FileEntity.IsFolder)
+            {
+                return;
+            }
+            try
+            {
+                FileNewDTO dto = new FileService().GetFileAttribute(FileEntity.FileId, DtoConverter.ToFileType(FileEntity.FileType), DomainCache.ActivationBossModel, _shareId);
+                foreach (HistoriesDTO h in dto.histories ?? new System.Collections.Generic.List<HistoriesDTO>())
+                {
+                    lvHistory.Items.Add(new ListViewItem(new string[] { "V" + h.version, h.name }) { Tag = h.version });
+                }
+            }
+            catch (Exception ex)
+            {
+                LogHelper.WriterLog(LogHelper.LogType.Exception, _ModuleName, "获取历史版本失败：" + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// 还原选中的历史版本（成为新的当前版本）
+        /// </summary>
+        private void btnRestore_Click(object sender, EventArgs e)
+        {
+            if (lvHistory.SelectedItems.Count == 0)
+            {
+                return;
+            }
+            try
+            {
+                new FileService().RestoreFileVersion(FileEntity.FileId, (long)lvHistory.SelectedItems[0].Tag, DtoConverter.ToFileType(FileEntity.FileType), _shareId);
+                IsRefresh = true;
+                LoadData();
+            }
+            catch (Exception ex)
+            {
+                _opreatorDoc.ShowMsgInfo(_opreatorDoc.ErrShowInfo(ex.Message), "Information", false);
+            }
         }
 
         private void AddItem(string key, string value)
@@ -157,6 +213,9 @@ namespace ixvatro.torvenex.winform
             this.laLinkCode = new System.Windows.Forms.Label();
             this.btnLinks = new System.Windows.Forms.Button();
             this.btnClose = new System.Windows.Forms.Button();
+            this.tabHistory = new System.Windows.Forms.TabPage();
+            this.lvHistory = new System.Windows.Forms.ListView();
+            this.btnRestore = new System.Windows.Forms.Button();
             this.panHead.SuspendLayout();
             this.tabMain.SuspendLayout();
             this.tabAttribute.SuspendLayout();
@@ -185,6 +244,7 @@ namespace ixvatro.torvenex.winform
             // 
             this.tabMain.Controls.Add(this.tabAttribute);
             this.tabMain.Controls.Add(this.tabLinks);
+            this.tabMain.Controls.Add(this.tabHistory);
             this.tabMain.Location = new System.Drawing.Point(10, 44);
             this.tabMain.Name = "tabMain";
             this.tabMain.SelectedIndex = 0;
@@ -237,6 +297,29 @@ namespace ixvatro.torvenex.winform
             this.btnLinks.TabIndex = 0;
             this.btnLinks.Click += new System.EventHandler(this.btnLinks_Click);
             // 
+            // tabHistory
+            // 
+            this.tabHistory.Controls.Add(this.lvHistory);
+            this.tabHistory.Controls.Add(this.btnRestore);
+            this.tabHistory.Name = "tabHistory";
+            this.lvHistory.Columns.Add(string.Empty, 60);
+            this.lvHistory.Columns.Add(string.Empty, 300);
+            this.lvHistory.FullRowSelect = true;
+            this.lvHistory.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.None;
+            this.lvHistory.HideSelection = false;
+            this.lvHistory.Location = new System.Drawing.Point(0, 0);
+            this.lvHistory.MultiSelect = false;
+            this.lvHistory.Name = "lvHistory";
+            this.lvHistory.Size = new System.Drawing.Size(392, 225);
+            this.lvHistory.View = System.Windows.Forms.View.Details;
+            this.btnRestore.FlatAppearance.BorderSize = 0;
+            this.btnRestore.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.btnRestore.ForeColor = System.Drawing.Color.White;
+            this.btnRestore.Location = new System.Drawing.Point(10, 232);
+            this.btnRestore.Name = "btnRestore";
+            this.btnRestore.Size = new System.Drawing.Size(90, 30);
+            this.btnRestore.Click += new System.EventHandler(this.btnRestore_Click);
+            // 
             // btnClose
             // 
             this.btnClose.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -282,5 +365,8 @@ namespace ixvatro.torvenex.winform
         private System.Windows.Forms.Label laLinkCode;
         private System.Windows.Forms.Button btnLinks;
         private System.Windows.Forms.Button btnClose;
+        private System.Windows.Forms.TabPage tabHistory;
+        private System.Windows.Forms.ListView lvHistory;
+        private System.Windows.Forms.Button btnRestore;
     }
 }

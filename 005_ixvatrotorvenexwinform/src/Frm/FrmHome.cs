@@ -28,7 +28,7 @@ namespace ixvatro.torvenex.winform.Frm
         private static String _ModuleName = "FrmHome";
 
         /// <summary>
-        /// "发送到"的文件加入上传队列后通知传输列表
+        /// 传输列表（FrmTranTask）订阅；"发送到"的文件加入上传队列由 BaseOpreator.LoadUploadTask 通知，此处不再重复
         /// </summary>
         public static event PelrafenDelegate.NotifyAddUploadTranQueenHandler NotifyAddUploadTranQueenEvent;
 
@@ -47,6 +47,7 @@ namespace ixvatro.torvenex.winform.Frm
         /// </summary>
         private List<PelrafenMainPanel> mainPanels = new List<PelrafenMainPanel>();
         private PelrafenMainPanel mainPanel;
+        private FrmIsinteractTranTask _isinteractTranTask;
         private Timer listenTimer;
 
         /// <summary>
@@ -63,6 +64,7 @@ namespace ixvatro.torvenex.winform.Frm
             PelrafenMainSpaceTab.CopyAddMainSpaceEvent += MainSpaceTab_CopyAddMainSpace;
             PelrafenMainSpaceTab.ChangedCurrentMainSpaceEvent += MainSpaceTab_ChangedCurrentMainSpace;
             PelrafenMainSpaceTab.RemoveMainSpaceEvent += MainSpaceTab_RemoveMainSpace;
+            FrmFileSavePath.SaveFileGvDocInfoRefreshEvent += FileSavePath_Refresh;
             InitializeComponent();
             this.Icon = Res.logo.logoRes._public;
             this.Text = CultureHelper.GetValue("SysTitle");
@@ -87,6 +89,8 @@ namespace ixvatro.torvenex.winform.Frm
             FileServiceLogic.CIFileServiceLogic().TransmissionTaskCompleteEvent += TransmissionTaskComplete;
             FileServiceLogic.CIFileServiceLogic().OfflineTransmissionTaskCompleteEvent += OfflineTransmissionTaskComplete;
             FileServiceLogic.NotifyListViewRefreshEvent += ListViewRefresh;
+            // 最近使用文档（在线编辑）窗口随主窗口建立：FileServiceLogic.InteractEvent 无判空地触发，由它订阅
+            _isinteractTranTask = new FrmIsinteractTranTask();
         }
 
         /// <summary>
@@ -223,6 +227,13 @@ namespace ixvatro.torvenex.winform.Frm
             }
             _isLogout = true;
             _userService.LoginOut();
+            //退出登录后重启的客户端停在登录窗口，不再自动登录（密码仍记住）
+            UserEntity loginUser = MyCache.GetUserLoginRecord().GetUserById(DomainCache.UserInfo.userId);
+            if (loginUser != null)
+            {
+                loginUser.IsLogin = false;
+                MyCache.GetUserLoginRecord().ReplaceUser(loginUser);
+            }
             MySetting.SetAutoLogin(false);
             MySetting.Save();
             Application.Exit();
@@ -276,6 +287,23 @@ namespace ixvatro.torvenex.winform.Frm
         private void MainSpaceTab_ChangedCurrentMainSpace(int index)
         {
             ShowMainPanel(index);
+        }
+
+        /// <summary>
+        /// 移动完成（FrmFileSavePath）：刷新显示该视图的列表
+        /// </summary>
+        private void FileSavePath_Refresh(AllViewType selType)
+        {
+            InvokeUI(() =>
+            {
+                foreach (PelrafenMainPanel panel in mainPanels)
+                {
+                    if (panel.CurrentAllViewType == selType && panel.ListView != null)
+                    {
+                        panel.ListView.IsRefresh = true;
+                    }
+                }
+            });
         }
 
         private void MainSpaceTab_RemoveMainSpace(int removeIndex, int seletedIndex)
@@ -476,14 +504,7 @@ namespace ixvatro.torvenex.winform.Frm
                 ActivateHome();
                 FrmFileSavePath frm = new FrmFileSavePath(4, FileEntityType.Personal, files, taskBatchId, MyCache.appStartRoot, 0, 0, FileEntityType.Personal, 0, 0, AllViewType.File_PDoc);
                 frm.StartPosition = FormStartPosition.CenterScreen;
-                if (frm.ShowDialog(this) != DialogResult.OK)
-                {
-                    return;
-                }
-            }
-            if (NotifyAddUploadTranQueenEvent != null)
-            {
-                NotifyAddUploadTranQueenEvent(true);
+                frm.ShowDialog(this);
             }
         }
 
@@ -519,6 +540,7 @@ namespace ixvatro.torvenex.winform.Frm
                 PelrafenMainSpaceTab.CopyAddMainSpaceEvent -= MainSpaceTab_CopyAddMainSpace;
                 PelrafenMainSpaceTab.ChangedCurrentMainSpaceEvent -= MainSpaceTab_ChangedCurrentMainSpace;
                 PelrafenMainSpaceTab.RemoveMainSpaceEvent -= MainSpaceTab_RemoveMainSpace;
+            FrmFileSavePath.SaveFileGvDocInfoRefreshEvent -= FileSavePath_Refresh;
                 DomainCache.pelrafenDomainEvent -= DomainCache_pelrafenDomainEvent;
                 FileServiceLogic.CIFileServiceLogic().InteracPaseEvent -= FileService_InteracPaseEvent;
             FileServiceLogic.CIFileServiceLogic().TransmissionTaskCompleteEvent -= TransmissionTaskComplete;

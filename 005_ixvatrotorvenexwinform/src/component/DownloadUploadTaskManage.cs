@@ -22,6 +22,8 @@ namespace ixvatro.torvenex.winform.component
         private static readonly int[] _pending = new int[4];
         private static int _md5Running;
         private static bool _restarted;
+        private static Timer _interactWatch;
+        private static int _watching;
 
         /// <summary>
         /// 开始等待中的任务：普通任务（全部停止时不开始）、离线编辑任务、在线编辑任务
@@ -37,6 +39,7 @@ namespace ixvatro.torvenex.winform.component
                     _restarted = true;
                     MyCache.GetUploadTasks().ResRuntartTask();
                     MyCache.GetDownTasks().ResRuntartTask();
+                    _interactWatch = new Timer(o => InteractWatch(), null, 3000, 3000);
                 }
                 if (!(up ? MyCache.upLoadStop : MyCache.downloadStop))
                 {
@@ -237,6 +240,64 @@ namespace ixvatro.torvenex.winform.component
                     StartTask(TaskMode.Upload);
                 }
             });
+        }
+
+        /// <summary>
+        /// 在线编辑：已下载并打开的文件，关闭（不再有打开的句柄）且保存过时作为新版本上传（上传完成时解锁）；
+        /// 打开过又未改动就关闭时解锁
+        /// </summary>
+        public static void InteractWatch()
+        {
+            if (Interlocked.CompareExchange(ref _watching, 1, 0) != 0)
+            {
+                return;
+            }
+            try
+            {
+                TaskQueue edit = MyCache.GetOnlineEditTasks();
+                List<TaskEntity> tasks = edit.GetNewInteractTaskByFolderId();
+                if (tasks == null)
+                {
+                    return;
+                }
+                foreach (TaskEntity task in tasks.Where(t => t.TaskType == TaskMode.Download && t.TaskStatus == TaskStatus.Processing))
+                {
+                    string path = task.LocalPath + task.LocalFileName;
+                    if (!System.IO.File.Exists(path))
+                    {
+                        continue;
+                    }
+                    if (CheckFileHandle.GetFileOpenHandleByFilePath(path))
+                    {
+                        task.HandleCk = true;
+                        continue;
+                    }
+                    System.IO.FileInfo local = new System.IO.FileInfo(path);
+                    bool changed = local.LastWriteTime != task.LocalFileLastUpdateDate;
+                    if (!changed && !task.HandleCk)
+                    {
+                        continue;
+                    }
+                    edit.Delete(task);
+                    if (changed)
+                    {
+                        FileTransmissionTask.CIFileTransmissionTask().AddInteractUploadTask(task.FileId, task.ParentFolderId, task.Version, task.FileName, task.FileType, local, 0, task.ShareId, TaskStatus.WaitToTransmit);
+                        StartTask(TaskMode.Upload);
+                    }
+                    else
+                    {
+                        new FileService().FileLock("un", task.FileId, DtoConverter.ToFileType(task.FileType), ixvatro.torvenex.domain.DomainCache.ActivationBossModel);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ixvatro.component.LogHelper.WriterLog(ixvatro.component.LogHelper.LogType.Error, "DownloadUploadTaskManage_InteractWatch", ex.Message);
+            }
+            finally
+            {
+                Interlocked.Exchange(ref _watching, 0);
+            }
         }
     }
 }

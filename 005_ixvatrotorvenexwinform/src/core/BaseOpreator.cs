@@ -537,6 +537,7 @@ namespace ixvatro.torvenex.winform.core
             MyCache.IsinteractFileName = name + extension;
             MyCache.IsinteractPath = localSaveFilePath;
             FileTransmissionTask.CIFileTransmissionTask().AddInteractDownTask(file, localSaveFilePath, shareId);
+            DownloadUploadTaskManage.StartTask(TaskMode.Download);
         }
 
         public string OpenFile(string path)

@@ -508,13 +508,6 @@ namespace ixvatro.torvenex.winform.usercontorl
             // item. The single ResetBindings call below refreshes it once.
             flowList.RaiseListChangedEvents = false;
 
-            // The guard keeps RemoveAt from throwing when the list is empty, as it is on the first
-            // page.
-            if (flowList.Count > 0)
-            {
-                flowList.RemoveAt(flowList.Count - 1);
-            }
-
             foreach (FlowDTO item in flowsDto.flows)
             {
                 flowList.Add(item);
@@ -527,17 +520,6 @@ namespace ixvatro.torvenex.winform.usercontorl
             else
             {
                 laShowInfo.Visible = false;
-            }
-            // 51 is the row height set in InitMasterDataControl, so this is the number of rows
-            // that fit. For example, a height of 459 gives 9.
-            var ii = Convert.ToInt32(radGridView.Height / 51);
-            if (radGridView.RowCount < ii && _isLastPage)
-            {
-                if (flowList.Count > 0)
-                {
-                    flowList.RemoveAt(flowList.Count - 1);
-                }
-
             }
             flowList.RaiseListChangedEvents = true;
             flowList.ResetBindings();

@@ -501,6 +501,7 @@ namespace ixvatro.torvenex.winform.usercontorl
             this.MouseDownLoadFile,
             this.MouseFileRepaireUpload,ss4,
             this.MouseRemind,
+            this.MouseTag,
             this.MouseShare,//分享可能隐藏
             this.MouseSmash,
             this.MouseFileLinks,

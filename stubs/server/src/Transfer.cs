@@ -102,6 +102,7 @@ namespace Server
         {
             string name = r.Str("name", "fileName");
             long fileId = r.Long("fileId"), version = r.Long("version");
+            if (r.Long("senderId") > 0) return (null, name);     // 聊天发送：folderId 是讨论组 id，落点由 Chat.NewChatFile 定
             FileItem f = null;
             if (fileId > 0) f = Files.Check(r.User, Files.Find(fileId), r.Long("shareId"));
             else

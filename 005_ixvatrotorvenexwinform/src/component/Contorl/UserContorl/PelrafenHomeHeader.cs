@@ -348,10 +348,10 @@ namespace ixvatro.torvenex.winform.component.Contorl.UserContorl
             ShowUserIcon(userIconFile);
             //注册头像更新事件
 
-            frmsettingp = FrmSettingP.CIFrmSettingP();
             if (frmsettingp != null)
             {
-                // These handlers attach to the single settings instance that ShowSettingP shows.
+                // These handlers attach to the instance held when the control is built.
+                // ShowSettingP later reassigns frmsettingp, but it does not re-attach them.
                 frmsettingp.UpdatedUserIconEvent += new PelrafenDelegate.UpdatedUserIconHandler(ShowUserIcon);
                 frmsettingp.UpdatedUserInfoEvent += new PelrafenDelegate.UpdatedUserInfoHandler(UpdatedUserInfo);
             }
