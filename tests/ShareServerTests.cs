@@ -84,6 +84,23 @@ namespace ixvatro.tests
             Assert.Empty(Load(FileModeType.ShareToMe));
         }
 
+        /// <summary>FrmSelectPersonnelss lists each department's people from the contact record FrmLogin.GetUserContactList fills (one entry per colleague).</summary>
+        [Fact]
+        public void ThePickerFindsEveryColleagueOfADepartment()
+        {
+            As("alice");
+            var record = ixvatro.torvenex.repository.UserContactRecord.CreateInstance(Path.Combine(Repo.TempDir(), "UserContact.db40"));    // MyCache.InitUserContactRecord
+            foreach (long dept in new long[] { 10, 20 })
+                foreach (UserNewDTO u in new DeptService().GetOrganizationInfoByDeptId(dept).users)
+                {
+                    u.deptId = dept;
+                    record.InserUser(u);
+                }
+            record.Commit();
+            Assert.Equal(new[] { "alice", "erin" }, record.GetUserListByDeptId(10).Select(u => u.userName).OrderBy(n => n));
+            Assert.Equal("carol", Assert.Single(record.GetUserListByDeptId(20)).userName);
+        }
+
         [Fact]
         public void LinkWithPasswordIsChangedDisabledAndCancelled()
         {

@@ -26,9 +26,24 @@ namespace ixvatro.torvenex.winform.component
         private static int _watching;
 
         /// <summary>
-        /// 开始等待中的任务：普通任务（全部停止时不开始）、离线编辑任务、在线编辑任务
+        /// 开始等待中的任务：普通任务（全部停止时不开始）、离线编辑任务、在线编辑任务（在线程池中，不占界面线程）
         /// </summary>
         public static void StartTask(TaskMode mode)
+        {
+            ThreadPool.QueueUserWorkItem(o =>
+            {
+                try
+                {
+                    Schedule(mode);
+                }
+                catch (Exception ex)
+                {
+                    ixvatro.component.LogHelper.WriterLog(ixvatro.component.LogHelper.LogType.Error, "DownloadUploadTaskManage_StartTask", ex.Message + ex.StackTrace);
+                }
+            });
+        }
+
+        private static void Schedule(TaskMode mode)
         {
             bool up = mode == TaskMode.Upload;
             lock (_lock)
