@@ -107,7 +107,7 @@ namespace Server
             if (fileId > 0) f = Files.Check(r.User, Files.Find(fileId), r.Long("shareId"));
             else
             {
-                long folderId = r.Long("folderId");
+                long folderId = Files.Id(r.Long("folderId"));
                 string space = Files.SpaceOf(r.Str("type"));
                 var p = folderId == 0 ? null : Files.Check(r.User, Files.Find(folderId), r.Long("shareId"));
                 if (folderId != 0 && !p.folder) throw new ApiError("errorParentDeleted");
@@ -258,7 +258,7 @@ namespace Server
         static object Tree(Req r)
         {
             string space = Files.SpaceOf(r.Str("type"));
-            long parentId = r.Long("parentId");
+            long parentId = Files.Id(r.Long("parentId"));
             var p = parentId == 0 ? null : Files.Check(r.User, Files.Find(parentId), r.Long("shareId"));
             var tree = J.Node(r.Data, "treeNode")?.DeepClone() as JsonObject ?? throw new ApiError("errorRequestData");
             void Make(JsonObject node, long parent, string sp, long owner)
