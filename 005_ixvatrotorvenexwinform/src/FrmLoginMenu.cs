@@ -186,7 +186,9 @@ namespace ixvatro.torvenex.winform
             // FrmLoginMenu
             // 
             this.AutoScaleDimensions = new SizeF(6F, 12F);
-            this.AutoScaleMode = AutoScaleMode.Font;
+            // Mono measures the font with its fallback (DejaVu Sans) and would scale the buttons while Load
+            // sets the designed size; Windows shows the designed size.
+            this.AutoScaleMode = Type.GetType("Mono.Runtime") == null ? AutoScaleMode.Font : AutoScaleMode.None;
             this.BackColor = Color.White;
             this.ClientSize = new Size(97, 60);
             this.Controls.Add(this.textBox1);

@@ -527,7 +527,9 @@ namespace ixvatro.torvenex.winform
 			this.btnOrdinaryModel.UseVisualStyleBackColor = false;
 			this.btnOrdinaryModel.Click += new EventHandler(this.btnOrdinaryModel_Click);
 			base.AutoScaleDimensions = new SizeF(6f, 12f);
-			base.AutoScaleMode = AutoScaleMode.Font;
+			// Mono measures the font with its fallback (DejaVu Sans 7x14, not SimSun's 6x12) and would scale the rows
+			// ~1.17 while Load sets the designed heights; Windows shows the designed size.
+			base.AutoScaleMode = Type.GetType("Mono.Runtime") == null ? AutoScaleMode.Font : AutoScaleMode.None;
 			this.BackColor = SystemColors.ActiveCaption;
 			base.ClientSize = new Size(284, 210);
 			base.Controls.Add(this.panel2);
