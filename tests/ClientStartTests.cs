@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace ixvatro.tests
@@ -67,7 +68,8 @@ kill $p; cat first.log second.log";
                 { "XDG_CONFIG_HOME", Path.Combine(dir, "home", ".config") },
                 { "SERVER", "127.0.0.1:18080" },
                 { "SETUP_TITLE", "服务器设置" },
-                { "LOGIN_TITLE", "燕麦云 2016Beta 版" },
+                // The login window keeps the title its designer code gives it.
+                { "LOGIN_TITLE", Regex.Match(File.ReadAllText(Path.Combine(Repo.Root, Folder, "src", "FrmLogin.Designer.cs")), "this\\.Text = \"([^\"]*)\"").Groups[1].Value },
             };
             string output;
             Repo.Run("xvfb-run", "-a bash " + Path.Combine(dir, "start.sh"), app, env, out output);

@@ -86,7 +86,7 @@ namespace ixvatro.tests
         public void OneAccount_ActionsUnderTheTopItem_MyDocumentsWritesInstructionFile()
         {
             Register("127_0_0_1", "Private");
-            Register("10_0_0_9", "Public");
+            Register("127_0_0_9", "Public");
 
             string menu = RunExample(Top + "/我的文档", true);
 
@@ -101,13 +101,13 @@ namespace ixvatro.tests
         {
             Register("127_0_0_1", "Private");
             Register("127_0_0_2", "Private");
-            Register("10_0_0_9", "Public");
+            Register("127_0_0_9", "Public");
 
             string menu = RunExample(Top + "/127.0.0.2/指定目录...", true);
 
             Assert.Contains("  127.0.0.1\n    我的文档\n    指定目录...\n", menu);
             Assert.Contains("  127.0.0.2\n    我的文档\n    指定目录...\n", menu);
-            Assert.DoesNotContain("10.0.0.9", menu);
+            Assert.DoesNotContain("127.0.0.9", menu);
             Assert.Empty(InstructionFiles("127_0_0_1"));
             string file = InstructionFiles("127_0_0_2").Single();
             Assert.StartsWith("SelectedPath_", Path.GetFileName(file));
