@@ -22,7 +22,7 @@ namespace ixvatro.tests
 {
     /// <summary>
     /// The chat jobs against the stand-in server. Alice is the client: her socket channel
-    /// (NetSocketMsg, opened as the chat window opens it), ChatOpreator and her local message store
+    /// (NetSocketMsg, opened as the main window opens it), ChatOpreator and her local message store
     /// (ChatMsgRecord). Bob (and carol) are the other side: a second socket opened with the URL
     /// NetSocketMsg builds, frames read and written the way NetSocketMsg/ChatOpreator do, and their
     /// calls through the domain services.
@@ -44,7 +44,14 @@ namespace ixvatro.tests
             Use(_alice);
             if (MyCache.tmpLoginUser == null) MyCache.tmpLoginUser = new UserEntity { UserId = 101, UserName = "alice" };
             NetSocketMsg net = NetSocketMsg.CINetSocketMsg();
-            Until(() => net.socket.State == WebSocketState.Open);
+            // A main window of an earlier test (FrmHome_Load) may have opened the channel to a server since
+            // stopped: reconnect it now, as its own 30 s timer would once it is closed.
+            var reconnect = typeof(NetSocketMsg).GetMethod("listenSocketCon_Elapsed", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            Until(() =>
+            {
+                if (net.socket.State == WebSocketState.Closed) reconnect.Invoke(net, new object[] { null, null });
+                return net.socket.State == WebSocketState.Open;
+            });
         }
 
         /// <summary>FrmLogin.CallLogonService and the current user, leaving DomainCache as it was.</summary>

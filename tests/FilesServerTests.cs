@@ -151,6 +151,29 @@ namespace ixvatro.tests
         }
 
         [Fact]
+        public void AFileLockedBySomeoneElseIsNotRenamedMovedOrDeleted()
+        {
+            FileEntity dept = Load(0, FileEntityType.enterprise).First(f => f.IsSystem);
+            string local = Path.Combine(Repo.TempDir(), "locked.txt");
+            File.WriteAllText(local, "locked");
+            FileNewDTO file = _fs.UploadFile(new FileInfo(local), dept.FileId, E, false, "locked.txt", Md5(local), 0, 0, 0, true);
+            FileNewDTO to = Folder(dept.FileId, "lock-to", E);
+            Assert.True(_op.LockDocById(file.fileId, E));    // GvDocInfo 锁定, as dave
+
+            Logon(null, "bob", "bob123");
+            Assert.Equal("errorFileLocked", Assert.Throws<ServiceException>(() => _fs.Rename(file.fileId, "taken.txt", file.version, E, 0)).Message);
+            Assert.Equal("errorFileLocked", Assert.Throws<ServiceException>(() => _op.MoveFileOrFolder(new List<FileParam> { new FileParam { fileId = file.fileId } }, to.fileId, E, E, 0, 0)).Message);
+            string err = string.Empty;
+            _op.DeleCloudFile(FileEntityType.enterprise, new List<FileParam> { new FileParam { fileId = to.fileId }, new FileParam { fileId = file.fileId } }, 0, ref err);
+            Assert.Equal(ErrInfo.GetErrInfo("errorFileLocked"), err);
+            Assert.Equal(2, Load(dept.FileId, FileEntityType.enterprise).Count(f => f.FileId == file.fileId || f.FileId == to.fileId));
+
+            Logon(null, "dave", "dave123");    // the holder of the lock may
+            _fs.Rename(file.fileId, "mine.txt", file.version, E, 0);
+            Assert.Equal("mine.txt", _op.GetFileInfo(file.fileId, E, 0).FileName);
+        }
+
+        [Fact]
         public void MoveAndCopyLandInTheTargetFolder()
         {
             FileNewDTO src = Folder(0, "move-src");

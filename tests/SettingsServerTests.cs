@@ -3,7 +3,9 @@ using System.IO;
 using System.Linq;
 using ixvatro.torvenex.domain;
 using ixvatro.torvenex.domain.model.dto;
+using ixvatro.torvenex.domain.model.param;
 using ixvatro.torvenex.domain.service;
+using ixvatro.torvenex.winform;
 using ixvatro.torvenex.winform.component;
 using SharpCompress.Archives.Zip;
 using Xunit;
@@ -83,6 +85,28 @@ namespace ixvatro.tests
             Assert.False(service.ActivationMobile("13812345678", code == "000000" ? "000001" : "000000"));    // FrmSettingP: ActivatePhone
             Assert.True(service.ActivationMobile("13812345678", code));
             Assert.Equal("13812345678", service.GetCurrentUserInfo().mobile);
+        }
+
+        [Fact]
+        public void MailChangeChecksTheAddressThenHasTheServerSendACode()
+        {
+            Logon("carol", "carol123");
+            // FrmSettingP.btnSaveEmail_Click: EmailFormatError, else a Register code to the new address
+            Assert.False(FrmSettingP.IsEmail("not-an-email"));
+            Assert.True(FrmSettingP.IsEmail("carol_z.li@corp.example"));
+            Assert.True(new UserService().ValidationCode("carol_z.li@corp.example", "Register", null, new VersionService().GetOCID(), null));
+            Assert.Contains("carol_z.li@corp.example", File.ReadAllText(Path.Combine(_server.DataDir, "bindcodes.json")));
+        }
+
+        [Fact]
+        public void TenCaptchaRefreshesLeaveTheConnectionsFreeForAList()
+        {
+            Logon("alice", "alice123");
+            // FrmSettingP.GetCaptcha (看不清) ten times: each response must free its connection (two per server)
+            for (int i = 0; i < 10; i++)
+                Assert.Equal(new System.Drawing.Size(74, 23), new UserService().GetCaptcha().captCha.Size);
+            FilesDTO list = new FileService().GetFiles(0, "onlinedisk", 80, 0, 0, 0, "", 0, SearchDocType.all);
+            Assert.NotNull(list.files);
         }
 
         [Fact]

@@ -250,6 +250,8 @@ namespace ixvatro.tests
             WaitFor(() => find(deep.FileId, "b.bin") != null);
             Assert.Equal(12000, find(deep.FileId, "b.bin").FileSize);
             Assert.Equal(100, find(find(0, "tree").FileId, "top.txt").FileSize);
+            // GvDocInfo's 下载 walks a folder only when the list gives it a size above 0: all it holds
+            Assert.Equal(12100, find(0, "tree").FileSize);
 
             string to = Path.Combine(_dir, "sched-down") + Path.DirectorySeparatorChar;
             FileEntity cloud = find(0, "sched-a.bin");

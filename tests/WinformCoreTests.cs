@@ -18,7 +18,7 @@ public class WinformCoreTests
 {
     /// <summary>
     /// A local listener answering the client's sc/files queries with `total` numbered files,
-    /// at most the requested page size from the requested offset; it records each offset asked.
+    /// at most the requested page size from the requested offset, and the total; it records each offset asked.
     /// </summary>
     private static HttpListener ServeFiles(int total, List<int> skips)
     {
@@ -41,7 +41,7 @@ public class WinformCoreTests
                 lock (skips) skips.Add(skip);
                 var files = Enumerable.Range(skip, Math.Max(0, Math.Min(max, total - skip)))
                     .Select(i => new JObject { ["fileId"] = i + 1, ["fileName"] = "f" + i + ".txt", ["fileType"] = "personal" });
-                byte[] body = Encoding.UTF8.GetBytes(new JObject { ["statusCode"] = "OK", ["data"] = new JObject { ["files"] = new JArray(files) } }.ToString());
+                byte[] body = Encoding.UTF8.GetBytes(new JObject { ["statusCode"] = "OK", ["data"] = new JObject { ["files"] = new JArray(files), ["resultCount"] = total } }.ToString());
                 ctx.Response.ContentType = "application/json";
                 ctx.Response.OutputStream.Write(body, 0, body.Length);
                 ctx.Response.Close();
@@ -66,14 +66,14 @@ public class WinformCoreTests
     }
 
     [Fact]
-    public void SearchPageReportsLastPageAndCount()
+    public void SearchGathersEveryHitAndTheServersCount()
     {
         var skips = new List<int>();
         using (var listener = ServeFiles(100, skips))
         {
-            var docs = BaseOpreator.CIOpreatorFLogic().QueryFile("f", 80, false, 0, 0, FileEntityType.PERSONAL, FileModeType.All, out int pageIndex, out bool isLastPage, out long resultCount);
-            Assert.Equal(20, docs.Count);
-            Assert.Equal(new[] { 80 }, skips);
+            var docs = BaseOpreator.CIOpreatorFLogic().QueryFile("f", 0, false, 0, 0, FileEntityType.PERSONAL, FileModeType.All, out int pageIndex, out bool isLastPage, out long resultCount);
+            Assert.Equal(Enumerable.Range(1, 100).Select(i => (long)i), docs.Select(d => d.FileId));
+            Assert.Equal(new[] { 0, 80 }, skips);
             Assert.True(isLastPage);
             Assert.Equal(100, resultCount);
             Assert.Equal(2, pageIndex);

@@ -1251,7 +1251,7 @@ namespace ixvatro.torvenex.winform
         /// <returns></returns>
         public static bool IsEmail(string input)
         {
-            string pattern = @"^([a-zA-Z0-9]+[_|\_|\.|\-]?)*[a-zA-Z0-9]+@([a-zA-Z0-9]+[_|\_|\.|\-]?)*[a-zA-Z0-9]+\.+[a-zA-Z][a-zA-Z]+$";
+            string pattern = @"^([a-zA-Z0-9]+[_|\.|\-]?)*[a-zA-Z0-9]+@([a-zA-Z0-9]+[_|\.|\-]?)*[a-zA-Z0-9]+\.+[a-zA-Z][a-zA-Z]+$";
             return System.Text.RegularExpressions.Regex.IsMatch(input, pattern);
         }
 

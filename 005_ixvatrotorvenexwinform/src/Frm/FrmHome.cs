@@ -137,6 +137,8 @@ namespace ixvatro.torvenex.winform.Frm
             // 上次留下的传输任务
             DownloadUploadTaskManage.StartTask(TaskMode.Upload);
             DownloadUploadTaskManage.StartTask(TaskMode.Download);
+            // 消息通道：文件消息、审批结果、系统通知不等聊天窗口打开就收
+            NetSocketMsg.CINetSocketMsg();
         }
 
         private void FrmHome_Shown(object sender, EventArgs e)

@@ -1908,13 +1908,15 @@ namespace ixvatro.torvenex.winform.Frm
                         frn.ShowDialog();
                         // FrmReFileName.ReName is static, and an empty value leaves the task
                         // unchanged. Otherwise IgnoreSame goes back to false, the task waits
-                        // again, and clearing ErrStatusCode returns the row to its normal buttons.
+                        // again (the scheduler is told at once), and clearing ErrStatusCode returns
+                        // the row to its normal buttons.
                         if (!string.IsNullOrEmpty(FrmReFileName.ReName))
                         {
                             task.FileName = FrmReFileName.ReName + extension;
                             task.IgnoreSame = false;
                             task.TaskStatus = TaskStatus.WaitToTransmit;
                             task.ErrStatusCode = "";
+                            TransmissionTaskCompleteEvent(1, false);
                         }
                         break;
                     case "ignorename":
@@ -1922,6 +1924,7 @@ namespace ixvatro.torvenex.winform.Frm
                         task.IgnoreSame = true;
                         task.TaskStatus = TaskStatus.WaitToTransmit;
                         task.ErrStatusCode = "";
+                        TransmissionTaskCompleteEvent(1, false);
                         break;
 
                 }

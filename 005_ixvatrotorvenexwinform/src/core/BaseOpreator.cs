@@ -117,16 +117,23 @@ namespace ixvatro.torvenex.winform.core
         }
 
         /// <summary>
-        /// 检索：从 skip 起取一页
+        /// 检索：从 skip 起逐页取出全部结果，resultCount 为服务器给出的总数
         /// </summary>
         public List<FileEntity> QueryFile(string searchKey, int skip, bool isSort, int sortType, int sortValue, FileEntityType fileType, FileModeType modeType, out int pageIndex, out bool isLastPage, out long resultCount)
         {
+            List<FileEntity> list = new List<FileEntity>();
             int pageSize = MySetting.GetFrmPageSize();
-            FilesDTO dto = _fileService.QueryFile(DtoConverter.ToFileType(fileType), DtoConverter.ToModeType(modeType), searchKey, skip, pageSize);
-            List<FileEntity> list = dto == null || dto.files == null ? new List<FileEntity>() : dto.files.Select(DtoConverter.ToFileEntry).ToList();
+            resultCount = skip;
+            FilesDTO dto;
+            do
+            {
+                dto = _fileService.QueryFile(DtoConverter.ToFileType(fileType), DtoConverter.ToModeType(modeType), searchKey, skip + list.Count, pageSize);
+                if (dto == null || dto.files == null) break;
+                list.AddRange(dto.files.Select(DtoConverter.ToFileEntry));
+                resultCount = dto.resultCount;
+            } while (dto.files.Count >= pageSize);
             pageIndex = (skip + list.Count + pageSize - 1) / pageSize;
-            isLastPage = list.Count < pageSize;
-            resultCount = skip + list.Count;
+            isLastPage = true;
             return list;
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Net;
 using ixvatro.component;
 using ixvatro.torvenex.domain.model.dto;
@@ -35,11 +36,11 @@ namespace ixvatro.torvenex.domain.service
                 HttpWebRequest request = WebRequest.Create(DomainCache.WebBaseUrl + string.Format(PublicInterfaceUrl.GetEntLogo, thumb, type)) as HttpWebRequest;
                 request.Method = "GET";
                 request.ProtocolVersion = HttpVersion.Version11;
-                var stream = (request.GetResponse() as HttpWebResponse).GetResponseStream();
-                // Any failure, including bytes that are not an image, is logged and yields null.
+                // The response is closed before decoding, so its connection is freed even when the
+                // bytes are not an image; the image reads the copy. Any failure is logged and yields null.
+                var stream = new MemoryStream();
+                using (var response = request.GetResponse()) response.GetResponseStream().CopyTo(stream);
                 result = Image.FromStream(stream);
-                // Closed only on success; an exception before this leaves the stream open.
-                stream.Close();
             }
             catch (Exception ex)
             {

@@ -557,9 +557,10 @@ namespace ixvatro.torvenex.domain.service
 
                 webRequest.UserAgent = "Mozilla/4.0 (compatible; MSIE 6.0; Windows NT 5.1; SV1; .NET CLR 2.0.50727)";
                 webRequest.Method = "GET";
-                Stream responseStream = webRequest.GetResponse().GetResponseStream();
-                // The response stream is not disposed. GDI+ may need the stream to stay open for
-                // the image's lifetime.
+                // The response is closed so that its connection is freed; GDI+ may need the stream
+                // to stay open for the image's lifetime, so the image reads a copy of the bytes.
+                Stream responseStream = new MemoryStream();
+                using (WebResponse response = webRequest.GetResponse()) response.GetResponseStream().CopyTo(responseStream);
                 Image img = Image.FromStream(responseStream);
                 captchaDTO.captCha = img;
                 captchaDTO.cookie = ocid;

@@ -91,8 +91,14 @@ namespace Server
             Api.Post(app, Api.A, "sc/change/file/info", Change);
             Api.Post(app, Api.A, "sc/move/files", r => Tasks.Start(r, () => Move(r)));
             Api.Post(app, Api.A, "sc/copy/files", r => Tasks.Start(r, () => Copy(r)));
-            Api.Post(app, Api.A, "sc/remove/files", r => Tasks.Start(r, () => { foreach (var f in Targets(r)) ToRecycle(f, r.User); return null; }));
-            Api.Post(app, Api.U, "os/file/shredder", r => Tasks.Start(r, () => { foreach (var f in Targets(r)) { NotSys(f); Purge(f); } return null; }));
+            Api.Post(app, Api.A, "sc/remove/files", r => Tasks.Start(r, () =>
+            {
+                var files = Targets(r);
+                foreach (var f in files) Transfer.NotLocked(f, r.User);
+                foreach (var f in files) ToRecycle(f, r.User);
+                return null;
+            }));
+            Api.Post(app, Api.U, "os/file/shredder", r => Tasks.Start(r, () => { foreach (var f in Targets(r)) { NotSys(f); Transfer.NotLocked(f, r.User); Purge(f); } return null; }));
             Api.Post(app, Api.A, "sc/save/file", SaveTo);
             Api.Post(app, Api.A, "sc/file/history", RestoreVersion);
         }
@@ -221,10 +227,12 @@ namespace Server
         {
             var sub = full && f.folder ? Subtree(f).Where(x => x != f && !x.deleted).ToList() : Children(f).ToList();
             bool sys = f.sysFolder;
+            // 文件夹的大小是其中全部文件之和（客户端下载时跳过大小为 0 的文件夹）
+            long size = f.folder ? Subtree(f).Where(x => x != f && (f.deleted || !x.deleted)).Sum(x => x.size) : f.size;
             var o = new JsonObject
             {
                 ["fileId"] = f.fileId, ["name"] = f.name, ["fileName"] = f.name, ["type"] = f.space, ["fileType"] = f.space,
-                ["size"] = full && f.folder ? sub.Sum(x => x.size) : f.size, ["fileSize"] = full && f.folder ? sub.Sum(x => x.size) : f.size,
+                ["size"] = size, ["fileSize"] = size,
                 ["parentId"] = f.parentId == 0 ? ClientRoot : f.parentId, ["entId"] = f.entId, ["userId"] = f.space == Ent ? 0 : f.ownerId,
                 ["folder"] = f.folder, ["sysFolder"] = sys, ["version"] = f.version, ["md5"] = f.md5,
                 ["path"] = PathOf(f), ["fullPath"] = FullPathOf(f),
@@ -378,6 +386,7 @@ namespace Server
             if (name != null && name != f.name)
             {
                 NotSys(f);
+                Transfer.NotLocked(f, r.User);
                 name = ValidName(name);
                 long version = r.Long("version");
                 if (!f.folder && version != 0 && version != f.version) throw new ApiError("errorVersionConflict");
@@ -415,6 +424,7 @@ namespace Server
             foreach (var f in files)
             {
                 NotSys(f);
+                Transfer.NotLocked(f, r.User);
                 if (f.folder && Inside(f, to)) throw new ApiError("errorMoveToSubFolder");
                 if (f.parentId == to && f.space == space && f.ownerId == owner) throw new ApiError("errorMoveToOwn");
                 NoSame(space, owner, to, f.name);

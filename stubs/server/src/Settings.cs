@@ -40,7 +40,7 @@ namespace Server
             Api.Get(app, Api.W, "ent/logo/180x60/qy", r =>
             {
                 string logo = Path.Combine(Store.DataDir, "entlogo_" + Login.EntOf(r.User)?.entId + ".png");
-                return File.Exists(logo) ? Results.File(File.ReadAllBytes(logo), "image/png") : Results.Bytes(Array.Empty<byte>(), "image/png");
+                return Results.File(File.Exists(logo) ? File.ReadAllBytes(logo) : Png("", 180, 60), "image/png");
             }, anon: true);
             Api.Get(app, Api.U, "synclient/{**file}", Synclient, anon: true);
         }
@@ -93,12 +93,12 @@ namespace Server
 
         #region 绑定邮箱、手机
 
-        /// <summary>B3：四位数字的图形验证码（PNG），以 ocid 配对</summary>
+        /// <summary>B3：四位数字的图形验证码（PNG，客户端验证码框的 74×23），以 ocid 配对</summary>
         static object Captcha(Req r)
         {
             string text = RandomNumberGenerator.GetInt32(10000).ToString("D4");
             Captchas[r.Q("ocid") ?? ""] = text;
-            return Results.File(Png(text), "image/png");
+            return Results.File(Png(text, 74, 23), "image/png");
         }
 
         /// <summary>
@@ -186,18 +186,20 @@ namespace Server
         static readonly string[] Digits = { "111101101101111", "010110010010111", "111001111100111", "111001111001111", "101101111001001",
             "111100111001111", "111100111101111", "111001010010010", "111101111101111", "111101111001111" };
 
-        static byte[] Png(string text)
+        /// <summary>w×h 的灰度 PNG：居中画出 text 的数字（每位 3×5 格），有字时加噪点；text 为空即空白图</summary>
+        static byte[] Png(string text, int w, int h)
         {
-            const int s = 6, w = 104, h = 40;
+            const int s = 3, step = 16;
+            int x0 = (w - step * (text.Length - 1) - 3 * s) / 2, y0 = (h - 5 * s) / 2;
             var raw = new MemoryStream();
             for (int y = 0; y < h; y++)
             {
                 raw.WriteByte(0);
                 for (int x = 0; x < w; x++)
                 {
-                    int i = (x - 8) / 24, cx = (x - 8) % 24 / s, cy = (y - 5) / s;
-                    bool ink = x >= 8 && i < text.Length && cx < 3 && y >= 5 && cy < 5 && Digits[text[i] - '0'][cy * 3 + cx] == '1';
-                    raw.WriteByte((byte)(ink ? 0x30 : ((x * 7 + y * 13) % 17 == 0 ? 0xB0 : 0xF4)));
+                    int i = (x - x0) / step, cx = (x - x0) % step / s, cy = (y - y0) / s;
+                    bool ink = x >= x0 && i < text.Length && cx < 3 && y >= y0 && cy < 5 && Digits[text[i] - '0'][cy * 3 + cx] == '1';
+                    raw.WriteByte((byte)(ink ? 0x30 : (text.Length > 0 && (x * 7 + y * 13) % 17 == 0 ? 0xB0 : 0xF4)));
                 }
             }
             var z = new MemoryStream();

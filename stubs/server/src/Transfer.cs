@@ -124,10 +124,16 @@ namespace Server
             if (f != null)
             {
                 if (version != 0 && version != f.version) throw new ApiError("errorVersionConflict");
-                var l = Locks.FirstOrDefault(x => x.fileId == f.fileId);
-                if (l != null && l.userId != r.User.userId) throw new ApiError("errorFileLocked");
+                NotLocked(f, r.User);
             }
             return (f, name);
+        }
+
+        /// <summary>该项（文件夹则连同其中的文件）被别人锁着：errorFileLocked（上传、改名、移动、删除）</summary>
+        public static void NotLocked(FileItem f, User u)
+        {
+            var ids = Files.Subtree(f).Select(x => x.fileId).ToHashSet();
+            if (Locks.Any(l => ids.Contains(l.fileId) && l.userId != u.userId)) throw new ApiError("errorFileLocked");
         }
 
         /// <summary>收完的内容存成新文件或新版本（聊天发送的交给聊天组）</summary>

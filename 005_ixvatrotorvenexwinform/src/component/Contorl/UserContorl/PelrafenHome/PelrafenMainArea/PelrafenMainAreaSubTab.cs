@@ -8,7 +8,7 @@ using ixvatro.torvenex.winform.component.Contorl.CustomControl;
 namespace ixvatro.torvenex.winform.component.Contorl.UserContorl.PelrafenHome.PelrafenMainArea
 {
     /// <summary>
-    /// 非文件视图的头部：一个左侧菜单下的各视图按钮（子Tab），右边是当前按钮自己的搜索框。
+    /// 非文件视图的头部：一个左侧菜单下的各视图按钮（子Tab），右边是当前按钮自己的搜索框（文件视图除外）。
     /// 点击按钮引发本控件的 Click，搜索框双击引发本控件的 DoubleClick
     /// </summary>
     [Serializable]
@@ -29,6 +29,11 @@ namespace ixvatro.torvenex.winform.component.Contorl.UserContorl.PelrafenHome.Pe
             { LeftMenuBtnType.Offline, new[] { AllViewType.Offline_E, AllViewType.Offline_P } },
             { LeftMenuBtnType.Recycle, new[] { AllViewType.Recycle_E, AllViewType.Recycle_P } },
         };
+
+        /// <summary>
+        /// 文件视图由地址栏的搜索框检索（PelrafenMainPanel.LoadList 以地址栏为 headerPanel），子Tab不显示自己的搜索框
+        /// </summary>
+        private static readonly AllViewType[] addressViewTypes = { AllViewType.File_EDoc, AllViewType.File_PDoc, AllViewType.File_POwnerDoc, AllViewType.File_PShareToMeDoc };
 
         private readonly List<PelrafenNvgButton> tabButtons = new List<PelrafenNvgButton>();
         private PelrafenNvgButton _currentSelBtn;
@@ -116,6 +121,7 @@ namespace ixvatro.torvenex.winform.component.Contorl.UserContorl.PelrafenHome.Pe
             // 每个按钮有自己的搜索框
             panelSearch.Controls.Clear();
             panelSearch.Controls.Add(btn.SearchBox);
+            panelSearch.Visible = Array.IndexOf(addressViewTypes, btn.TabCurrentAllViewType) < 0;
             searchResultPanel.Controls.Clear();
             searchResultPanel.Controls.Add(btn.SearchBox.SearchResult);
         }
