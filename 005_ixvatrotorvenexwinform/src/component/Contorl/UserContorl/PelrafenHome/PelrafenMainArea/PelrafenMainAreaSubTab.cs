@@ -120,8 +120,8 @@ namespace ixvatro.torvenex.winform.component.Contorl.UserContorl.PelrafenHome.Pe
             }
             // 每个按钮有自己的搜索框
             panelSearch.Controls.Clear();
-            panelSearch.Controls.Add(btn.SearchBox);
-            panelSearch.Visible = Array.IndexOf(addressViewTypes, btn.TabCurrentAllViewType) < 0;
+            if (Array.IndexOf(addressViewTypes, btn.TabCurrentAllViewType) < 0)
+                panelSearch.Controls.Add(btn.SearchBox);
             searchResultPanel.Controls.Clear();
             searchResultPanel.Controls.Add(btn.SearchBox.SearchResult);
         }
