@@ -225,10 +225,11 @@ namespace Server
 
         public static JsonObject Dto(FileItem f, User u, bool full = false)
         {
-            var sub = full && f.folder ? Subtree(f).Where(x => x != f && !x.deleted).ToList() : Children(f).ToList();
+            // 文件夹的大小是其中全部文件之和（客户端下载时跳过大小为 0 的文件夹）；回收站里的文件夹连同与它一起删掉的
+            var tree = f.folder ? Subtree(f).Where(x => x != f && (f.deleted || !x.deleted)).ToList() : new List<FileItem>();
+            var sub = full && f.folder ? tree.Where(x => !x.deleted).ToList() : Children(f).ToList();
             bool sys = f.sysFolder;
-            // 文件夹的大小是其中全部文件之和（客户端下载时跳过大小为 0 的文件夹）
-            long size = f.folder ? Subtree(f).Where(x => x != f && (f.deleted || !x.deleted)).Sum(x => x.size) : f.size;
+            long size = f.folder ? tree.Sum(x => x.size) : f.size;
             var o = new JsonObject
             {
                 ["fileId"] = f.fileId, ["name"] = f.name, ["fileName"] = f.name, ["type"] = f.space, ["fileType"] = f.space,
