@@ -48,6 +48,8 @@ namespace ixvatro.torvenex.winform
                                 {
                                     var gridView = childItem as RadGridView;
                                     gridView.BeginUpdate();
+                                    try
+                                    {
                                     string downPath = MyCache.tmpLoginUser.LocaDownFileSaveRoot + "\\";
                                     // Rows are cleared only when the history list is not null. A
                                     // null result leaves the previous rows in place.
@@ -81,7 +83,11 @@ namespace ixvatro.torvenex.winform
                                         }
                                     }
 
-                                    gridView.EndUpdate();
+                                    }
+                                    finally
+                                    {
+                                        gridView.EndUpdate();
+                                    }
                                     // Only the first grid inside the download panel is filled.
                                     break;
                                 }
@@ -151,6 +157,8 @@ namespace ixvatro.torvenex.winform
                 // KeyNotFoundException.
                 RadGridView list = radGroupFileList[groupId];
                 list.BeginUpdate();
+                try
+                {
                 list.Rows.Clear();
                 GroupEntity gr = MyCache.GetDiscussionGroupRecore().GetGroupEntityById(groupId);
                 List<FileEntity> files = null;
@@ -224,7 +232,11 @@ namespace ixvatro.torvenex.winform
                 // The grid is stored back under the current chat's id, which is the group id in
                 // every call shown.
                 radGroupFileList[CurrentUser.UserId] = list;
-                list.EndUpdate();
+                }
+                finally
+                {
+                    list.EndUpdate();
+                }
                 Control[] lbs = null;
                 // The current group's count label is found in this form. Other groups' labels are
                 // found in their own panels from panelDic.
