@@ -223,9 +223,15 @@ namespace ixvatro.torvenex.winform
                         }
                         // CellFormatting runs on every redraw, so a new 28x28 bitmap is built on
                         // each pass.
-                        Bitmap _bitmapImage = new Bitmap(_filePath);
-                        _bitmapImage = new Bitmap(_bitmapImage, 28, 28);
-                        _cell.Image = _bitmapImage;
+                        using (Bitmap _bitmapImage = new Bitmap(_filePath))
+                        {
+                            System.Drawing.Image _oldImage = _cell.Image;
+                            _cell.Image = new Bitmap(_bitmapImage, 28, 28);
+                            if (_oldImage != null)
+                            {
+                                _oldImage.Dispose();
+                            }
+                        }
                         _cell.ImageAlignment = ContentAlignment.MiddleCenter;
                     }
                     //设置单元格边框
