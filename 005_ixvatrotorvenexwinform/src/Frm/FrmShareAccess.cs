@@ -80,7 +80,7 @@ namespace ixvatro.torvenex.winform.Frm
                 this._shareDto = value;
                 if (ShareDto != null && ShareDto.users.Count > 0)
                 {
-                    // Each user is appended to _groupUserList. A null name falls back to userName,
+                    // Each user not yet listed is appended to _groupUserList. A null name falls back to userName,
                     // and an empty department shows the localized "UnDefineGroupPre" text.
                     foreach (ShareUserDTO shareUserDto in ShareDto.users)
                     {
@@ -92,7 +92,10 @@ namespace ixvatro.torvenex.winform.Frm
                             deptName = string.IsNullOrEmpty(shareUserDto.deptName) ? CultureHelper.GetValue("UnDefineGroupPre") : shareUserDto.deptName,
                             operation = shareUserDto.operation
                         };
-                        _groupUserList.Add(group);
+                        if (_groupUserList.Find(o => { return o.userId == group.userId; }) == null)
+                        {
+                            _groupUserList.Add(group);
+                        }
                     }
                 }
                 // The setter also runs inside the background delegate in FrmShareAccess_Load. The
@@ -119,12 +122,12 @@ namespace ixvatro.torvenex.winform.Frm
         public FrmShareAccess(long fileId, ShareDTO shareDto, Form frm)
         {
             _fileId = fileId;
-            // Set before InitializeComponent, while the grid has no columns yet.
-            ShareDto = shareDto;
             _selPersonFrm = frm;
             InitializeComponent();
             InitControl();
             InitGvControl();
+            // Set after InitGvControl, once the grid columns exist.
+            ShareDto = shareDto;
             this.FormClosing += FrmShareAccess_FormClosing;
         }
 
@@ -553,14 +556,14 @@ namespace ixvatro.torvenex.winform.Frm
                 gvSharePersonList.Rows[rowIndex].Cells["DeptName"].Value = user.deptName;
                 gvSharePersonList.Rows[rowIndex].Cells["JobTitle"].Value = user.jobTitle;
                 // In edit mode the stored operation is shown. A new share shows full access for
-                // every row.
+                // every row unless its entry is set to preview.
                 if (_isEdit)
                 {
                     gvSharePersonList.Rows[rowIndex].Cells["Access"].Value = user.operation == ShareOperationType.EDIT ? CultureHelper.GetValue("AllAccess") : CultureHelper.GetValue("PreviewAccess");
                 }
                 else
                 {
-                    gvSharePersonList.Rows[rowIndex].Cells["Access"].Value = CultureHelper.GetValue("AllAccess");
+                    gvSharePersonList.Rows[rowIndex].Cells["Access"].Value = user.operation == ShareOperationType.PREVIEW ? CultureHelper.GetValue("PreviewAccess") : CultureHelper.GetValue("AllAccess");
                 }
                 // The tag links the row to its list entry. Remove and CellEndEdit both depend on
                 // it.
