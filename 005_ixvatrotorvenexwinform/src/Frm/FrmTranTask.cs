@@ -49,6 +49,8 @@ namespace ixvatro.torvenex.winform.Frm
         FileTransmissionTask _fileTsTask = FileTransmissionTask.CIFileTransmissionTask();
         FileServiceLogic _fileServiceLogic = FileServiceLogic.CIFileServiceLogic();
         string imgPath = FormHelper.GetIxvatroRoot() + "\\resource\\images\\filetype\\48x48\\";
+        Dictionary<string, Image> iconCache = new Dictionary<string, Image>();
+        System.Drawing.Font progressFont = new System.Drawing.Font(MyCache.fs, 3);
         /// <summary>
         /// Unfinished tasks as of the last AllTaskCompleteStatus run for each mode; ShowFrom reads
         /// both.
@@ -1490,7 +1492,14 @@ namespace ixvatro.torvenex.winform.Frm
                         // image.
                         try
                         {
-                            cell.Image = Image.FromFile(imgPath + n + ".png");
+                            string iconFile = imgPath + n + ".png";
+                            Image icon;
+                            if (!iconCache.TryGetValue(iconFile, out icon))
+                            {
+                                icon = Image.FromFile(iconFile);
+                                iconCache[iconFile] = icon;
+                            }
+                            cell.Image = icon;
                         }
                         catch
                         {
@@ -1642,9 +1651,10 @@ namespace ixvatro.torvenex.winform.Frm
             if (cell.Children.Count == 0)
             {
                 Label lb = new Label();
-                SizeF size = lb.CreateGraphics().MeasureString(task.FileName, MyCache.font11);
-                SizeF size2 = lb.CreateGraphics().MeasureString(string.Format("{0:F}", task.Progress) + "%", MyCache.font11);
-                SizeF size3 = lb.CreateGraphics().MeasureString(FileSize.Format(Convert.ToInt64(sizesum)) + "/" + FileSize.Format(task.FileSize), MyCache.font11);
+                Graphics g = lb.CreateGraphics();
+                SizeF size = g.MeasureString(task.FileName, MyCache.font11);
+                SizeF size2 = g.MeasureString(string.Format("{0:F}", task.Progress) + "%", MyCache.font11);
+                SizeF size3 = g.MeasureString(FileSize.Format(Convert.ToInt64(sizesum)) + "/" + FileSize.Format(task.FileSize), MyCache.font11);
 
                 RadLabelElement label1 = new RadLabelElement();
                 label1.ForeColor = Color.FromArgb(102, 102, 102);
@@ -1696,10 +1706,12 @@ namespace ixvatro.torvenex.winform.Frm
                 }
                 else
                 {
-                    size3 = lb.CreateGraphics().MeasureString(task.ComErr, MyCache.font11);
+                    size3 = g.MeasureString(task.ComErr, MyCache.font11);
                     label4.Text = task.ComErr;
                     label4.ForeColor = Color.Red;
                 }
+                g.Dispose();
+                lb.Dispose();
                 label4.Size = new Size(Convert.ToInt32(size3.Width + 5), 20);
                 label4.Font = MyCache.font11;
                 label4.Margin = new Padding(Convert.ToInt32(cell.ColumnInfo.Width - label4.Size.Width), 27, 1, 1);
@@ -1741,8 +1753,7 @@ namespace ixvatro.torvenex.winform.Frm
             progress.BorderWidth = 0;
             progress.Margin = new Padding(3, 25, 3, 22);
             progress.StretchHorizontally = true;
-            System.Drawing.Font fonttemp = new System.Drawing.Font(MyCache.fs, 3);
-            progress.Font = fonttemp;
+            progress.Font = progressFont;
             progress.Size = new Size(410, 3);
             // For a fractional Progress, Convert.ToInt32 rounds half to even: 50.5 becomes 50 and
             // 51.5 becomes 52.
