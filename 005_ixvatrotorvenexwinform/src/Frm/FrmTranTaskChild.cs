@@ -53,6 +53,7 @@ namespace ixvatro.torvenex.winform.Frm
 
         private void FrmTranTaskChild_FormClosed(object sender, FormClosedEventArgs e)
         {
+            TaskEntity.NotifyUpdatedUploadTaskTranQueenEvent -= TaskEntity_NotifyUpdatedUploadTaskTranQueenEvent;
             NotifyTaskChildShowEvent(false);
         }
 
@@ -1038,7 +1039,7 @@ namespace ixvatro.torvenex.winform.Frm
                 case "rename":
                     // This line and the rebuild below both split at the last '.', e.g. "a.b.txt"
                     // offers "a.b" in the dialog and keeps ".txt".
-                    FrmReFileName frmReFileName = new FrmReFileName(task.FileName.Substring(0, task.FileName.LastIndexOf(".")));
+                    FrmReFileName frmReFileName = new FrmReFileName(task.FileName.LastIndexOf(".") < 0 ? task.FileName : task.FileName.Substring(0, task.FileName.LastIndexOf(".")));
                     frmReFileName.ShowDialog();
                     // An empty FrmReFileName.ReName leaves the task and the grid unchanged.
                     if (string.IsNullOrEmpty(FrmReFileName.ReName))
@@ -1047,7 +1048,7 @@ namespace ixvatro.torvenex.winform.Frm
                     }
                     bindTaskList.Remove(task);
                     task = destSourceTaskDic[task.TaskId];
-                    task.FileName = FrmReFileName.ReName + task.FileName.Substring(task.FileName.LastIndexOf("."));
+                    task.FileName = FrmReFileName.ReName + (task.FileName.LastIndexOf(".") < 0 ? string.Empty : task.FileName.Substring(task.FileName.LastIndexOf(".")));
                     // The renamed file is queued again as wait, with IgnoreSame off and its error
                     // code cleared.
                     task.IgnoreSame = false;
