@@ -178,10 +178,9 @@ namespace ixvatro.torvenex.winform
             // Uses the same localized text as btnDifine's caption as the label for a custom range.
             _currentSelBtnName = CultureHelper.GetValue("YouDifine");
 
-            // Only the start is moved to 00:00:01. The end keeps the picker's full value,
-            // including its time of day.
+            // The start is moved to 00:00:01 and the end to 23:59:59 of the chosen days.
             _currentSelStartDateTime = DateHelper.LocaTimeTojavaDate(new DateTime(dtStartTime.Value.Year, dtStartTime.Value.Month, dtStartTime.Value.Day, 0, 0, 1));
-            _currentSelEndDateTime = DateHelper.LocaTimeTojavaDate(dtEndTime.Value);
+            _currentSelEndDateTime = DateHelper.LocaTimeTojavaDate(new DateTime(dtEndTime.Value.Year, dtEndTime.Value.Month, dtEndTime.Value.Day, 23, 59, 59));
             base.OnClick(e);
         }
 
