@@ -204,6 +204,31 @@ public class ClientFormsTests
     }
 
     [Fact]
+    public void AnEnterpriseFolderLinkWithoutTheDownloadRightIsSetToUploadOnly()
+    {
+        var requests = new List<Tuple<string, JToken>>();
+        var link = new JObject { ["linkId"] = 3, ["linkCode"] = "abcdefgh", ["status"] = 0, ["operation"] = "Preview" };
+        using (Serve((path, data) => new JObject { ["statusCode"] = "OK", ["data"] = path.EndsWith("/change/link") ? (JToken)"" : link }, requests))
+        {
+            OnUiThread(() =>
+            {
+                string ico = Path.Combine(Path.GetTempPath(), "ixvatro-test.ico");
+                using (var fs = File.Create(ico)) SystemIcons.Application.Save(fs);
+                MyCache.sysIconPath = ico;
+                var folder = new FileEntity { FileId = 8, FileName = "Plans", IsFolder = true, FileType = FileEntityType.enterpriseFile,
+                    download = false, upload = true, LinkDTO = new FileEntity.LinkNewDTO { linkId = 3 } };
+                var form = new FrmFileLinks(folder);
+                form.Show();
+                // The list holds 仅预览 and 仅上传: the second entry is the upload one.
+                var type = (ComboBox)typeof(FrmFileLinks).GetField("cmbLinksType", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                type.SelectedIndex = 1;
+                form.Close();
+            });
+        }
+        Assert.Equal("Upload", (string)requests.Last(r => r.Item1.EndsWith("/change/link")).Item2["operation"]);
+    }
+
+    [Fact]
     public void HomeKeepsTheAccountLoggedOnAndTakesSendToFiles()
     {
         var requests = new List<Tuple<string, JToken>>();

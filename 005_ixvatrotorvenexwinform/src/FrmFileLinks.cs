@@ -492,7 +492,7 @@ namespace ixvatro.torvenex.winform
                         shareType = "Preview";
                         break;
                     case 1:
-                        if (cmbLinksType.Items.Count >= 2)
+                        if (_fileEntity.FileType != FileEntityType.enterpriseFile || _fileEntity.download)
                         {
                             shareType = "Download";
                         }
