@@ -79,7 +79,7 @@ namespace ixvatro.torvenex.winform
         public void TaskTimeEvent(object taskTimeObject, EventArgs taskTimeEventArgs)
         {
             // Stopped for the length of the tick, so a tick that blocks on a message box is not
-            // entered again. It is restarted at the end.
+            // entered again. It is restarted at the end unless the form closes.
             taskTimer.Stop();
             // Shown only when positive, so the label keeps "0%" until progress arrives. "#.##"
             // drops trailing zeros: 42.5 gives "42.5%" and 42.567 gives "42.57%".
@@ -93,6 +93,7 @@ namespace ixvatro.torvenex.winform
                     _opreatorDoc.ShowMsgInfo("RepaireUploadSuccess", "Information", true);
                 }
                 this.Close();
+                return;
             }
 
             taskTimer.Start();
