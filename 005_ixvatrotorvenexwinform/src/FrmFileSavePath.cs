@@ -463,8 +463,10 @@ namespace ixvatro.torvenex.winform
             node.Nodes.Clear();
             FilesDTO tmp = _fileService.GetFolderByFilePath(DtoConverter.ToFileType(_toFiletype), folderId, _shareId, DomainCache.ActivationBossModel);
             int counter = 0;
+            int pageStart = 0;
             do
             {
+                pageStart = counter;
                 // counter is both the number of nodes added so far and the offset passed for the
                 // next page.
                 tmp = _fileService.GetFiles(folderId, DtoConverter.ToFileType(_toFiletype), MySetting.GetFrmPageSize(), counter, 0, 0, FileModeType.Normal.ToString(), selectedFile.shareId, SearchDocType.Name, 0);
@@ -496,7 +498,7 @@ namespace ixvatro.torvenex.winform
                     }
                 }
             }
-            while (counter != tmp.resultCount && (counter <= tmp.resultCount && tmp.resultCount != 0));
+            while (tmp != null && counter != pageStart && counter != tmp.resultCount && (counter <= tmp.resultCount && tmp.resultCount != 0));
         }
 
         private void butCancel_Click(object sender, EventArgs e)
