@@ -708,7 +708,7 @@ namespace ixvatro.torvenex.winform
                         //设置DTO
                         _userInfo.gender = cmbAge.Text == CultureHelper.GetValue("Male") ? "m" : "f";
                         _userInfo.realName = txtUserName.Text;
-                        _userInfo.mail = txtEmail.Text;
+                        if (MySetting.GetQuick()) { _userInfo.mail = txtEmail.Text; }
                         _userInfo.signature = this.txtSign.Text;
 
                         if (MySetting.GetQuick())
