@@ -106,7 +106,7 @@ namespace ixvatro.torvenex.winform.component
                         System.IO.FileInfo fileInfo = new System.IO.FileInfo(filePath + "\\" + fileName);
                         // Entries use the bare file name, so the archive is flat. The opened
                         // streams are read when SaveTo runs.
-                        archive.AddEntry(fileInfo.Name, fileInfo.OpenRead());
+                        archive.AddEntry(fileInfo.Name, fileInfo.OpenRead(), true);
                         backFileList.Add(filePath + "\\" + fileName);
                     }
 
@@ -114,7 +114,7 @@ namespace ixvatro.torvenex.winform.component
                     if (System.IO.File.Exists(filePath + "\\" + fileName))
                     {
                         System.IO.FileInfo fileInfo = new System.IO.FileInfo(filePath + "\\" + fileName);
-                        archive.AddEntry(fileInfo.Name, fileInfo.OpenRead());
+                        archive.AddEntry(fileInfo.Name, fileInfo.OpenRead(), true);
                         backFileList.Add(filePath + "\\" + fileName);
                     }
 
@@ -122,7 +122,7 @@ namespace ixvatro.torvenex.winform.component
                     if (System.IO.File.Exists(filePath + "\\" + fileName))
                     {
                         System.IO.FileInfo fileInfo = new System.IO.FileInfo(filePath + "\\" + fileName);
-                        archive.AddEntry(fileInfo.Name, fileInfo.OpenRead());
+                        archive.AddEntry(fileInfo.Name, fileInfo.OpenRead(), true);
                         backFileList.Add(filePath + "\\" + fileName);
                     }
 
@@ -130,7 +130,7 @@ namespace ixvatro.torvenex.winform.component
                     if (System.IO.File.Exists(filePath + "\\" + fileName))
                     {
                         System.IO.FileInfo fileInfo = new System.IO.FileInfo(filePath + "\\" + fileName);
-                        archive.AddEntry(fileInfo.Name, fileInfo.OpenRead());
+                        archive.AddEntry(fileInfo.Name, fileInfo.OpenRead(), true);
                         backFileList.Add(filePath + "\\" + fileName);
                     }
                 }
