@@ -317,8 +317,8 @@ namespace ixvatro.torvenex.winform.component
             }
             else
             {
-                frmloding.X = parentForm.PointToScreen(parentForm.Location).X + margin;
-                frmloding.Y = parentForm.PointToScreen(parentForm.Location).Y + margin;
+                frmloding.X = parentForm.PointToScreen(System.Drawing.Point.Empty).X + margin;
+                frmloding.Y = parentForm.PointToScreen(System.Drawing.Point.Empty).Y + margin;
             }
             frmloding.SetFormValue();
             frmloding.Show();
@@ -385,8 +385,8 @@ namespace ixvatro.torvenex.winform.component
             }
             else
             {
-                frmModelHome.X = parentForm.PointToScreen(parentForm.Location).X + margin;
-                frmModelHome.Y = parentForm.PointToScreen(parentForm.Location).Y + margin;
+                frmModelHome.X = parentForm.PointToScreen(System.Drawing.Point.Empty).X + margin;
+                frmModelHome.Y = parentForm.PointToScreen(System.Drawing.Point.Empty).Y + margin;
             }
             frmModelHome.SetFormValue();
             frmModelHome.Show();
@@ -434,8 +434,8 @@ namespace ixvatro.torvenex.winform.component
             }
             else
             {
-                frmModelTran.X = parentForm.PointToScreen(parentForm.Location).X + margin;
-                frmModelTran.Y = parentForm.PointToScreen(parentForm.Location).Y + margin;
+                frmModelTran.X = parentForm.PointToScreen(System.Drawing.Point.Empty).X + margin;
+                frmModelTran.Y = parentForm.PointToScreen(System.Drawing.Point.Empty).Y + margin;
             }
             frmModelTran.SetFormValue();
             frmModelTran.Show();
