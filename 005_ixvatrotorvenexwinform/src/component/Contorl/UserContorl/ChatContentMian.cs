@@ -18,7 +18,7 @@ namespace ixvatro.torvenex.winform.component.Contorl.UserContorl
     public class ChatContentMian : PelrafenUserControl
     {
         private readonly string _ModuleName = "ChatContentMian";
-        private static TempUserClass _receiverUser = null;
+        private TempUserClass _receiverUser = null;
         private List<MsgContentDTO> allMsgList = new List<MsgContentDTO>();
         private static ChatOpreator _ChartOpreatorDoc = ChatOpreator.CIOpreatorFLogic();
         private MsgContentDTO[] _msgList;
