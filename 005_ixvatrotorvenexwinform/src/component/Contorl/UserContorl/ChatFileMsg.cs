@@ -329,7 +329,7 @@ namespace ixvatro.torvenex.winform.component.Contorl.UserContorl
         private void TaskEntity_NotifyUpdatedTranQueenEvent(TaskEntity task)
         {
             // Events for other controls' tasks are ignored.
-            if (task.TaskId == this._task.TaskId)
+            if (task.TaskId == this._task.TaskId && this.IsHandleCreated && !this.IsDisposed)
             {
                 switch (task.TaskStatus)
                 {
