@@ -37,6 +37,13 @@ namespace ixvatro.torvenex.winform.component.Contorl.UserContorl
         public void IntCuntry(int contentId)
         {
             panContnent.Controls.Clear();
+            for (int j = panel2.Controls.Count - 1; j >= 0; j--)
+            {
+                if (panel2.Controls[j].Tag is int)
+                {
+                    panel2.Controls[j].Dispose();
+                }
+            }
             int contentwith = 36;
             int listwith = 20;
             int left = 3;
