@@ -670,9 +670,9 @@ namespace ixvatro.torvenex.winform.component.Contorl.UserContorl.PelrafenHome.Pe
                     foreach (GridViewRowInfo rowInfo in this.radGridView.SelectedRows)
                     {
                         TaskEntity task = rowInfo.DataBoundItem as TaskEntity;
-                        // Rows that are uploading, or downloading without a failure, are skipped
+                        // Rows that are uploading or downloading without a failure are skipped
                         // with a message. The other selected rows are still processed.
-                        if (task.OfflineStatus == OfflineStatus.OfflineUploading)
+                        if (task.OfflineStatus == OfflineStatus.OfflineUploading && task.TaskStatus != TaskStatus.UploadFaids)
                         {
 
                             if (!string.IsNullOrEmpty(noAlertFLT))
