@@ -229,6 +229,12 @@ namespace ixvatro.torvenex.winform.component.Contorl.UserContorl.PelrafenHome.Pe
             this.backTaskTime.Tick += new EventHandler(this.BackTaskTime_Tick);
             this.backTaskTime.Interval = 1000;
             this.backTaskTime.Start();
+            this.Disposed += (sender, e) =>
+            {
+                this.backTaskTime.Stop();
+                this.backTaskTime.Tick -= new EventHandler(this.BackTaskTime_Tick);
+                this.backTaskTime.Dispose();
+            };
         }
 
         private void BackTaskTime_Tick(object sender, EventArgs e)
