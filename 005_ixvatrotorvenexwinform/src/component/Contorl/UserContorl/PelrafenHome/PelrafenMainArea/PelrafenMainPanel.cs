@@ -245,8 +245,7 @@ namespace ixvatro.torvenex.winform.component.Contorl.UserContorl.PelrafenHome.Pe
         }
         /// <summary>
         /// Locks on the server, marks the entity and stores it in the enterprise repository. The
-        /// icon is changed on the first selected grid row, not on a row found by FileId, so the
-        /// double-clicked row must be the selected one.
+        /// icon is changed on the grid row whose entity has the same FileId, if the grid shows it.
         /// </summary>
         private void FileStatusLock(FileEntity file) {
             _opreatorDoc.LockDocById(file.FileId, DtoConverter.ToFileType(file.FileType));
@@ -254,15 +253,16 @@ namespace ixvatro.torvenex.winform.component.Contorl.UserContorl.PelrafenHome.Pe
             MyCache.GetEnterpriseRepo().Replace(file);
             RadGridView gv = null;
             gv = this.ListView.GridView;
-            if (gv != null) {
-                var selFile = (FileEntity)(gv.SelectedRows)[0].Tag;
+            var row = gv == null ? null : gv.Rows.FirstOrDefault(r => r.Tag is FileEntity && ((FileEntity)r.Tag).FileId == file.FileId);
+            if (row != null) {
+                var selFile = (FileEntity)row.Tag;
                 string fileExt = Path.GetExtension(selFile.FileName);
                 // The icon file is the GetImage index plus one: an index of 4 loads "5.png" from
                 // imgPath.
                 int index = FormHelper.GetImage(false, fileExt, true, false, false, false) + 1;
-                gv.Rows[(gv.SelectedRows)[0].Index].Cells[0].Value = Image.FromFile(BaseOpreator.imgPath + index + ".png");
+                row.Cells[0].Value = Image.FromFile(BaseOpreator.imgPath + index + ".png");
                 selFile.FileLock = true;
-                gv.Rows[(gv.SelectedRows)[0].Index].Tag = selFile;
+                row.Tag = selFile;
             }
         }
         #endregion
@@ -632,6 +632,7 @@ namespace ixvatro.torvenex.winform.component.Contorl.UserContorl.PelrafenHome.Pe
                     headerPanel = subTab;
                     break;
             }
+            headerPanel.SearchEndEvent -= new PelrafenDelegate.NotifySearchEnd(Addr_SearchEndEvent);
             headerPanel.SearchEndEvent += new PelrafenDelegate.NotifySearchEnd(Addr_SearchEndEvent);
 
 
