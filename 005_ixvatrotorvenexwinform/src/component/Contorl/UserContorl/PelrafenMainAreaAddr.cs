@@ -119,6 +119,7 @@ namespace ixvatro.torvenex.winform.component.Contorl.UserContorl
         public void CreateAddress(string rootName, string[] pathNames, string[] pathIds)
         {
             this.FilePath = FilePath.CreateRootPath(rootName, pathNames, pathIds);
+            this.FilePath.AddrClick += new PelrafenDelegate.NotifyAddrClickHandler(LblAddress_Click);
             InitAddressLabel(this.FilePath);
         }
 
@@ -182,9 +183,12 @@ namespace ixvatro.torvenex.winform.component.Contorl.UserContorl
             {
                 // A folder keeps its whole path: "/a/b" gives ["a","b"]. Path and fullPath are cut
                 // the same way, so names and ids line up segment for segment.
-                string[] pathNames = file.IsFolder ? file.Path.Substring(1).Split('/') : file.Path.Substring(1, file.Path.LastIndexOf('/') - 1).Split('/');
-                string[] fullPathIds = file.IsFolder ? file.fullPath.Substring(1).Split('/') : file.fullPath.Substring(1, file.fullPath.LastIndexOf('/') - 1).Split('/');
-                this.FilePath = this.FilePath.AddAfter(pathNames, fullPathIds);
+                if (file.IsFolder || file.Path.LastIndexOf('/') > 0)
+                {
+                    string[] pathNames = file.IsFolder ? file.Path.Substring(1).Split('/') : file.Path.Substring(1, file.Path.LastIndexOf('/') - 1).Split('/');
+                    string[] fullPathIds = file.IsFolder ? file.fullPath.Substring(1).Split('/') : file.fullPath.Substring(1, file.fullPath.LastIndexOf('/') - 1).Split('/');
+                    this.FilePath = this.FilePath.AddAfter(pathNames, fullPathIds);
+                }
             }
             InitAddressLabel(this.FilePath);
         }
