@@ -284,8 +284,8 @@ namespace ixvatro.torvenex.winform.component.Contorl.UserContorl
         private void TxtTagFilter_KeyDown(object sender, KeyEventArgs e)
         {
             // Sends the text as typed, including an empty string. NotifySearchFilterEvent is
-            // invoked without a null check, so a handler must be attached before the user can type
-            // or pick.
+            // invoked here without a null check, so a handler must be attached before the user can
+            // type.
             if (e.KeyCode == Keys.Return)
             {
                 NotifySearchFilterEvent(FilterType.标签, txtTagFilter.Text);
@@ -352,7 +352,10 @@ namespace ixvatro.torvenex.winform.component.Contorl.UserContorl
                 // 00:00:01. The rebuilt value has DateTimeKind.Unspecified.
                 selOpreateTime = new DateTime(selOpreateTime.Year, selOpreateTime.Month, selOpreateTime.Day, 0, 0, 1);
 
-                NotifySearchFilterEvent(FilterType.审批时间, selOpreateTime);
+                if (NotifySearchFilterEvent != null)
+                {
+                    NotifySearchFilterEvent(FilterType.审批时间, selOpreateTime);
+                }
             }
         }
 
@@ -409,7 +412,10 @@ namespace ixvatro.torvenex.winform.component.Contorl.UserContorl
                         break;
                 }
 
-                NotifySearchFilterEvent(FilterType.文件类型, selType);
+                if (NotifySearchFilterEvent != null)
+                {
+                    NotifySearchFilterEvent(FilterType.文件类型, selType);
+                }
             }
         }
         #endregion
