@@ -264,6 +264,11 @@ namespace ixvatro.torvenex.winform.component.Contorl.UserContorl
                 CurrentPages = allRecordCount / pageSize;
             }
 
+            if (CurrentPageIndex > CurrentPages)
+            {
+                CurrentPageIndex = CurrentPages;
+            }
+
             //开始索引
             int beginIndex = CurrentPageIndex < 6 ? 1 : CurrentPageIndex - 5;
             //结束索引
@@ -292,7 +297,16 @@ namespace ixvatro.torvenex.winform.component.Contorl.UserContorl
             }
             // Drops the previous call's number buttons. The navigation buttons are re-added each
             // time because Clear removes them too.
+            Control[] oldButtons = new Control[pagePane.Controls.Count];
+            pagePane.Controls.CopyTo(oldButtons, 0);
             pagePane.Controls.Clear();
+            foreach (Control oldButton in oldButtons)
+            {
+                if (oldButton != PreviousButton && oldButton != FristButton && oldButton != NextButton && oldButton != LastButton)
+                {
+                    oldButton.Dispose();
+                }
+            }
             pagePane.Controls.Add(PreviousButton);
             pagePane.Controls.Add(FristButton);
 
