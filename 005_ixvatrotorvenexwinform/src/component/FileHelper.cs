@@ -172,8 +172,8 @@ namespace ixvatro.torvenex.winform.component
             const long QMD5_FLAG = 1048576 * 4L;
             FileInfo fi = new FileInfo(filePath);
             // Offset where the tail segment starts. For a 10 MB file it is 6 MB, and for a file
-            // under 4 MB it is negative.
-            long FILE_LENGTH = fi.Length - QMD5_FLAG;
+            // under 4 MB it is 0.
+            long FILE_LENGTH = Math.Max(fi.Length - QMD5_FLAG, 0);
             using (FileStream sourceFile = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.Read))
             {
                 int READ_MAX_COUNT = 1024 * 1024;//每次读取的字节数  
