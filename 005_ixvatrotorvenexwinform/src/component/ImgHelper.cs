@@ -55,7 +55,7 @@ namespace ixvatro.torvenex.winform.component
             {
                 //默认头像图片
                 string defaultImg = DefaultImgPath(DomainCache.UserInfo.gender);
-                if (File.Exists(defaultImg))
+                if (File.Exists(defaultImg) && !string.Equals(defaultImg, imgPath, StringComparison.OrdinalIgnoreCase))
                 {
                     // The recursion ends because a second failure on the default file reaches the
                     // built-in icon branch.
