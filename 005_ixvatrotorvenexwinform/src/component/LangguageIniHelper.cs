@@ -15,6 +15,7 @@ namespace ixvatro.torvenex.winform.component
         /// </summary>
         private static string ConfigFile = @"resource\language\zhLanguage.ini";
         private static IniData IniData;
+        private static string LoadedFile;
         private static readonly System.Text.Encoding Utf8;
 
         static LangguageIniHelper()
@@ -25,6 +26,7 @@ namespace ixvatro.torvenex.winform.component
             // Must run before ReadFile so the path points at the chosen language file rather than
             // the default.
             LoadLanguage();
+            LoadedFile = ConfigFile;
             IniData = parser.ReadFile(FormHelper.GetIxvatroRoot() + "\\" + ConfigFile, Utf8);
         }
 
@@ -69,6 +71,7 @@ namespace ixvatro.torvenex.winform.component
             // Picks the language again, so switching the setting and then calling this reloads the
             // text in the new language.
             LoadLanguage();
+            LoadedFile = ConfigFile;
             IniData = parser.ReadFile(FormHelper.GetIxvatroRoot() + "\\" + ConfigFile, Utf8);
         }
 
@@ -110,10 +113,10 @@ namespace ixvatro.torvenex.winform.component
         {
             var parser = new FileIniDataParser();
             parser.Parser.Configuration.CommentString = "#";
-            // The file is chosen again just before writing, so if the language changed since the
-            // last load, text read from one language file is written into another.
+            // The text is written back to the file it was last loaded from, even if the language
+            // setting has changed since then.
             LoadLanguage();
-            parser.WriteFile(FormHelper.GetIxvatroRoot() + "\\" + ConfigFile, IniData, Utf8);
+            parser.WriteFile(FormHelper.GetIxvatroRoot() + "\\" + LoadedFile, IniData, Utf8);
         }
     }
 
