@@ -249,20 +249,39 @@ namespace ixvatro.torvenex.winform.component
         /// </summary>
         public static void CommitDb()
         {
-            // Each queue is committed before it is closed. The call dereferences every field
-            // without a null check, so it throws unless all five stores were opened through their
-            // Get methods first. The fields are not reset to null, so a later Get returns the
-            // closed instance.
-            _downTaskQueue.Commit(true); //清除
-            _downTaskQueue.Close();
-            _uploadTaskQueue.Commit(true);
-            _uploadTaskQueue.Close();
-            _taskChildRecord.DBCommit(true);
-            _taskChildRecord.Close();
-            _onlineEditTaskQueue.Commit(true);
-            _onlineEditTaskQueue.Close();
-            _offlineTaskQueue.Commit(true);
-            _offlineTaskQueue.Close();
+            // Each queue is committed before it is closed. A store that was never opened through
+            // its Get method is skipped, and each field is reset to null, so a later Get reopens
+            // the file.
+            if (_downTaskQueue != null)
+            {
+                _downTaskQueue.Commit(true); //清除
+                _downTaskQueue.Close();
+                _downTaskQueue = null;
+            }
+            if (_uploadTaskQueue != null)
+            {
+                _uploadTaskQueue.Commit(true);
+                _uploadTaskQueue.Close();
+                _uploadTaskQueue = null;
+            }
+            if (_taskChildRecord != null)
+            {
+                _taskChildRecord.DBCommit(true);
+                _taskChildRecord.Close();
+                _taskChildRecord = null;
+            }
+            if (_onlineEditTaskQueue != null)
+            {
+                _onlineEditTaskQueue.Commit(true);
+                _onlineEditTaskQueue.Close();
+                _onlineEditTaskQueue = null;
+            }
+            if (_offlineTaskQueue != null)
+            {
+                _offlineTaskQueue.Commit(true);
+                _offlineTaskQueue.Close();
+                _offlineTaskQueue = null;
+            }
         }
 
 
