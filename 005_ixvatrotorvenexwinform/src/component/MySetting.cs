@@ -272,7 +272,7 @@ namespace ixvatro.torvenex.winform.component
         /// <returns></returns>
         public static void SetTaskThreadNum(int taskThreadNum)
         {
-            IniHelper.SetValue("TaskThreadNum", taskThreadNum.ToString());
+            IniHelper.SetClientUserValue("TaskThreadNum", taskThreadNum.ToString());
         }
 
         ///<summary>
