@@ -486,14 +486,22 @@ namespace ixvatro.torvenex.winform.component
             // Reloads the organisation data, then clears CurrentId so later unknown senders can
             // trigger another refresh.
             BaseOpreator opreator = BaseOpreator.CIOpreatorFLogic();
-            opreator.InitOrgs();
-            CurrentId = 0;
+            try
+            {
+                opreator.InitOrgs();
+            }
+            finally
+            {
+                CurrentId = 0;
+            }
         }
         /// <summary>
         /// 更新群列表
         /// </summary>
         private void GetGroupList()
         {
+            try
+            {
             BaseOpreator opreator = BaseOpreator.CIOpreatorFLogic();
             DiscussionGroupService _dao = new DiscussionGroupService();
             long start = 0;
@@ -553,9 +561,13 @@ namespace ixvatro.torvenex.winform.component
             } while (groupNewdto.groups.Count >= MySetting.GetFrmPageSize());
 
             MyCache.GetDiscussionGroupRecore().Commit();
-            // If any step above throws, CurrentId stays set and group refreshes are blocked from
-            // then on.
-            CurrentId = 0;
+            }
+            finally
+            {
+                // CurrentId is cleared even if a step above throws, so later group refreshes can
+                // still run.
+                CurrentId = 0;
+            }
 
         }
         #endregion
