@@ -64,8 +64,7 @@ namespace ixvatro.torvenex.winform.component
         {
             set
             {
-                // Setting false restores only the text colour. The fill keeps the pressed colour
-                // until changed elsewhere.
+                // Setting false restores the transparent fill and the text colour.
                 if (value)
                 {
                     ButtonElement.ButtonFillElement.BackColor = MyCache.SystemButtonDownColor;
@@ -76,6 +75,10 @@ namespace ixvatro.torvenex.winform.component
                 }
                 else
                 {
+                    ButtonElement.ButtonFillElement.BackColor = whiteColor;
+                    ButtonElement.ButtonFillElement.BackColor2 = whiteColor;
+                    ButtonElement.ButtonFillElement.BackColor3 = whiteColor;
+                    ButtonElement.ButtonFillElement.BackColor4 = whiteColor;
                     ForeColor = blackColor;
                 }
             }
