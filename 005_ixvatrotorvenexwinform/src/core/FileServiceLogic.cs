@@ -180,10 +180,9 @@ namespace ixvatro.torvenex.winform.core
                                                     {
                                                         if (addtaskObj.Version != newFileInfo.version)
                                                         {
-                                                            // Throws if FileMd5 is null here, since only QMD5
-                                                            // may have been set. The outer catch then fails the
-                                                            // task.
-                                                            if (addtaskObj.FileMd5.Equals(newFileInfo.MD5))
+                                                            // FileMd5 may be null here, since only QMD5 may have
+                                                            // been set. The task then goes on to a normal upload.
+                                                            if (addtaskObj.FileMd5 != null && addtaskObj.FileMd5.Equals(newFileInfo.MD5))
                                                             {
                                                                 isNeedUpload = false;
                                                                 UploadTaskComplete(newFileInfo, addtaskObj, uploadOk, fileInfo);
@@ -1233,7 +1232,7 @@ namespace ixvatro.torvenex.winform.core
             else
             {
                 // Resumed files of 64 MB or less get no writer. ComandUploadSection then skips
-                // writing MD5s, and isCommitQucikMd5File stays true.
+                // writing MD5s, and isCommitQucikMd5File is set false.
                 if (taskEntity.FileSize > 64 * 1024 * 1024)
                 {
                     writer = File.AppendText(verifyFileName);
@@ -1330,6 +1329,10 @@ namespace ixvatro.torvenex.winform.core
                     {
                         isCommitQucikMd5File = false;
                     }
+                }
+                else
+                {
+                    isCommitQucikMd5File = false;
                 }
             }
             return writer;
@@ -1998,7 +2001,10 @@ namespace ixvatro.torvenex.winform.core
                         }
                         catch (Exception ex)
                         {
-                            File.Delete(taskEntity.LocalPath + taskEntity.LocalFileName);
+                            if (File.Exists(fileCachePath))
+                            {
+                                File.Delete(fileCachePath);
+                            }
                             LogHelper.WriterLog(LogHelper.LogType.ERROR, DomainCache.UserInfo.userName, _ModuleName, ex.StackTrace);
                         }
                     }
