@@ -229,8 +229,9 @@ namespace ixvatro.torvenex.winform.core
             task.FileName = file.FileName;
             // Adds the file id before the extension so that two edited files sharing a name don't
             // collide locally, e.g. "a.docx" with id 42 becomes "a_42.docx"; a name without a '.'
-            // makes LastIndexOf return -1 and Substring throw.
-            task.LocalFileName = file.FileName.Substring(0,file.FileName.LastIndexOf('.')) + "_" + file.FileId + file.FileName.Substring(file.FileName.LastIndexOf('.'));
+            // gets the id appended at its end.
+            int dot = file.FileName.LastIndexOf('.') < 0 ? file.FileName.Length : file.FileName.LastIndexOf('.');
+            task.LocalFileName = file.FileName.Substring(0, dot) + "_" + file.FileId + file.FileName.Substring(dot);
 
             task.FileSize = file.FileSize;
             task.FileId = file.FileId;
@@ -311,7 +312,8 @@ namespace ixvatro.torvenex.winform.core
             // "_Offline" keeps this copy apart from the online-edit copy of the same file, e.g.
             // "a.docx" with id 42 becomes "a_42_Offline.docx"; the same rule on a missing '.'
             // applies.
-            task.LocalFileName = file.FileName.Substring(0, file.FileName.LastIndexOf('.')) + "_" + file.FileId +"_Offline"+ file.FileName.Substring(file.FileName.LastIndexOf('.'));
+            int dot = file.FileName.LastIndexOf('.') < 0 ? file.FileName.Length : file.FileName.LastIndexOf('.');
+            task.LocalFileName = file.FileName.Substring(0, dot) + "_" + file.FileId +"_Offline"+ file.FileName.Substring(dot);
             task.FileSize = file.FileSize;
             task.FileId = file.FileId;
             task.FileType = file.FileType;
