@@ -165,6 +165,41 @@ namespace ixvatro.tests
         }
 
         [Fact]
+        public void RecentConversationsListTheUserWhoWroteToday()
+        {
+            Who bob = Logon("bob", "bob123");
+            using (var peer = new Peer(bob))
+            {
+                peer.Send(new MsgContentDTO { type = "Chat", body = "recent?", senderId = 102, senderName = "Bob Li", receiverId = 101, receiverName = "Alice Wang", sendTime = DateHelper.LocaTimeTojavaDate(DateTime.Now) });
+                Until(() => MyCache.GetUserMsgRecord().GetUserMsgUnRead(102)?.Any(m => m.body == "recent?") == true);
+            }
+            BaseOpreator.CIOpreatorFLogic().InitOrgs();
+            ClientFormsTests.OnUiThread(() =>
+            {
+                string ico = Path.Combine(Path.GetTempPath(), "ixvatro-test.ico");
+                using (var fs = File.Create(ico)) System.Drawing.SystemIcons.Application.Save(fs);
+                MyCache.sysIconPath = ico;
+                var host = new System.Windows.Forms.Form();
+                var list = new ixvatro.torvenex.winform.usercontorl.ChatUserList();
+                host.Controls.Add(list);
+                host.Show();
+                try
+                {
+                    // The list's first timer tick loads the contacts from the local cache.
+                    ClientFormsTests.Pump(() => false, 10);
+                    list.RecodeUserList();
+                    var recent = (Telerik.WinControls.UI.RadGridView)list.GetType().GetField("radGridView2", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(list);
+                    Telerik.WinControls.UI.GridViewRowInfo bobRow = recent.Rows.Single(r => r.Cells["ID"].Value.ToString() == "102");
+                    Assert.Matches(@"^\d{1,2}:\d{2}$", bobRow.Cells["LastSendTime"].Value.ToString());
+                }
+                finally
+                {
+                    host.Close();
+                }
+            });
+        }
+
+        [Fact]
         public void GroupIsCreatedJoinedChattedInAndDissolved()
         {
             Who bob = Logon("bob", "bob123"), carol = Logon("carol", "carol123");

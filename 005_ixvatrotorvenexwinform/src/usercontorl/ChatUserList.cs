@@ -303,6 +303,9 @@ namespace ixvatro.torvenex.winform.usercontorl
                     }
                 }
 
+                this.gridTmp.DataSource = null;
+                if (this.gridTmp.Relations.Count > 0)
+                    this.gridTmp.Relations.Clear();
                 this.gridTmp.DataSource = dataTempSource;
                 this.gridTmp.Relations.AddSelfReference(this.gridTmp.MasterTemplate, "LocaDbKeyID", "ParentID");
                 this.gridTmp.Columns["ID"].IsVisible = false;
@@ -373,15 +376,18 @@ namespace ixvatro.torvenex.winform.usercontorl
                                          gender = a.gender,
                                          onlineStatus = a.onlineStatus,
                                          lastSendTime = b.sendTime };
-                    // Drops the signed-in user and keeps only ids of 1 or less. This matches
-                    // DoubleClickItem, where ids of 1 or less open a chat window.
-                    recodeUser = from a in recodeUser where a.userId != DomainCache.UserInfo.userId && a.userId <= 1 select a;
+                    // Drops the signed-in user and keeps only ids above 1. This matches
+                    // DoubleClickItem, where ids above 1 open a chat window.
+                    recodeUser = from a in recodeUser where a.userId != DomainCache.UserInfo.userId && a.userId > 1 select a;
                     // Sorting newest first before Distinct means the row kept for each duplicate
                     // is the one with the latest sendTime. The grid then lists conversations
                     // newest first.
                     recodeUser = (from o in recodeUser orderby o.lastSendTime descending select o).Distinct(new UserComparerByUserId());
                     AddDatasource(recodeUser);
                 }
+                this.gridTmp.DataSource = null;
+                if (this.gridTmp.Relations.Count > 0)
+                    this.gridTmp.Relations.Clear();
                 this.gridTmp.DataSource = dataRecodeSource;
                 this.gridTmp.Relations.AddSelfReference(this.gridTmp.MasterTemplate, "LocaDbKeyID", "ParentID");
                 this.gridTmp.Columns["ID"].IsVisible = false;
@@ -429,15 +435,14 @@ namespace ixvatro.torvenex.winform.usercontorl
                 DateTime befor = GetDayBeforYestodayZeroTime(now);
                 var temp = now.Subtract(date);
                 string recordTime = string.Empty;
-                // Bucketed against two local midnights. A time later than yestoday shows H:mm with
-                // only the minute zero-padded (9:05). A time strictly between befor and yestoday
-                // shows the fixed label. Anything else, including a time exactly on either
-                // midnight, shows yyyy-MM-dd.
-                if (date < yestoday && date > befor)
+                // Bucketed against two local midnights. A time from today's midnight on shows H:mm
+                // with only the minute zero-padded (9:05). A time from yestoday up to today's
+                // midnight shows the fixed label. Anything earlier shows yyyy-MM-dd.
+                if (date < now.Date && date >= yestoday)
                 {
                     recordTime = "昨天";
                 }
-                else if (date > yestoday)
+                else if (date >= now.Date)
                 {
                     recordTime = DateHelper.JavaDateToLocaTime(msg.lastSendTime).Hour + ":" + (DateHelper.JavaDateToLocaTime(msg.lastSendTime).Minute >= 10 ? DateHelper.JavaDateToLocaTime(msg.lastSendTime).Minute.ToString() : "0" + DateHelper.JavaDateToLocaTime(msg.lastSendTime).Minute);
                 }
@@ -925,9 +930,9 @@ namespace ixvatro.torvenex.winform.usercontorl
         {
             // Acts only when the user is in the tree table and the current grid has rows.
             // Otherwise the status change is ignored.
-            if (gridTmp != null && gridTmp.Rows != null && gridTmp.Rows.Count > 0 && dataSource.Rows.Find(userId) != null)
+            if (gridTmp != null && gridTmp.Rows != null && gridTmp.Rows.Count > 0 && FindUserRow(userId) != null)
             {
-                dataSource.Rows.Find(userId).ItemArray[6] = isOnline ? "online" : "logout";
+                FindUserRow(userId).ItemArray[6] = isOnline ? "online" : "logout";
                 GridViewRowInfo row = (from t in gridTmp.Rows where t.Cells["ID"].Value.ToString().Split(new char[] { '-' })[0].Equals(userId) select t).First();
                 GridCellElement cell = gridTmp.TableElement.GetCellElement(row, this.gridTmp.Columns["Name"]);
                 row.Cells["OnlineStatus"].Value = isOnline ? "online" : "logout";
@@ -967,6 +972,11 @@ namespace ixvatro.torvenex.winform.usercontorl
 
             }
         }
+        private static DataRow FindUserRow(string userId)
+        {
+            return dataSource.Rows.Cast<DataRow>().FirstOrDefault(r => "User".Equals(r["Type"]) && r["ID"].ToString().Equals(userId));
+        }
+
         /// <summary>
         /// 获取默认的图片
         /// </summary>
@@ -1059,9 +1069,9 @@ namespace ixvatro.torvenex.winform.usercontorl
                 // Your own row always opens the settings form with your own info, whatever the id.
                 if (uId != DomainCache.UserInfo.userId)
                 {
-                    // Ids of 1 or less open the chat form. Larger ids open the profile form for
-                    // that user.
-                    if (uId <= 1)
+                    // Ids above 1 open the chat form. Smaller ids open the profile form for
+                    // that id.
+                    if (uId > 1)
                     {
                         if (this.frmChatContent.WindowState == FormWindowState.Minimized)
                         {
