@@ -806,7 +806,7 @@ namespace ixvatro.torvenex.winform.usercontorl
                 {
                     if (rowInfo.Tag != null)
                     {
-                        doc = radGridView.SelectedRows[0].Tag as FileEntity;
+                        doc = rowInfo.Tag as FileEntity;
                         doc.errorMsg = string.Empty;
                         // The selected entry's shareId becomes the control's current share, and it
                         // is passed to the lookup.
