@@ -61,7 +61,7 @@ namespace ixvatro.torvenex.winform.usercontorl
         /// </summary>
         private void GetDeleteFileList()
         {
-            deleteFileParamlist.Clear();
+            deleteFileParamlist = new List<FileParam>();
             bool deleteResult = false;
             for (int i = 0; i < radGridView.SelectedRows.Count; i++)
             {
