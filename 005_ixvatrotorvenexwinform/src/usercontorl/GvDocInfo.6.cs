@@ -187,9 +187,8 @@ namespace ixvatro.torvenex.winform.usercontorl
                     //如果共享给我的文件夹里面的文件夹就直接返回
                     if ((this._selType == AllViewType.File_PShareToMeDoc && doc.mode == FileModeType.ShareFileOrFolder))
                     {
-                        // Leaves the method entirely, not just this item, when a shared-to-me
-                        // folder lists a shared entry.
-                        return;
+                        // Skips only this item when a shared-to-me folder lists a shared entry.
+                        continue;
                     }
                     radGridView.Rows.AddNew();
                     string fileExt = string.Empty;
