@@ -268,13 +268,15 @@ namespace ixvatro.torvenex.winform.usercontorl {
                                         FileStatusLock(file);
                                         // A file already being edited offline is not opened again,
                                         // but its row is still shown as locked.
-                                        if (!_opreatorDoc.IsCkOfflineEditing(file.FileId)) {
+                                        if (file.FileLock && !_opreatorDoc.IsCkOfflineEditing(file.FileId)) {
                                             /*开始编辑用这个*/
                                             _opreatorDoc.OpenFileClick(file, localSaveFilePath, path_2, path_3, tmpShareId, CurrentFolderId);
                                             System.Threading.Thread.Sleep(400);
                                         }
                                         //文件状态锁定
-                                        SetFileLockStyle(radGridView.SelectedRows[0], file, false);
+                                        if (file.FileLock) {
+                                            SetFileLockStyle(radGridView.SelectedRows[0], file, false);
+                                        }
                                     } else {
                                         PreViewDoc(file, tmpShareId);
                                     }
@@ -320,16 +322,19 @@ namespace ixvatro.torvenex.winform.usercontorl {
         }
 
         /// <summary>
-        /// The file is marked locked locally and replaced in the enterprise repository whatever
-        /// LockDocById returns.
+        /// The file is marked locked locally and replaced in the enterprise repository only when
+        /// LockDocById succeeds.
         /// </summary>
         private void FileStatusLock(FileEntity file) {
+            bool isSuccess = false;
             Action act = delegate () {
-                _opreatorDoc.LockDocById(file.FileId, DtoConverter.ToFileType(file.FileType));
+                isSuccess = _opreatorDoc.LockDocById(file.FileId, DtoConverter.ToFileType(file.FileType));
             };
             AsyncExcuteWithWaitingBar(act);
-            file.FileLock = true;
-            MyCache.GetEnterpriseRepo().Replace(file);
+            if (isSuccess) {
+                file.FileLock = true;
+                MyCache.GetEnterpriseRepo().Replace(file);
+            }
         }
 
         private string GetTempCacheFolderName(FileEntity file) {
@@ -602,12 +607,13 @@ namespace ixvatro.torvenex.winform.usercontorl {
                     string fileTypePattern = (string)filterValue;
                     // "all" removes the file-type filter.
                     if (fileTypePattern != "all") {
-                        advancedFilterDescriptor.Operator = FilterOperator.Contains;
-                        advancedFilterDescriptor.PropertyName = "FileType";
-                        advancedFilterDescriptor.Value = RadDataConverter.Instance.Parse(gridViewFileTypeColumn, fileTypePattern);
+                        FilterDescriptor fileTypeDescriptor = new FilterDescriptor();
+                        fileTypeDescriptor.Operator = FilterOperator.Contains;
+                        fileTypeDescriptor.PropertyName = "FileType";
+                        fileTypeDescriptor.Value = RadDataConverter.Instance.Parse(gridViewFileTypeColumn, fileTypePattern);
                         radGridView.FilterDescriptors.BeginUpdate();
                         radGridView.FilterDescriptors.Remove("FileType");
-                        radGridView.FilterDescriptors.Add(advancedFilterDescriptor);
+                        radGridView.FilterDescriptors.Add(fileTypeDescriptor);
                         radGridView.FilterDescriptors.EndUpdate();
                     } else {
                         radGridView.FilterDescriptors.Remove("FileType");
@@ -616,12 +622,13 @@ namespace ixvatro.torvenex.winform.usercontorl {
                 case 4:
                     string tagPattern = (string)filterValue;
                     if ((tagPattern != null) && (tagPattern != "")) {
-                        advancedFilterDescriptor.Operator = FilterOperator.Contains;
-                        advancedFilterDescriptor.PropertyName = "FileTag";
-                        advancedFilterDescriptor.Value = RadDataConverter.Instance.Parse(gridViewFileTagColumn, tagPattern);
+                        FilterDescriptor tagDescriptor = new FilterDescriptor();
+                        tagDescriptor.Operator = FilterOperator.Contains;
+                        tagDescriptor.PropertyName = "FileTag";
+                        tagDescriptor.Value = RadDataConverter.Instance.Parse(gridViewFileTagColumn, tagPattern);
                         radGridView.FilterDescriptors.BeginUpdate();
                         radGridView.FilterDescriptors.Remove("FileTag");
-                        radGridView.FilterDescriptors.Add(advancedFilterDescriptor);
+                        radGridView.FilterDescriptors.Add(tagDescriptor);
                         radGridView.FilterDescriptors.EndUpdate();
                     } else {
                         radGridView.FilterDescriptors.Remove("FileTag");
