@@ -348,7 +348,7 @@ namespace ixvatro.torvenex.winform.usercontorl
                 if (this.radGridView.Columns[e.ColumnIndex].Tag != null)
                 {
                     int _sortType = Convert.ToInt32(this.radGridView.Columns[e.ColumnIndex].Tag);
-                    if (_sortType > -1 && _searchKeyFileId == 0)
+                    if (_sortType > -1 && _searchKeyFileId == 0 && !this.loadDataForMemoryWorker.IsBusy)
                     {
                         if (this.sortValue == 0)
                         {
