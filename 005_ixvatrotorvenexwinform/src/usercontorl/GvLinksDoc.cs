@@ -1461,8 +1461,24 @@ namespace ixvatro.torvenex.winform.usercontorl
                     {
                         // After a failure an empty list goes through the setter, which then
                         // updates only the empty label or the bottom panel.
+                        isShowLoadingPanel = false;
+                        isScrollTimeEvent = false;
                         TmpDocs = new System.Collections.Generic.List<FileEntity>();
                         LogHelper.WriterLog(LogHelper.LogType.Error, DomainCache.UserInfo.userName, _ModuleName, "加载外链失败：" + ex.Message, 3);
+                        MyCache.IsLoadingClose = true;
+                        if (!waitingBar.InvokeRequired)
+                        {
+                            StopWaitingBar();
+                            panelShowLoading.Visible = false;
+                        }
+                        else
+                        {
+                            this.BeginInvoke(new MethodInvoker(() =>
+                            {
+                                StopWaitingBar();
+                                panelShowLoading.Visible = false;
+                            }));
+                        }
                     }
                 }
             }
