@@ -36,6 +36,7 @@ namespace ixvatro.torvenex.winform.usercontorl
         /// loads.
         /// </summary>
         private static readonly string imgPath = FormHelper.GetIxvatroRoot() + "\\resource\\images\\filetype\\48x48\\";
+        private static readonly Dictionary<int, Image> iconCache = new Dictionary<int, Image>();
         private System.ComponentModel.IContainer components;
         bool _isSearchModel = false;
         /// <summary>
@@ -948,7 +949,7 @@ namespace ixvatro.torvenex.winform.usercontorl
 
                 //移除行
                 bool isDeleteIType = false;
-                foreach (GridViewRowInfo gvi in this.radGridView.Rows)
+                foreach (GridViewRowInfo gvi in this.radGridView.Rows.Cast<GridViewRowInfo>().ToList())
                 {
                     isDeleteIType = false;
                     TaskEntity task = gvi.Tag as TaskEntity;
@@ -977,7 +978,7 @@ namespace ixvatro.torvenex.winform.usercontorl
             else
             {
                 //清空数据集
-                foreach (GridViewRowInfo gvi in this.radGridView.Rows)
+                foreach (GridViewRowInfo gvi in this.radGridView.Rows.Cast<GridViewRowInfo>().ToList())
                 {
                     this.radGridView.Rows.Remove(gvi);
                 }
@@ -1067,7 +1068,13 @@ namespace ixvatro.torvenex.winform.usercontorl
             int ImageGrayIndex = FormHelper.GetImage(false, ExtStr, false, task.File.FileType == FileEntityType.File ? false : true, task.File.mode.Equals(FileModeType.Create) ? true : false, task.File.mode.Equals(FileModeType.Edit) ? true : false) + 1;
             
             //设置grid缩略图
-            this.radGridView.Rows[index].Cells[0].Value = Image.FromFile(imgPath + ImageGrayIndex + ".png");
+            Image icon;
+            if (!iconCache.TryGetValue(ImageGrayIndex, out icon))
+            {
+                icon = Image.FromFile(imgPath + ImageGrayIndex + ".png");
+                iconCache[ImageGrayIndex] = icon;
+            }
+            this.radGridView.Rows[index].Cells[0].Value = icon;
         }
 
         /// <summary>
@@ -1310,7 +1317,7 @@ namespace ixvatro.torvenex.winform.usercontorl
 
                     // Rows are removed only after the loop, so the index-based walk over
                     // SelectedRows isn't disturbed while it runs.
-                    foreach (GridViewRowInfo gri in svi)
+                    foreach (GridViewRowInfo gri in svi.Cast<GridViewRowInfo>().ToList())
                     {
                         radGridView.Rows.Remove(gri);
                     }
