@@ -1028,6 +1028,8 @@ namespace ixvatro.torvenex.winform.usercontorl
             {
                 LogHelper.WriterLog(LogHelper.LogType.Error, DomainCache.UserInfo.userName, _ModuleName, ex.Message);
                 MyCache.IsLoadingClose = true;
+                isShowLoadingPanel = false;
+                isScrollTimeEvent = false;
                 if (!waitingBar.InvokeRequired)
                 {
                     StopWaitingBar();
