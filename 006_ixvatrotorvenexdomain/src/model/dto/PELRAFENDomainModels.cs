@@ -760,7 +760,7 @@ namespace ixvatro.torvenex.domain.model.dto
         public long createrId { get; set; }
 
         ///<summary> 共享者名称 </summary>
-        public long createrName { get; set; }
+        public string createrName { get; set; }
 
         ///<summary> 接收者集合 </summary>
         public List<ShareUserDTO> users { get; set; }
