@@ -21,9 +21,8 @@ namespace ixvatro.torvenex.domain.service
             // substring drops the leading quote and the trailing quote and brace, giving
             // ".asp,.sys".
             string[] jsonArray = ss.Split(':');
-            // Relies on the data value having at least one comma and on no colon appearing before
-            // it; a single-extension list makes the length negative and this throws.
-            string outStr = jsonArray[2].Substring(1, jsonArray[2].LastIndexOf(',') - 3);
+            // Relies on no colon appearing before the data value.
+            string outStr = jsonArray[2].Substring(1, jsonArray[2].Length - 3);
             return outStr;
         }
 

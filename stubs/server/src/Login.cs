@@ -27,8 +27,8 @@ namespace Server
             Api.Get(app, Api.U, "getocid", r => new { ocid = Guid.NewGuid().ToString("N") }, anon: true);
             Api.Get(app, Api.U, "getpublickey", r => new { publicKey = Convert.ToBase64String(Rsa.ExportSubjectPublicKeyInfo()) }, anon: true);
             Api.Post(app, Api.W, "login", Logon, anon: true);
-            // 客户端按 ':' 切开正文取第三段：data 必须紧跟 statusCode，且末尾多一个 ','
-            Api.Get(app, Api.U, "unsupporttype", r => Results.Text("{\"statusCode\":\"OK\",\"data\":\"" + EntOf(r.User)?.unsupportType + ",\",\"responseTimeStamp\":" + Api.Now + "}", "application/json"), anon: true);
+            // 客户端按 ':' 切开正文取第三段：data 必须紧跟 statusCode，且是最后一个字段
+            Api.Get(app, Api.U, "unsupporttype", r => Results.Text("{\"statusCode\":\"OK\",\"data\":\"" + EntOf(r.User)?.unsupportType + "\"}", "application/json"), anon: true);
             Api.Get(app, Api.A, "sc/user/current", r => ToDto(r.User));
             Api.Get(app, Api.A, "sc/user", r => ToDto(Auth.UserById(r.QLong("userid"))));
             Api.Get(app, Api.A, "sc/entinfo", r => new { EntOf(r.User).entId, EntOf(r.User).entName });
