@@ -53,6 +53,11 @@ namespace ixvatro.torvenex.domain.service {
         /// </summary>
         public bool RemoveGroup(long groupId)
         {
+            return RemoveGroup(groupId, false);
+        }
+
+        private bool RemoveGroup(long groupId, bool isRetry)
+        {
             bool result = false;
             RestSharp.RestRequest request = RequestBuilder.CreateRequest(string.Format(DiscussionGroupUrl.removeGroup, groupId));
             BaseDTO<string> apiResp = this.Execute<BaseDTO<string>>(request, DomainCache.AppBaseUrl);
@@ -62,13 +67,13 @@ namespace ixvatro.torvenex.domain.service {
             }
             else
             {
-                // On an expired token this waits and calls itself again with no retry limit, so a
-                // token that never refreshes makes it recurse until the stack overflows.
-                if (IsReDoByCheckTokenError(apiResp.error, apiResp.statusCode))
+                // On an expired token this waits and calls itself again once; a second failure
+                // falls through to the error below.
+                if (!isRetry && IsReDoByCheckTokenError(apiResp.error, apiResp.statusCode))
                 {
                     // The retry sends a new request, so the server may see the removal more than
                     // once.
-                    return RemoveGroup(groupId);
+                    return RemoveGroup(groupId, true);
                 }
                 string strError = string.Format(DomainConst.ServiceErrorMsg,
                                                  "FileService.RemoveGroup",
@@ -116,6 +121,10 @@ namespace ixvatro.torvenex.domain.service {
         /// 移除讨论组成员
         /// </summary>
         public bool GroupMember(long groupId, long userId) {
+            return GroupMember(groupId, userId, false);
+        }
+
+        private bool GroupMember(long groupId, long userId, bool isRetry) {
             bool result = false;
             RestSharp.RestRequest request = RequestBuilder.CreateRequest(string.Format(DiscussionGroupUrl.groupMember, groupId, userId));
             BaseDTO<string> apiResp = this.Execute<BaseDTO<string>>(request, DomainCache.AppBaseUrl);
@@ -125,10 +134,10 @@ namespace ixvatro.torvenex.domain.service {
             }
             else
             {
-                // Same unbounded retry on token expiry as RemoveGroup.
-                if (IsReDoByCheckTokenError(apiResp.error, apiResp.statusCode))
+                // Same single retry on token expiry as RemoveGroup.
+                if (!isRetry && IsReDoByCheckTokenError(apiResp.error, apiResp.statusCode))
                 {
-                    return GroupMember(groupId, userId);
+                    return GroupMember(groupId, userId, true);
                 }
                 string strError = string.Format(DomainConst.ServiceErrorMsg,
                                                  "FileService.GroupMember",
