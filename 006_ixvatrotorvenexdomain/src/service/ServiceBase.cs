@@ -271,12 +271,13 @@ namespace ixvatro.torvenex.domain.service
             if (requestParameter != null)
             {
                 jsonParameter = JsonConvert.SerializeObject(requestParameter.Value);
+                // Masks the whole password value, escaped characters included, both in a
+                // serialized object and in a serialized string that already holds JSON.
+                jsonParameter = Regex.Replace(jsonParameter, @"(?<=""password"":"")(?:[^""\\]|\\.)*", "******");
+                jsonParameter = Regex.Replace(jsonParameter, @"(?<=\\""password\\"":\\"")(?:[^""\\]|\\\\(?:\\.|[^\\""]))*", "******");
                 // Removes escaping backslashes left by serializing a string that already holds
-                // JSON, so the password regex can match the unescaped "password":" form.
+                // JSON, so the log shows the unescaped form.
                 jsonParameter = jsonParameter.Replace("\\", "");
-                // Masks a password value up to the next quote or comma; a password containing
-                // either is only partly masked.
-                jsonParameter = Regex.Replace(jsonParameter, @"(?<=""password"":"")[^"",]*", "******");
             }
             try
             {
