@@ -493,7 +493,7 @@ namespace ixvatro.torvenex.domain.service
             FileNewDTO data = null;
             try
             {
-                RestRequest request = RequestBuilder.CreateGetRequest(string.Format(FileService.FileUrl.sysFolder, SysFolderType.document, ixvatro.component.CultureHelper.ILang));
+                RestRequest request = RequestBuilder.CreateGetRequest(string.Format(FileService.FileUrl.sysFolder, folderType, ixvatro.component.CultureHelper.ILang));
                 BaseDTO<FileNewDTO> rsp = this.Execute<BaseDTO<FileNewDTO>>(request, DomainCache.AppBaseUrl);
 
                 if (!rsp.statusCode.Equals("OK"))
