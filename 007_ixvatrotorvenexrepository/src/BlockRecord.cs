@@ -56,7 +56,7 @@ namespace ixvatro.torvenex.repository
 
             // Creates the missing folder so STSdb can create the database file; a bare file name
             // has an empty directory part and is skipped.
-            if (parentFolderPath != null && !Directory.Exists(parentFolderPath))
+            if (!string.IsNullOrEmpty(parentFolderPath) && !Directory.Exists(parentFolderPath))
             {
                 Directory.CreateDirectory(parentFolderPath);
             }
