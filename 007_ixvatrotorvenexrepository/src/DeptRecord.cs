@@ -156,8 +156,8 @@ namespace ixvatro.torvenex.repository
                 throw new ArgumentNullException("databaseName");
             string dir = Path.GetDirectoryName(databaseName);
             // GetDirectoryName returns null for a root path and an empty string for a bare file
-            // name; an empty string is still passed to Directory.Exists.
-            if (dir != null && !Directory.Exists(dir))
+            // name; neither is passed to Directory.Exists.
+            if (!string.IsNullOrEmpty(dir) && !Directory.Exists(dir))
                 Directory.CreateDirectory(dir);
             return new DeptRecord(databaseName);
         }
