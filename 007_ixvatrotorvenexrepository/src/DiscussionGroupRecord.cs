@@ -103,7 +103,7 @@ namespace ixvatro.torvenex.repository
                 throw new ArgumentNullException("databaseName");
             string directory = Path.GetDirectoryName(databaseName);
             // GetDirectoryName returns null for a root path, and then no folder is created.
-            if (directory != null)
+            if (!String.IsNullOrEmpty(directory))
             {
                 if (Directory.Exists(directory) == false)
                     Directory.CreateDirectory(directory);
