@@ -132,7 +132,7 @@ namespace ixvatro.torvenex.repository
             var parentFolderPath = Path.GetDirectoryName(databaseName);
 
             // Creates the parent folder first so the database file can be created there.
-            if (parentFolderPath != null && !Directory.Exists(parentFolderPath))
+            if (!string.IsNullOrEmpty(parentFolderPath) && !Directory.Exists(parentFolderPath))
             {
                 Directory.CreateDirectory(parentFolderPath);
             }
