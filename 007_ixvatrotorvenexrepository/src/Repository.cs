@@ -35,8 +35,8 @@ namespace ixvatro.torvenex.repository
             //若目录不存在，则初始化
             var parent = Path.GetDirectoryName(databaseName);
             // GetDirectoryName gives null for a root path and an empty string for a bare file
-            // name; the empty case fails in CreateDirectory.
-            if (null != parent && !Directory.Exists(parent))
+            // name; both cases are skipped.
+            if (!string.IsNullOrEmpty(parent) && !Directory.Exists(parent))
             {
                 Directory.CreateDirectory(parent);
             }
