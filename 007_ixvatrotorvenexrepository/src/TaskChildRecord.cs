@@ -168,11 +168,11 @@ namespace ixvatro.torvenex.repository
         {
             // Only Failed tasks of the given mode are reset to NewTask. The query is enumerated
             // twice, by Any and by foreach, and statuses are changed on the returned entities
-            // without writing them back to the table here.
+            // and written back to the table.
             var taskList = TaskTable.Select(i => new { i, task = i.Value }).Where(e => e.task.TaskType == taskModel && e.task.TaskStatus == TaskStatus.Failed).Select(e => e.task);
             if (taskList.Any())
             {
-                foreach (var task in taskList)
+                foreach (var task in taskList.ToList())
                 {
                     //等于已暂停,运行中,停止中,等待停止中,已取消的状态下不能重新开启
                     task.TaskStatus = TaskStatus.NewTask;
@@ -181,7 +181,9 @@ namespace ixvatro.torvenex.repository
                     {
                         task.IsCalculationMd5 = true;
                     }
+                    TaskTable[task.TaskId] = task;
                 }
+                DBCommit();
             }
             // Archives completed Update-mode tasks before subscribers are notified, so listeners
             // see a queue without finished entries of that mode.
@@ -310,15 +312,17 @@ namespace ixvatro.torvenex.repository
         public void ResRuntartTask()
         {
             // Every task not Pause, Complete or Cancel, including Processing and Failed ones, is
-            // reset to NewTask so interrupted transfers run again. Changes are made on the
-            // returned entities only.
+            // reset to NewTask so interrupted transfers run again. Changes are written back to
+            // the table.
             var taskLit = TaskTable.Select(i => new { i, task = i.Value }).Where(e => e.task.TaskStatus != TaskStatus.Pause && e.task.TaskStatus != TaskStatus.Complete && e.task.TaskStatus != TaskStatus.Cancel).Select(e => e.task);
             if (taskLit.Any())
             {
-                foreach (var task in taskLit)
+                foreach (var task in taskLit.ToList())
                 {
                     task.TaskStatus = TaskStatus.NewTask;
+                    TaskTable[task.TaskId] = task;
                 }
+                DBCommit();
             }
         }
         #endregion
@@ -996,10 +1000,18 @@ namespace ixvatro.torvenex.repository
         /// </summary>
         public void Close()
         {
-            // The engine is closed before _isClosed is set, without taking lockObj, and no final
-            // commit is done here, so changes still pending only from DBCommit are not written.
-            _database.Close();
-            _isClosed = true;
+            // Changes still pending from DBCommit are committed under lockObj before the engine
+            // is closed and _isClosed is set.
+            lock (lockObj)
+            {
+                if (_isCommit && !_isClosed)
+                {
+                    _isCommit = false;
+                    _database.Commit();
+                }
+                _database.Close();
+                _isClosed = true;
+            }
         }
         #endregion
 
