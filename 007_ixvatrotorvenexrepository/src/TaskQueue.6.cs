@@ -90,12 +90,13 @@ namespace ixvatro.torvenex.repository
                        select task;
             if (temp.Any())
             {
-                foreach (TaskEntity t in temp)
+                foreach (TaskEntity t in temp.ToArray())
                 {
-                    // The status is set on the objects read from the table; this method writes
-                    // nothing back and does not commit.
+                    // The status is set on the objects read from the table and written back.
                     t.TaskStatus = TaskStatus.NewTask;
+                    TaskTable.Replace(t.TaskId, t);
                 }
+                Commit(false);
             }
         }
 
