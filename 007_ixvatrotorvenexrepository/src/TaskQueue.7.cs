@@ -176,8 +176,16 @@ namespace ixvatro.torvenex.repository
         
         public void Close()
         {
-            _database.Close();
-            _isClosed = true;
+            lock (lockObj)
+            {
+                if (_isCommit && !_isClosed)
+                {
+                    _isCommit = false;
+                    _database.Commit();
+                }
+                _isClosed = true;
+                _database.Close();
+            }
         }
     }
 }
