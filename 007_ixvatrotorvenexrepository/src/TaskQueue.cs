@@ -351,10 +351,10 @@ namespace ixvatro.torvenex.repository
         /// </summary>
         public void DeleteTaskComplete(TaskMode taskMolde)
         {
-            // Every ordinary task whose status is Complete is deleted, whatever its type; the
-            // taskMolde argument is not used in the filter. FindAll never returns null, so an
+            // Every ordinary task of the given taskMolde whose status is Complete is deleted.
+            // FindAll never returns null, so an
             // empty match only leads to a commit with nothing deleted.
-            var taskList = GetAllOrdinaryTask().FindAll(o => o.TaskStatus == TaskStatus.Complete);
+            var taskList = GetAllOrdinaryTask().FindAll(o => o.TaskStatus == TaskStatus.Complete && o.TaskType == taskMolde);
             if (taskList != null)
             {
                 foreach (TaskEntity task in taskList)
