@@ -37,10 +37,10 @@ namespace ixvatro.torvenex.repository
             {
                 throw new ArgumentNullException("databaseName");
             }
-            // GetDirectoryName returns an empty string for a bare file name; CreateDirectory would
-            // throw on that, so such a name must already resolve to an existing directory.
+            // GetDirectoryName returns an empty string for a bare file name; such a name refers to
+            // the current directory, so no folder is created for it.
             var baseDir = Path.GetDirectoryName(databaseName);
-            if (baseDir != null && !Directory.Exists(baseDir))
+            if (!string.IsNullOrEmpty(baseDir) && !Directory.Exists(baseDir))
             {
                 Directory.CreateDirectory(baseDir);
             }
@@ -122,7 +122,7 @@ namespace ixvatro.torvenex.repository
                              let userEntity = i.Value
                              select new { i, userEntity }
                                  into t
-                                 where t.userEntity.userName.Contains(name) || t.userEntity.realName.Contains(name)
+                                 where (t.userEntity.userName != null && t.userEntity.userName.Contains(name)) || (t.userEntity.realName != null && t.userEntity.realName.Contains(name))
                                  select t.userEntity;
 
                 if (tables.Any())
@@ -303,7 +303,7 @@ namespace ixvatro.torvenex.repository
                         let userEntry = i.Value
                         select new { i, userEntry }
                             into t
-                            where (t.userEntry.realName.Contains(key) || t.userEntry.userName.Contains(key)) && t.userEntry.userStatus != null &&
+                            where ((t.userEntry.realName != null && t.userEntry.realName.Contains(key)) || (t.userEntry.userName != null && t.userEntry.userName.Contains(key))) && t.userEntry.userStatus != null &&
                                    t.userEntry.userStatus.ToLower().Equals("act") && t.userEntry.userId > 1
                             select t.userEntry;
 
