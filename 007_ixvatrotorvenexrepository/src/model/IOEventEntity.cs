@@ -57,9 +57,9 @@ namespace ixvatro.torvenex.repository.model {
         /// </summary>
         public DateTime EventTime {
             get { return _EventTime; }
-            // The assigned value is discarded: every set stores the current local time, so
-            // EventTime reflects when the setter ran, not the value passed in.
-            set { _EventTime = DateTime.Now; }
+            // The assigned value is stored as given, so EventTime reflects when the event
+            // happened, as passed in.
+            set { _EventTime = value; }
         }
 
     }
