@@ -19,7 +19,7 @@ namespace UninstallCleanup
             var Key = Registry.CurrentUser.CreateSubKey(AutoRunKey, RegistryKeyPermissionCheck.ReadWriteSubTree);
             if (Registry.CurrentUser.OpenSubKey(AutoRunKey) != null)
             {
-                Key.DeleteValue("pelrafen");
+                Key.DeleteValue("pelrafen", false);
             }
         }
 
