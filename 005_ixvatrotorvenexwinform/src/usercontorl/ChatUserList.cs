@@ -65,6 +65,7 @@ namespace ixvatro.torvenex.winform.usercontorl
         /// 0：刷新用户列表，1：刷新讨论组列表
         /// </summary>
         private int isReshListType = 0;
+        private Image groupIcon = null;
 
 
         private DeptService dts = new DeptService();
@@ -737,7 +738,11 @@ namespace ixvatro.torvenex.winform.usercontorl
                     string path = Path.Combine(FormHelper.GetIxvatroRoot(), "resource", "images", "userimg", "groupIcon_db.png");
                     cell.ImageAlignment = System.Drawing.ContentAlignment.MiddleLeft;
                     cell.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
-                    cell.Image = Image.FromFile(path);
+                    if (groupIcon == null)
+                    {
+                        groupIcon = Image.FromFile(path);
+                    }
+                    cell.Image = groupIcon;
                     cell.Padding = new Padding(20, 5, 10, 5);
                 }
                 else
