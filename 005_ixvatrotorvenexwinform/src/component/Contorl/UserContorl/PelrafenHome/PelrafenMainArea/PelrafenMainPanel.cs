@@ -689,6 +689,15 @@ namespace ixvatro.torvenex.winform.component.Contorl.UserContorl.PelrafenHome.Pe
         }
 
         protected override void Dispose(bool disposing) {
+            if (disposing) {
+                // The cached headers not shown at the moment stop their timers too.
+                foreach (var addr in listAddrs.Values) {
+                    addr.Dispose();
+                }
+                foreach (var subTab in listSubTabs.Values) {
+                    subTab.Dispose();
+                }
+            }
             if (disposing && (components != null)) {
                 components.Dispose();
             }
