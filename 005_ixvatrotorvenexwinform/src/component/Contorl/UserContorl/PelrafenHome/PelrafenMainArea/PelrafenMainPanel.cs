@@ -230,7 +230,7 @@ namespace ixvatro.torvenex.winform.component.Contorl.UserContorl.PelrafenHome.Pe
                         // The lock is taken even when the file is already being edited offline;
                         // only the open is skipped.
                         FileStatusLock(file);
-                        if (!_opreatorDoc.IsCkOfflineEditing(file.FileId)) {
+                        if (file.FileLock && !_opreatorDoc.IsCkOfflineEditing(file.FileId)) {
                             _opreatorDoc.OpenFileClick(file, str, name, extension, 0, file.ParentFolderId);
                         }
                     } else { //只读下转
@@ -244,11 +244,14 @@ namespace ixvatro.torvenex.winform.component.Contorl.UserContorl.PelrafenHome.Pe
             RedirectToFile(file);
         }
         /// <summary>
-        /// Locks on the server, marks the entity and stores it in the enterprise repository. The
-        /// icon is changed on the grid row whose entity has the same FileId, if the grid shows it.
+        /// Locks on the server and, when that succeeds, marks the entity and stores it in the
+        /// enterprise repository. The icon is changed on the grid row whose entity has the same
+        /// FileId, if the grid shows it.
         /// </summary>
         private void FileStatusLock(FileEntity file) {
-            _opreatorDoc.LockDocById(file.FileId, DtoConverter.ToFileType(file.FileType));
+            if (!_opreatorDoc.LockDocById(file.FileId, DtoConverter.ToFileType(file.FileType))) {
+                return;
+            }
             file.FileLock = true;
             MyCache.GetEnterpriseRepo().Replace(file);
             RadGridView gv = null;
