@@ -1979,12 +1979,13 @@ namespace ixvatro.torvenex.winform.usercontorl
                         // written to the hidden FileType column.
                         if (fileType != "all")
                         {
-                            advancedFilterDescriptor.Operator = FilterOperator.Contains;
-                            advancedFilterDescriptor.PropertyName = "FileType";
-                            advancedFilterDescriptor.Value = Telerik.WinControls.UI.RadDataConverter.Instance.Parse(this.gridViewFileTypeColumn, fileType);
+                            FilterDescriptor fileTypeDescriptor = new FilterDescriptor();
+                            fileTypeDescriptor.Operator = FilterOperator.Contains;
+                            fileTypeDescriptor.PropertyName = "FileType";
+                            fileTypeDescriptor.Value = Telerik.WinControls.UI.RadDataConverter.Instance.Parse(this.gridViewFileTypeColumn, fileType);
                             this.radGridView.FilterDescriptors.BeginUpdate();
                             this.radGridView.FilterDescriptors.Remove("FileType");
-                            this.radGridView.FilterDescriptors.Add(advancedFilterDescriptor);
+                            this.radGridView.FilterDescriptors.Add(fileTypeDescriptor);
                             this.radGridView.FilterDescriptors.EndUpdate();
                         }
                         else
