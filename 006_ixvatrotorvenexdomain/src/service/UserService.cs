@@ -36,8 +36,7 @@ namespace ixvatro.torvenex.domain.service
                 else
                 {
                     // A token-expired reply makes the method call itself again with the same
-                    // arguments. There is no retry count, so each expired reply waits at least two
-                    // seconds and then repeats the request.
+                    // arguments, once, after waiting at least two seconds.
                     if (IsReDoByCheckTokenError(resp.error, resp.statusCode))
                     {
                         return this.CkDynamicpwd(password, userId);
@@ -76,8 +75,8 @@ namespace ixvatro.torvenex.domain.service
                 {
                     if (IsReDoByCheckTokenError(resp.error, resp.statusCode))
                     {
-                        // This retries the unbind after a token-expired reply, with no limit, in
-                        // the same way as CkDynamicpwd.
+                        // This retries the unbind once after a token-expired reply, in the same
+                        // way as CkDynamicpwd.
                         return this.Unbundboss();
                     }
                     string message = string.Format("服务调用返回异常！ 服务名称：{0}， 服务返回错误码： {1}， 错误消息： {2}", "FileService.Unbundboss", resp.statusCode, resp.error);
@@ -91,14 +90,22 @@ namespace ixvatro.torvenex.domain.service
             }
             return success;
         }
+        [ThreadStatic]
+        private static int _reDoCount;
         /// <summary>
         /// Returns true when the global logout code, the status code or the error text contains
         /// "errorTokenExpired". Before returning true it blocks the calling thread for 2 s, or for
-        /// 4 s when DomainCache.SysIsOutClose is set.
+        /// 4 s when DomainCache.SysIsOutClose is set. The failure of a retry on the same thread
+        /// gets false, so each call retries once.
         /// </summary>
         private bool IsReDoByCheckTokenError(string error, string statusCode)
         { 
              bool isagain = false;
+             if (_reDoCount > 0)
+             {
+                 _reDoCount = 0;
+                 return isagain;
+             }
              try
              {
                 // If error or statusCode is null, Contains throws. The catch below swallows that
@@ -111,6 +118,7 @@ namespace ixvatro.torvenex.domain.service
                         System.Threading.Thread.Sleep(2000);
                     }
                     isagain = true;
+                    _reDoCount++;
                 }
              }
              catch (Exception)

@@ -171,8 +171,8 @@ namespace ixvatro.torvenex.domain.service
 
                 // Every public call below follows the same pattern. A non-OK status first goes
                 // through IsReDoByCheckTokenError, and a true result re-enters the same method
-                // with the same arguments. That repeats for as long as the token check stays true.
-                // Each repeat waits at least two seconds and adds a stack frame.
+                // with the same arguments once, after waiting at least two seconds. A second
+                // failure takes the error path.
                 BaseDTO<FileShareMsgDTO> rsp = this.Execute<BaseDTO<FileShareMsgDTO>>(request, DomainCache.AppBaseUrl);
 
                 // Status codes are compared by exact, case-sensitive string against "OK". Any
@@ -205,6 +205,8 @@ namespace ixvatro.torvenex.domain.service
 
             return data;
         }
+        [ThreadStatic]
+        private static int _reDoCount;
         /// <summary>
         /// 检测Token过期
         /// </summary>
@@ -214,6 +216,12 @@ namespace ixvatro.torvenex.domain.service
         private bool IsReDoByCheckTokenError(string error, string statusCode)
         {
             bool isReDo = false;
+            // The failure of a retry on this thread gets no further retry.
+            if (_reDoCount > 0)
+            {
+                _reDoCount = 0;
+                return isReDo;
+            }
             try
             {
                 // The cached OutCode is checked first. Once it holds the expired marker, every
@@ -231,6 +239,7 @@ namespace ixvatro.torvenex.domain.service
                         Thread.Sleep(2000);//OA挤出时：多等的时间
                     }
                     isReDo = true;
+                    _reDoCount++;
 
                 }
             }
