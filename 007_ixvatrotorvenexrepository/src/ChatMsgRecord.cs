@@ -665,7 +665,7 @@ namespace ixvatro.torvenex.repository
             // GetDirectoryName returns null for a root path. When there is a folder part, it is
             // created first so that opening the database file can succeed.
             var directoryName = Path.GetDirectoryName(databaseName);
-            if (directoryName != null)
+            if (!string.IsNullOrEmpty(directoryName))
             {
                 if (!Directory.Exists(directoryName))
                 {

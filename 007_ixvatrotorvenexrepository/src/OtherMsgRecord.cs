@@ -54,7 +54,7 @@ namespace ixvatro.torvenex.repository
                 throw new ArgumentNullException("databaseName");
             }
             var directoryName = Path.GetDirectoryName(databaseName);
-            if (directoryName != null && !Directory.Exists(directoryName))
+            if (!string.IsNullOrEmpty(directoryName) && !Directory.Exists(directoryName))
             {
                 Directory.CreateDirectory(directoryName);
             }

@@ -942,7 +942,7 @@ namespace ixvatro.torvenex.repository
             // The parent directory is created when missing so the store file can be created there;
             // a bare file name gives an empty directory and skips this.
             var directory = Path.GetDirectoryName(databaseName);
-            if (directory != null && !Directory.Exists(directory))
+            if (!string.IsNullOrEmpty(directory) && !Directory.Exists(directory))
             {
                 Directory.CreateDirectory(directory);
             }

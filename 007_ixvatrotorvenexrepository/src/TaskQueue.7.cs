@@ -114,7 +114,7 @@ namespace ixvatro.torvenex.repository
 
             // GetDirectoryName gives null for a root path, and then no directory is created.
             var path = Path.GetDirectoryName(databaseName);
-            if (path != null && !Directory.Exists((path)))
+            if (!string.IsNullOrEmpty(path) && !Directory.Exists((path)))
             {
                 Directory.CreateDirectory(path);
             }

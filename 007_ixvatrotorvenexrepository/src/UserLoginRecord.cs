@@ -254,7 +254,7 @@ namespace ixvatro.torvenex.repository
         {
             if (string.IsNullOrWhiteSpace(databaseName)) throw new ArgumentNullException("databaseName");
             var path = Path.GetDirectoryName(databaseName);
-            if ((path != null) && !Directory.Exists(path)) { Directory.CreateDirectory(path); }
+            if (!string.IsNullOrEmpty(path) && !Directory.Exists(path)) { Directory.CreateDirectory(path); }
             return new UserLoginRecord(databaseName);
         }
 
