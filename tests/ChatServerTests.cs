@@ -210,7 +210,7 @@ namespace ixvatro.tests
                 GroupDTO g = groups.GroupEdit(0, "周报", "每周五", new List<long>(), new List<GroupMemberParam> { new GroupMemberParam { userId = 102, type = "member" } });
                 Assert.Equal("manager", g.memberType);
                 Assert.Equal(g.groupId, peer.Next("GAM").groupId);
-                // ChatContent.4 add member; carol joins and sees the group with its members
+                // ChatContent.RightArea add member; carol joins and sees the group with its members
                 groups.GroupEdit(g.groupId, g.name, g.notice, new List<long>(), new List<GroupMemberParam> { new GroupMemberParam { userId = 103, type = "member" } });
                 GroupDTO carols = As(carol, () => groups.GetGroupList(0, 80)).groups.Single(x => x.groupId == g.groupId);
                 Assert.Equal("member", carols.memberType);
@@ -237,7 +237,7 @@ namespace ixvatro.tests
             var files = new FileService();
             string local = Path.Combine(Repo.TempDir(), "plan.txt");
             File.WriteAllText(local, "the plan");
-            // bob sends a cloud file from his personal space (ChatContent.5.PicSendCloudFile_Click)
+            // bob sends a cloud file from his personal space (ChatContent.GroupMembersAndSendArea PicSendCloudFile_Click)
             FileNewDTO own = As(bob, () => files.UploadFile(new FileInfo(local), 0, "onlinedisk", false, "plan.txt", FileHelper.GetMD5(local), 0, 0, 0, true));
             SendFileDTO sent = As(bob, () => files.SendFiles(0, 101, "onlinedisk", "", new List<long> { own.fileId }));
             long sentId = sent.files.Single().fileId;
@@ -267,7 +267,7 @@ namespace ixvatro.tests
             File.WriteAllText(local, new string('n', 20000));
             using (var peer = new Peer(bob))
             {
-                // ChatContent.7.SendLocalFiles / UploadFileTh: check, then the chunked upload with sender and group
+                // ChatContent.WindowAndSending SendLocalFiles / UploadFileTh: check, then the chunked upload with sender and group
                 var task = new TaskEntity { TaskId = TaskEntity.TaskIdGen.GuidToLongID(), TaskType = TaskMode.Uploading, LocalPath = local, LocalFileName = string.Empty, FileName = "notes.txt", FileSize = 20000, IgnoreSame = true,
                     FileSenderId = 101, FileSenderName = "Alice Wang", IsGroup = true, GroupId = g.groupId, ParentFolderId = g.groupId, FileType = FileEntityType.groupsendfile };
                 var logic = FileServiceLogic.CIFileServiceLogic();

@@ -159,7 +159,7 @@ namespace ixvatro.tests
             Assert.Empty(_fs.GetReminds(80, 0, FileEntityType.enterprise.ToFileType(), "", 0, 0, DtoConverter.ToModeType(FileModeType.Remind)).files);
         }
 
-        /// <summary>GvDocInfo.7.PreViewDoc: conversion asked, F5 polled until convStatus &gt; 0, then preview/check gives the converted pdf.</summary>
+        /// <summary>GvDocInfo.OpenAndFilter PreViewDoc: conversion asked, F5 polled until convStatus &gt; 0, then preview/check gives the converted pdf.</summary>
         [Fact]
         public void PreviewConvertsTheDocumentAndServesTheConvertedPdf()
         {
