@@ -24,7 +24,7 @@ namespace ixvatro.torvenex.winform.usercontorl
         /// <summary>
         /// 当成员编辑权限的时候，控制stripMenu的图片变化
         /// </summary>
-        private void NewMethod(bool isSelect, Color blackColor, Color glayColor, int fileNum)
+        private void SetOfflineEditButtonState(bool isSelect, Color blackColor, Color glayColor, int fileNum)
         {
             try
             {

@@ -651,14 +651,14 @@ namespace ixvatro.torvenex.winform.usercontorl
                 this.MouseFileAttribute.Image = Res.button.cms.att_d;
             }
 
-            // NewMethod must run on the UI thread. When called from a worker thread, it is
+            // SetOfflineEditButtonState must run on the UI thread. When called from a worker thread, it is
             // marshalled with a blocking Invoke.
             if (!this.InvokeRequired) {
-                NewMethod(isSelect, blackColor, glayColor, fileNum);
+                SetOfflineEditButtonState(isSelect, blackColor, glayColor, fileNum);
             }else
             {
                 this.Invoke(new MethodInvoker(() => {
-                    NewMethod(isSelect, blackColor, glayColor, fileNum);
+                    SetOfflineEditButtonState(isSelect, blackColor, glayColor, fileNum);
                 }));
             }
             this.ResumeLayout();
