@@ -856,8 +856,7 @@ namespace ixvatro.torvenex.winform.Frm
                 //筛选未完成的同步任务 正在传送与等待 有就显示一个一键全部暂停 否则显示一键全部开始
                 if (_uploadNoCompleteTask != null && _uploadNoCompleteTask.Count() > 0)
                 {
-                    int t = 0;
-                    t = _uploadNoCompleteTask.Where(o => o.TaskStatus == TaskStatus.Pause).Count();
+                    int t = _uploadNoCompleteTask.Where(o => o.TaskStatus == TaskStatus.Pause).Count();
                     // When every unfinished task is paused, only Start all shows. If at least one
                     // is not paused, only Stop all shows, and with no unfinished task both are
                     // hidden. For example, 3 unfinished with 3 paused shows Start all, and 3 with

@@ -278,8 +278,7 @@ namespace ixvatro.torvenex.winform.usercontorl
             btnMoreOpreation.Items.Insert(0, radMenuItemUnLock);
             doc.FileLock = true;
             string extension = Path.GetExtension(doc.FileName);
-            int index = 0;
-            index = FormHelper.GetImage(doc.IsFolder, extension, doc.FileLock, doc.FileType != FileEntityType.folder, doc.mode == FileModeType.Lock, doc.mode == FileModeType.Approval);
+            int index = FormHelper.GetImage(doc.IsFolder, extension, doc.FileLock, doc.FileType != FileEntityType.folder, doc.mode == FileModeType.Lock, doc.mode == FileModeType.Approval);
             // Locked files, but not folders, use the icon right after the base one. For example, a
             // base index of 7 becomes 7 + 1 = 8, which loads "8.png" from imgPath.
             if (doc.FileLock && !doc.IsFolder)

@@ -254,8 +254,7 @@ namespace ixvatro.torvenex.winform.component.Contorl.UserContorl.PelrafenHome.Pe
             }
             file.FileLock = true;
             MyCache.GetEnterpriseRepo().Replace(file);
-            RadGridView gv = null;
-            gv = this.ListView.GridView;
+            RadGridView gv = this.ListView.GridView;
             var row = gv == null ? null : gv.Rows.FirstOrDefault(r => r.Tag is FileEntity && ((FileEntity)r.Tag).FileId == file.FileId);
             if (row != null) {
                 var selFile = (FileEntity)row.Tag;
