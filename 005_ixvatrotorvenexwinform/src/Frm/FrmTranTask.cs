@@ -48,8 +48,6 @@ namespace ixvatro.torvenex.winform.Frm
         BaseOpreator _opreatorDoc = BaseOpreator.CIOpreatorFLogic();
         FileTransmissionTask _fileTsTask = FileTransmissionTask.CIFileTransmissionTask();
         FileServiceLogic _fileServiceLogic = FileServiceLogic.CIFileServiceLogic();
-        string imgPath = FormHelper.GetIxvatroRoot() + "\\resource\\images\\filetype\\48x48\\";
-        Dictionary<string, Image> iconCache = new Dictionary<string, Image>();
         System.Drawing.Font progressFont = new System.Drawing.Font(MyCache.fs, 3);
         /// <summary>
         /// Unfinished tasks as of the last AllTaskCompleteStatus run for each mode; ShowFrom reads
@@ -1491,14 +1489,7 @@ namespace ixvatro.torvenex.winform.Frm
                         // image.
                         try
                         {
-                            string iconFile = imgPath + n + ".png";
-                            Image icon;
-                            if (!iconCache.TryGetValue(iconFile, out icon))
-                            {
-                                icon = Image.FromFile(iconFile);
-                                iconCache[iconFile] = icon;
-                            }
-                            cell.Image = icon;
+                            cell.Image = BaseOpreator.GetFileTypeIcon(n);
                         }
                         catch
                         {

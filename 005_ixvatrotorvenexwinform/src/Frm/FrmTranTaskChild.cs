@@ -32,8 +32,6 @@ namespace ixvatro.torvenex.winform.Frm
         public static event PelrafenDelegate.NotifyTransmissionTaskCompleteHandler TransmissionTaskCompleteEvent;
         public static event PelrafenDelegate.NotifySearchFileHandler NotifySearchFileEvent;
         public static event PelrafenDelegate.NotifyTaskChildShowHandler NotifyTaskChildShowEvent;
-        private string imgPath = FormHelper.GetIxvatroRoot() + @"\resource\images\filetype\48x48\";
-        private Dictionary<int, Image> iconCache = new Dictionary<int, Image>();
 
         /// <summary>
         /// 传入父级任务Id
@@ -697,13 +695,7 @@ namespace ixvatro.torvenex.winform.Frm
                         case "FileName":
                             currentCell.ImageAlignment = System.Drawing.ContentAlignment.MiddleLeft;
                             int imgId = FormHelper.GetImage(task.IsFolder, Path.GetExtension(task.FileName), false, false, false, false);
-                            Image icon;
-                            if (!iconCache.TryGetValue(imgId, out icon))
-                            {
-                                icon = Image.FromFile(imgPath + imgId + ".png");
-                                iconCache[imgId] = icon;
-                            }
-                            currentCell.Image = icon;
+                            currentCell.Image = BaseOpreator.GetFileTypeIcon(imgId);
                             currentCell.Image.Tag = task.TaskId;
                             currentCell.TextAlignment = System.Drawing.ContentAlignment.MiddleLeft;
                             currentCell.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;

@@ -24,12 +24,28 @@ namespace ixvatro.torvenex.winform.core
         private static BaseOpreator _instance = null;
         private static readonly object lockHelper = new object();
         public static string imgPath = Path.Combine(FormHelper.GetIxvatroRoot(), "resource", "images", "filetype", "48x48") + Path.DirectorySeparatorChar;
+        private static readonly Dictionary<int, System.Drawing.Image> fileTypeIcons = new Dictionary<int, System.Drawing.Image>();
         public static event PelrafenDelegate.NotifyAddUploadTranQueenHandler NotifyAddUploadTranQueenEvent;
         private readonly FileService _fileService = new FileService();
         private readonly UserService _userService = new UserService();
         private string[] _unsupportTypes = null;
 
         private BaseOpreator() { }
+
+        /// <summary>
+        /// The file-type icon imgPath + index + ".png", loaded once and shared by the grids that
+        /// set it on every redraw.
+        /// </summary>
+        public static System.Drawing.Image GetFileTypeIcon(int index)
+        {
+            System.Drawing.Image icon;
+            if (!fileTypeIcons.TryGetValue(index, out icon))
+            {
+                icon = System.Drawing.Image.FromFile(imgPath + index + ".png");
+                fileTypeIcons[index] = icon;
+            }
+            return icon;
+        }
 
         public static BaseOpreator CIOpreatorFLogic()
         {

@@ -36,8 +36,6 @@ namespace ixvatro.torvenex.winform.component.Contorl.UserContorl.PelrafenHome.Pe
         static UserService _service = new UserService();
         private static BaseOpreator _opreatorDoc = BaseOpreator.CIOpreatorFLogic();
         private static FileTransmissionTask _fileTsTask = FileTransmissionTask.CIFileTransmissionTask();
-        private static readonly string imgPath = FormHelper.GetIxvatroRoot() + @"\resource\images\filetype\48x48\";
-        private static readonly Dictionary<int, Image> iconCache = new Dictionary<int, Image>();
 
         private System.ComponentModel.IContainer components;
 
@@ -607,15 +605,8 @@ namespace ixvatro.torvenex.winform.component.Contorl.UserContorl.PelrafenHome.Pe
                         // task.File must be set. A null File throws here and the cell is left
                         // without an icon.
                         int imgtype = FormHelper.GetImage(false, ext, false, task.File.FileType == FileEntityType.File ? false : true, task.File.mode == FileModeType.History ? true : false, task.File.mode == FileModeType.Publish ? true : false);
-                        // imgPath ends with a backslash, so the file is "<type number>.png" in the
-                        // 48x48 folder.
-                        Image icon;
-                        if (!iconCache.TryGetValue(imgtype, out icon))
-                        {
-                            icon = Image.FromFile(imgPath + imgtype + ".png");
-                            iconCache[imgtype] = icon;
-                        }
-                        cell.Image = icon;
+                        // The icon is "<type number>.png" in the 48x48 folder.
+                        cell.Image = BaseOpreator.GetFileTypeIcon(imgtype);
                         cell.Text = "";
                     }
                 }
