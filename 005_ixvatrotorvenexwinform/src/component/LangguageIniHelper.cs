@@ -15,7 +15,6 @@ namespace ixvatro.torvenex.winform.component
         /// </summary>
         private static string ConfigFile = @"resource\language\zhLanguage.ini";
         private static IniData IniData;
-        private static string LoadedFile;
         private static readonly System.Text.Encoding Utf8;
 
         static LangguageIniHelper()
@@ -26,7 +25,6 @@ namespace ixvatro.torvenex.winform.component
             // Must run before ReadFile so the path points at the chosen language file rather than
             // the default.
             LoadLanguage();
-            LoadedFile = ConfigFile;
             IniData = parser.ReadFile(FormHelper.GetIxvatroRoot() + "\\" + ConfigFile, Utf8);
         }
 
@@ -71,7 +69,6 @@ namespace ixvatro.torvenex.winform.component
             // Picks the language again, so switching the setting and then calling this reloads the
             // text in the new language.
             LoadLanguage();
-            LoadedFile = ConfigFile;
             IniData = parser.ReadFile(FormHelper.GetIxvatroRoot() + "\\" + ConfigFile, Utf8);
         }
 
@@ -114,9 +111,8 @@ namespace ixvatro.torvenex.winform.component
             var parser = new FileIniDataParser();
             parser.Parser.Configuration.CommentString = "#";
             // The text is written back to the file it was last loaded from, even if the language
-            // setting has changed since then.
-            LoadLanguage();
-            parser.WriteFile(FormHelper.GetIxvatroRoot() + "\\" + LoadedFile, IniData, Utf8);
+            // setting has changed since then: only the loads choose ConfigFile.
+            parser.WriteFile(FormHelper.GetIxvatroRoot() + "\\" + ConfigFile, IniData, Utf8);
         }
     }
 
