@@ -176,9 +176,7 @@ namespace ixvatro.tests
             BaseOpreator.CIOpreatorFLogic().InitOrgs();
             ClientFormsTests.OnUiThread(() =>
             {
-                string ico = Path.Combine(Path.GetTempPath(), "ixvatro-test.ico");
-                using (var fs = File.Create(ico)) System.Drawing.SystemIcons.Application.Save(fs);
-                MyCache.sysIconPath = ico;
+                ClientFormsTests.UseTestIcon();
                 var host = new System.Windows.Forms.Form();
                 var list = new ixvatro.torvenex.winform.usercontorl.ChatUserList();
                 host.Controls.Add(list);

@@ -212,9 +212,7 @@ public class ClientFormsTests
         {
             OnUiThread(() =>
             {
-                string ico = Path.Combine(Path.GetTempPath(), "ixvatro-test.ico");
-                using (var fs = File.Create(ico)) SystemIcons.Application.Save(fs);
-                MyCache.sysIconPath = ico;
+                UseTestIcon();
                 var folder = new FileEntity { FileId = 8, FileName = "Plans", IsFolder = true, FileType = FileEntityType.enterpriseFile,
                     download = false, upload = true, LinkDTO = new FileEntity.LinkNewDTO { linkId = 3 } };
                 var form = new FrmFileLinks(folder);
@@ -236,9 +234,7 @@ public class ClientFormsTests
         {
             OnUiThread(() =>
             {
-                string ico = Path.Combine(Path.GetTempPath(), "ixvatro-test.ico");
-                using (var fs = File.Create(ico)) SystemIcons.Application.Save(fs);
-                MyCache.sysIconPath = ico;
+                UseTestIcon();
                 string account = "u" + Guid.NewGuid().ToString("N").Substring(0, 8);
                 DomainCache.UserInfo = new ixvatro.torvenex.domain.model.dto.UserNewDTO { userId = 5, userName = account };
                 MyCache.tmpLoginUser = new UserEntity { UserId = 5, UserName = account };
@@ -282,6 +278,14 @@ public class ClientFormsTests
                 }
             });
         }
+    }
+
+    /// <summary>The window icon every client form loads from MyCache.sysIconPath.</summary>
+    internal static void UseTestIcon()
+    {
+        string ico = Path.Combine(Path.GetTempPath(), "ixvatro-test.ico");
+        using (var fs = File.Create(ico)) SystemIcons.Application.Save(fs);
+        MyCache.sysIconPath = ico;
     }
 
     internal static void Pump(Func<bool> until, int times)

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -34,9 +33,7 @@ namespace ixvatro.tests
             {
                 global::ClientFormsTests.OnUiThread(() =>
                 {
-                    string ico = Path.Combine(Path.GetTempPath(), "ixvatro-test.ico");
-                    using (var fs = File.Create(ico)) SystemIcons.Application.Save(fs);
-                    MyCache.sysIconPath = ico;
+                    global::ClientFormsTests.UseTestIcon();
                     MySetting.SetServerName(DomainCache.ServerName);
                     MyCache.IsPublic = false;
                     string user = "s" + Guid.NewGuid().ToString("N").Substring(0, 8);
