@@ -87,6 +87,10 @@ namespace ixvatro.tests
 
             record.DeleteMsgByUserId(11);
             Assert.Equal(new long[] { 10 }, ChatMsgRecord.CreateInstance(file).GetRecodeUserMsgList(20).Select(m => m.senderId));
+
+            // marking one sender's messages read leaves the others unread
+            record.UpdatedUserMsgBySendId(20);
+            Assert.Equal(2, ChatMsgRecord.CreateInstance(file).GetSendUnReadCount());
         }
     }
 }

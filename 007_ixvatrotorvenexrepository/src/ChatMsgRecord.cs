@@ -484,11 +484,11 @@ namespace ixvatro.torvenex.repository
         /// <param name="userId"></param>
         public void UpdatedUserMsgBySendId(long userId)
         {
-            // Every unread message in the table is marked read, and each one is written and
+            // Every unread message from this sender is marked read, and each one is written and
             // committed separately through UpdatedUserMsg.
             var unReadMsgList = (from i in UserMsgTable
                                  let o = new { KV = i, V = i.Value }
-                                 where !o.V.IsRead
+                                 where !o.V.IsRead && o.V.senderId == userId
                                  select o).Select(t => t.V).ToList();
             if (unReadMsgList.Any())
             {
@@ -517,6 +517,7 @@ namespace ixvatro.torvenex.repository
                 foreach (var msg in unReadMsgList)
                 {
                     msg.IsRead = true;
+                    UserMsgTable[msg.LocalMsgId] = msg;
                 }
             }
             Commit();
