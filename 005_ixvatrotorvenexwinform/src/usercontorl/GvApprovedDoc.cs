@@ -694,15 +694,15 @@ namespace ixvatro.torvenex.winform.usercontorl
                 {
                     string ext = Path.GetExtension(flow.fileName);
                     // The returned number is used as the icon file name under imgPath. When no
-                    // such file exists, the fixed 98.png icon is used.
+                    // such file exists, the fixed 98.png icon is used. Icons are loaded once.
                     int i = FormHelper.GetImage(flow.folder, ext, false, false, false, false);
                     if (File.Exists(imgPath + i + ".png"))
                     {
-                        element.Image = Image.FromFile(imgPath + i + ".png");
+                        element.Image = BaseOpreator.GetFileTypeIcon(i);
                     }
                     else
                     {
-                        element.Image = Image.FromFile(imgPath + 98 + ".png");
+                        element.Image = BaseOpreator.GetFileTypeIcon(98);
                     }
                     element.Text = "";
                     element.ImageAlignment = System.Drawing.ContentAlignment.MiddleLeft;
